@@ -1,0 +1,107 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Unlike the Necken variants, this one lifts the boss's invincibility itself when its spawned
+/// enemies are all dead.
+/// </summary>
+public class BossAttack_SpawnEnemies : BossAttack
+{
+    [SerializeField]
+    private int enemiesToSpawn = 4;
+    [SerializeField]
+    private int range = 2;
+    [SerializeField]
+    private EnemyManager.EnemyType enemyType;
+    private List<Enemy> enemyList = new List<Enemy>();
+    
+    internal override void Trigger()
+    {
+        StartCoroutine(CoTrigger());
+    }
+
+    private IEnumerator CoTrigger()
+    {
+        // Slight delay to avoid all triggering exactly the same;
+        float randomDelay = UnityEngine.Random.Range(0.25f, 0.75f);
+        yield return new WaitForSeconds(randomDelay);
+
+        // One enemy at most per pass; a pass that fails still uses one from the count.
+        int spawnCount = SpawnEnemyNearSelf(range, 1);
+        enemiesToSpawn -= spawnCount;
+        if(spawnCount == 0)
+        {
+            enemiesToSpawn--;
+        }
+
+		if(enemiesToSpawn > 0)
+        {
+            StartCoroutine(CoTrigger());
+        }
+
+        if(enemiesToSpawn <= 0)
+        {
+            OnComplete.Invoke();
+        }
+    }
+
+    private int SpawnEnemyNearSelf(int range, int maxSpawn)
+    {
+        // The first free, unvisited tile in the returned order is the one used.
+        List<Tile.Position> nearbyPositions = boss.GetNearbyPositions(range);
+        int spawnCount = 0;
+
+        for(int i = 0; i < nearbyPositions.Count; i++)
+		{
+            GameObject g = levelManager.GetGroundObject(nearbyPositions[i]);
+			if(g == null)
+			{
+				//No ground here
+				continue;
+			}
+
+			Tile t = g.GetComponent<Ground>().Tile;
+
+			if(t.VisitedByEnemy || t.VisitedByPlayer)
+			{
+				continue;
+			}
+			
+			if(spawnCount >= maxSpawn)
+			{
+				continue;
+			}
+			
+            GameObject newEnemy = enemyManager.SpawnEnemy(t.GroundPosition, enemyType, true);
+            enemyList.Add(newEnemy.GetComponent<Enemy>());
+            spawnCount++;
+
+            newEnemy.GetComponent<Enemy>().Death_Event.AddListener(SpawnKilled);
+            
+            AudioManager.PlayAudioRandomPitch(SoundType.Game_BossSpawnEntities, 0.75f, 1.25f);
+        }
+
+        return spawnCount;
+    }
+
+    private void SpawnKilled(Enemy enemy)
+    {
+        enemy.Death_Event.RemoveListener(SpawnKilled);
+
+        for(int i = 0; i < enemyList.Count; i++)
+        {
+            if(enemyList[i] == enemy)
+            {
+                enemyList.RemoveAt(i);
+                break;
+            }
+        }
+
+        // This can also fire while spawning continues, if every enemy so far has died.
+        if(enemyList.Count == 0)
+        {
+            boss.SetInvincible(false);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace DemBuilder
+{
+    public enum LevelValidationEnum 
+    {
+        //Valid
+        Valid,
+
+        //Errors
+        TileError,
+        NoPlayerSpawn,
+    }
+}

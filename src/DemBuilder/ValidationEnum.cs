@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace DemBuilder
+{
+    public enum ValidationEnum {
+        //Valid
+        Valid,
+
+        //Errors
+        UnConnectedBridge,
+
+        EmptyLayerBetween
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class EnemyMoveRandom :Enemy
+{
+    protected override GameObject FindNextGround()
+    {
+        return GetRandomAdjacentGround();
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Behaves exactly as EnemyHunter.
+/// </summary>
+public class EnemyScavenger : EnemyHunter
+{
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Tile type with no behaviour beyond the base Tile.
+/// </summary>
+public class TileBridge : Tile {}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Tile type with no behaviour beyond the base Tile.
+/// </summary>
+public class TileBuildingWall : Tile
+{
+}
