@@ -1072,7 +1072,7 @@ public class CombatManager : MonoBehaviour
     {
         if (player.InCombat == true)
         {
-            canvasManager.SetCombatCanvas(false, player, null, showResources: true);
+            canvasManager.SetCombatCanvas(false, player, null, hideResources: false);
         }
     }
 

@@ -13,7 +13,7 @@ public class EnemyBossHunterVanish : EnemyBossSpawn
     private int ticksToLive = 2;
     protected override GameObject FindNextGround()
     {
-        Level currentLevel = levelManager.Level;
+        GameObject[,] currentLevel = levelManager.Level;
 
         List<Ground> groundAddedToLevel = new List<Ground>();
 

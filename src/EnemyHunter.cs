@@ -8,7 +8,7 @@ public class EnemyHunter : Enemy
 {
     protected override GameObject FindNextGround()
     {
-        Level currentLevel = levelManager.Level;
+        GameObject[,] currentLevel = levelManager.Level;
 
         List<Ground> groundAddedToLevel = new List<Ground>();
 

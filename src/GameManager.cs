@@ -132,11 +132,11 @@ public class GameManager : MonoBehaviour
 				if (GamePaused == false) {
 					PauseGame();
 					AudioManager.PlayAudio(SoundType.Game_MenuExitOpen);
-					gameSetupManager.CanvasManager.ShowExit(show: true, isController: isController);
+					gameSetupManager.CanvasManager.ShowExit(show: true, selectFirst: isController);
 					Cursor.visible = true;
 				} else {
 					ResumeGame();
-					gameSetupManager.CanvasManager.ShowExit(show: false, isController: false);
+					gameSetupManager.CanvasManager.ShowExit(show: false, selectFirst: false);
 				}
 			}
 		}

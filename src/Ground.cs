@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using Enums;
+using static Enums;
 using UnityEngine;
 
 /// <summary>

@@ -84,9 +84,9 @@ public class ItemManager : MonoBehaviour
         {
             // Amount marks the end of the enum, so every value below it except None goes into the
             // pool.
-            for (int i = 0; i < (int)Thing.ThingType.Amount; i++)
+            for (int i = 0; i < (int)Thing.ThingType.Count; i++)
             {
-                if ((Thing.ThingType)i != Thing.ThingType.Amount && (Thing.ThingType)i != Thing.ThingType.None)
+                if ((Thing.ThingType)i != Thing.ThingType.Count && (Thing.ThingType)i != Thing.ThingType.None)
                 {
                     currentThingDropPool.Add((Thing.ThingType)i);
                 }

@@ -95,6 +95,7 @@ public enum PopupPreset
     /// </summary>
     BuyTrinket = 101,
     EquipItem = 102,
+    Question = 5,
 }
 
 /// <summary>
@@ -208,4 +209,6 @@ public enum SoundType
     Game_NeckenPlayerDispell = 170,
     Game_NeckenSpell = 180,
     Game_NeckenInvinsible = 190,
+
+    Game_CombatHit_Armored = 1004,
 }

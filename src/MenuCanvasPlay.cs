@@ -55,7 +55,7 @@ public class MenuCanvasPlay : MonoBehaviour
             {
                 if ( characterMenuManager.CharacterList.Characters [i].StartUnlocked )
                 {
-                    characterMenuManager.CharacterList.Characters [i].SetNewStatus ( CharacterMeta.CharacterStatus.Unlocked, forced: true );
+                    characterMenuManager.CharacterList.Characters [i].SetNewStatus ( CharacterMeta.CharacterStatus.Unlocked, save: true );
                 }
             }
 

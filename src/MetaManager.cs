@@ -16,6 +16,16 @@ public class MetaManager : MonoBehaviour
     private static string prefsMetaTrinket = "metaTrinket_";
     private static string prefsMetaCharacter = "metaCharacter_";
 
+    /// <summary>
+    /// The character status values GetCharacterStatus returns, named by lock: a character never
+    /// stored reads 0 (Hidden) and counts as Locked.
+    /// </summary>
+    public static class LockState
+    {
+        public const int Locked = (int)CharacterMeta.CharacterStatus.Hidden;
+        public const int Unlocked = (int)CharacterMeta.CharacterStatus.Unlocked;
+    }
+
 
     private static string GetPrefsStringTrinket()
     {
@@ -132,7 +142,7 @@ public class MetaManager : MonoBehaviour
     /// </summary>
     public static void SetMinimumDiscovered(TrinketMeta trinket)
     {
-        if (GetTrinketStatus(trinket.UniqueID) == (int)TrinketMeta.TrinketStatus.NotDiscovered)
+        if (GetTrinketStatus(trinket.UniqueID) == (int)TrinketMeta.TrinketStatus.Hidden)
         {
             SetTrinketStatus(trinket.UniqueID, TrinketMeta.TrinketStatus.Discovered);
         }

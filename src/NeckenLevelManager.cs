@@ -344,7 +344,7 @@ public class NeckenLevelManager : MonoBehaviour
     private void Normal_Stage7_MoveToWater()
     {
         // Player move forward.
-        Enums.Direction dir = enterWaterRight ? Enums.Direction.RIGHT : Enums.Direction.LEFT;
+        Enums.Direction dir = enterWaterRight ? Enums.Direction.Right : Enums.Direction.Left;
         player.SetPose(Player.EnumPose.Normal);
         player.Move(dir);
     }

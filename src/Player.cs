@@ -252,7 +252,7 @@ public class Player : Entity
         // Negating this in Start flips the combat approach offset inherited from Entity. If Start
         // runs twice, the sign flips back.
         combatMoveToPositionX *= -1f;
-        if (groundManager != null) groundManager.PlayerMoved(this, tryShowTile: true);
+        if (groundManager != null) groundManager.PlayerMoved(this, instant: true);
         
         // The stored speed is in tenths of a second. The default of 5 gives a 0.5 s delay between
         // auto-walk steps.
@@ -350,7 +350,7 @@ public class Player : Entity
             waitingToDisableCrafting = false;
             isCrafting = false;
             SetPose(EnumPose.Normal);
-            ground.GetComponent<Ground>().Tile.DisablePopup();
+            ground.GetComponent<Ground>().Tile.DisablePopup(false);
             ground.GetComponent<Ground>().Tile.UpdateCanActivateTile(this);
         }
     }

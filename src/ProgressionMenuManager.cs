@@ -77,7 +77,7 @@ public class ProgressionMenuManager : MonoBehaviour
         }
 
         // Setup fade manager.
-        fadeManager.Setup ( fadeLevels: false );
+        fadeManager.Setup ( inScene: false );
         fadeManager.FadeIn ();
 
         // Disable region outlines.

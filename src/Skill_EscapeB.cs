@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using Enums;
+using static Enums;
 
 /// <summary>
 /// Guaranteed escape that costs one equipped shield or weapon, picked at random.

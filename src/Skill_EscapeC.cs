@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Enums;
+using static Enums;
 
 /// <summary>
 /// Escape with a one-in-four bag; each failure drops about a tenth of carried resources, rounded

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Enums;
+using static Enums;
 
 /// <summary>
 /// Attack that flags the player as attacking and, if the enemy is already at zero health, grants

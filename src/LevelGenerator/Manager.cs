@@ -1,4 +1,3 @@
-using Assets.Game.Scripts.Asteroids;
 using UnityEngine;
 
 namespace LevelGenerator

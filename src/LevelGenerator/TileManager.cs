@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
-using LevelGenerator.Blueprints;
-using LevelGenerator.GroupGenerator;
 
 namespace LevelGenerator
 {

@@ -16,7 +16,7 @@ namespace SimpleMenu
         CanvasGroup canvasGroup;
         bool isEnabled;
 
-        Player input;
+        Rewired.Player input;
 
         // Used by MenuManager god class
         public bool IsOpen
