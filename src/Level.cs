@@ -73,7 +73,7 @@ public enum MusicType
 }
 
 /// <summary>
-/// RandomLoot to Cost take 0 to 4 implicitly; 5 is not assigned, and Buy2 starts again at 6.
+/// RandomLoot to Cost take 0 to 4 implicitly; 5 is Question, listed last, and Buy2 starts at 6.
 /// </summary>
 public enum PopupPreset
 {
