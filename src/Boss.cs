@@ -47,7 +47,7 @@ public class Boss : Enemy
 
     private LevelFactory levelFactory;
 
-    private bool isDiscovered = false;
+    protected bool isDiscovered = false;
 
     private bool waitForSecondAttackTrigger = false;
     private bool isTeleporting = false;

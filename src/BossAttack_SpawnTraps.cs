@@ -4,8 +4,8 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Trap spawning with a bear trap tile and triggered at once. Trigger starts no spawning, and
-/// validGround stays null until it is set.
+/// Spawns bear trap tiles near the boss, each triggered at once, and then an enemy; validGround is
+/// filled by Trigger.
 /// </summary>
 public class BossAttack_SpawnTraps : BossAttack
 {
@@ -28,7 +28,8 @@ public class BossAttack_SpawnTraps : BossAttack
     
     internal override void Trigger()
     {
-        Boss tempName = boss;
+        validGround = UpdateValidGround(true, true);
+        StartCoroutine(CoTrigger());
     }
 
     private IEnumerator CoTrigger()
@@ -36,6 +37,19 @@ public class BossAttack_SpawnTraps : BossAttack
         // Slight delay to avoid all triggering exactly the same;
         float randomDelay = UnityEngine.Random.Range(0.25f, 0.75f);
         yield return new WaitForSeconds(randomDelay);
+
+        SpawnTraps(1);
+        trapsToSpawn--;
+
+        if(trapsToSpawn > 0)
+        {
+            StartCoroutine(CoTrigger());
+        }
+        else
+        {
+            SpawnEnemy();
+            OnComplete.Invoke();
+        }
     }
 
     private void SpawnEnemy()

@@ -2,18 +2,16 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A boss that only moves once Discovered is set: toward a player within range 4, otherwise to a
-/// random adjacent tile.
+/// A boss that only moves once discovered, which Boss sets when it is first seen: toward a player
+/// within range 4, otherwise to a random adjacent tile.
 /// </summary>
 public class BossChasing : Boss
 {
-    bool discovered = false;
-
-    public bool Discovered { get { return discovered; } set { discovered = value; } }
+    public bool Discovered { get { return isDiscovered; } set { isDiscovered = value; } }
 
     protected override GameObject FindNextGround()
     {
-        if (!discovered)
+        if (!isDiscovered)
         {
             return null;
         }

@@ -328,9 +328,7 @@ public class CanvasManager : MonoBehaviour
     {
         float d = 0;
         float delay = 0.25f;
-        // This is an assignment, not a comparison: it sets ShowHealth to true and always adds the
-        // delay, but it does not animate the health bar itself.
-        d += (gameSetupManager.DisplayManager.ShowHealth = true) ? delay : 0;
+        d += ShowHealthBar(true, d) ? delay : 0;
         d += ShowHealthBarBody(true, d) ? delay : 0;
         d += ShowHealthBarWeapon(true, d) ? delay : 0;
         d += ShowHealthBarShield(true, d) ? delay : 0;
@@ -1175,6 +1173,10 @@ public class CanvasManager : MonoBehaviour
         if (active)
         {
             canvasBoss.GetComponent<CanvasBoss>().ShowCinema();
+        }
+        else
+        {
+            canvasBossGroup.DOFade(0, 0.5f).OnComplete(OnCompleteCanvasBossFadeOut);
         }
     }
 

@@ -89,7 +89,7 @@ public class CombatSelectionMarkerHandler : MonoBehaviour
 			markerIdleBackground.Pause();
 			marker.transform.Find("Background").DOScale(1, 0.25f);
 		}
-		marker.transform.DOMove(markerPositions[markerIndex].GetComponent<RectTransform>().position, 0.25f).SetEase(Ease.InOutBack).OnComplete(StartMarkerIdle);
+		markerTween = marker.transform.DOMove(markerPositions[markerIndex].GetComponent<RectTransform>().position, 0.25f).SetEase(Ease.InOutBack).OnComplete(StartMarkerIdle);
 		// Reparenting to the slot keeps the marker following that slot if the slot moves.
 		// SetMarkerParent restores the original parent.
 		marker.transform.SetParent(markerPositions[markerIndex].transform);

@@ -357,9 +357,9 @@ public class CraftingManager : MonoBehaviour
                     spawnedPanel.GetComponent<Button>().onClick.AddListener(instance.PressButton);
 
                     CraftingButtonUI updater = spawnedPanel.GetComponent<CraftingButtonUI>();
-                    // Stored as (y, x) to match canvasButtonsStructured indexing. SelectIndex
-                    // passes it straight back into UpdateIndex.
-                    updater.Position = new Vector2Int(y, x);
+                    // Stored as (end, x), the cell the button takes in canvasButtonsStructured.
+                    // SelectIndex passes it straight back into UpdateIndex.
+                    updater.Position = new Vector2Int(end, x);
                     updater.CraftingManager = this;
 
                     // A hidden recipe still gets a panel, which is destroyed at once. The instance

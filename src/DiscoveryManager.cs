@@ -187,9 +187,9 @@ public class DiscoveryManager : MonoBehaviour
         discoveryCurrent_EnemySpawn -= discoveryThreshold_EnemySpawn;
         savedSpawnCount += spawnCountPerDiscovery;
         int enemySpawnCount = 0;
-        // The loop bound is read once per iteration against a decreasing value, but the inner
-        // guard keeps savedSpawnCount from going below its fractional part.
-        for (int i = 0; i < (int)savedSpawnCount; i++)
+        // The whole points are counted once before the loop spends them, so 3.4 spawns three and
+        // keeps 0.4.
+        for (int i = (int)savedSpawnCount; i > 0; i--)
         {
             if (savedSpawnCount >= 1f)
             {

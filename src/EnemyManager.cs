@@ -242,9 +242,9 @@ public class EnemyManager : MonoBehaviour
                     if (tile is TileResource)
                     {
                         TileResource tileResource = tile as TileResource;
-                        // The && binds tighter than the ||, so a tile that cannot contain a
-                        // resource enemy passes the first condition regardless of player position.
-                        if ((!tileResource.CanContainResourceEnemy || !tileResource.ContainsResourceEnemy && tileResource.GroundPosition != player.Position) &&
+                        // The tile under the player never takes the token, whatever the tile can
+                        // or does hold.
+                        if (((!tileResource.CanContainResourceEnemy || !tileResource.ContainsResourceEnemy) && tileResource.GroundPosition != player.Position) &&
                             ((tileResource is TileTree && resource == Enums.Resource.Wood && tileResource.IsActive) ||
                             (tileResource is TileStone && resource == Enums.Resource.Stone && tileResource.IsActive)))
                         {

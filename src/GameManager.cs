@@ -35,6 +35,7 @@ public class GameManager : MonoBehaviour
 
 		GameOver = false;
 		GamePaused = false;
+		PlayerControlsEnabled = true;
 		TriggeredSave = false;
 		Cursor.visible = false;
 

@@ -175,9 +175,9 @@ public class MusicPlayer : MonoBehaviour
 
             if (hasPlayedFirst)
             {
-                // Next start is the previous start plus the length of the track being scheduled
-                // now, so unequal track lengths shift the gap.
-                time += mt.Audio.length;
+                // Next start is the previous start plus the length of the track scheduled before,
+                // on the other source, so each track starts as the one before it ends.
+                time += audioSources[1 - flip].clip.length;
             }
             else
             {

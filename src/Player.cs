@@ -876,11 +876,11 @@ public class Player : Entity
         // is set.
         if (trinketPackage.ActiveTrinket != null) Destroy(trinketPackage.ActiveTrinket.gameObject);
         trinketPackage.SetActiveTrinket(trinket, containerTransform);
-        // trinket.Name is read before the null check below, so a null trinket throws here.
-        canvasManager.CreatePlayerFeedback(gameObject, new Vector3(0, 1f), trinket.Name + " EQUIPPED!");
         
+        // A null trinket only clears the slot, with no feedback.
         if (trinket != null)
         {
+            canvasManager.CreatePlayerFeedback(gameObject, new Vector3(0, 1f), trinket.Name + " EQUIPPED!");
             MetaManager.SetMinimumDiscovered(trinket);
         }
     }

@@ -21,7 +21,18 @@ public class TileModel
         this.Type = BlueprintManager.TileType.Void;
     }
 
+    /// <summary>
+    /// Marks the tile as the player's start, or turns a start back into an empty spot.
+    /// </summary>
     public void SetPlayerSpawn(bool value)
     {
+        if (value)
+        {
+            this.Type = BlueprintManager.TileType.PlayerStart;
+        }
+        else if (this.Type == BlueprintManager.TileType.PlayerStart)
+        {
+            this.Type = BlueprintManager.TileType.Empty;
+        }
     }
 }

@@ -1,4 +1,5 @@
 using LevelGenerator;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -147,14 +148,32 @@ namespace DemBuilder
             {
                 return;
             }
-            grid.GenerateLevel();
-            // The name from the input text is passed to the exporter as it stands, and the two
-            // extra arguments are passed as null.
-            levelExporter.Export(fileInputText.text, null, null);
+            // The tiles are shifted so the smallest index becomes 0, and the level is sized to hold
+            // them, as the game reads a level. The name from the input text is used as it stands.
+            var tiles = grid.GenerateLevel();
+            var levelModel = new LevelModel();
+            if (tiles.Count > 0)
+            {
+                var min = new Vector2(tiles.Min(tile => tile.Position.x), tiles.Min(tile => tile.Position.y));
+                tiles.ForEach(tile => levelModel.Tiles.Add(new TileModel() { Type = tile.Type, X = tile.Position.x - min.x, Y = tile.Position.y - min.y }));
+                levelModel.ArrayX = (int)(tiles.Max(tile => tile.Position.x) - min.x) + 1;
+                levelModel.ArrayY = (int)(tiles.Max(tile => tile.Position.y) - min.y) + 1;
+            }
+            LevelExporter.ExportLevel(levelModel, fileInputText.text);
         }
 
         public void LoadLevel()
         {
+            if (!ValidateFilePath())
+            {
+                return;
+            }
+            // A missing or unreadable file gives null and leaves the grid as it is.
+            var levelModel = LevelExporter.LoadLevel(fileInputText.text);
+            if (levelModel != null)
+            {
+                grid.LoadLevel(levelModel);
+            }
         }
     }
 }

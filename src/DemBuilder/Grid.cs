@@ -1,4 +1,5 @@
 using LevelGenerator;
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -43,7 +44,12 @@ namespace DemBuilder
 
         private bool AddIfNotExists(ref ValidateLevelResult result, ValidationTile tile)
         {
-            return false;
+            if (result.Tiles.Exists((ValidationTile existing) => { return existing.ID == tile.ID; }))
+            {
+                return false;
+            }
+            result.Tiles.Add(tile);
+            return true;
         }
 
         public FindTileResult FindTile(Vector2? tilePosIndex)
@@ -63,8 +69,8 @@ namespace DemBuilder
                 tilePosIndex.Value.x * this.GridTileSize.x + this.GridTileSize.x * 0.5f, 
                 tilePosIndex.Value.y * this.GridTileSize.y + this.GridTileSize.y * 0.5f);
 
-            // The predicate always returns false, so Tile is always null here.
-            TileModel foundTile = this.Tiles.Find((obj) => { return false; });
+            // Tiles keep the world position of their centre in X and Y.
+            TileModel foundTile = this.Tiles.Find((obj) => { return obj.X == converted.Value.x && obj.Y == converted.Value.y; });
 
             return new FindTileResult()
             {
@@ -78,9 +84,13 @@ namespace DemBuilder
             return this.Tiles.FindAll((TileModel tile) => { return tile.Type == type; });
         }
 
+        /// <summary>
+        /// TileModel keeps no extra (it is only shown on the tile's object), so every tile counts as
+        /// None.
+        /// </summary>
         public List<TileModel> FindTiles(TileExtraType extraType)
         {
-            return null;
+            return this.Tiles.FindAll((TileModel tile) => { return extraType == TileExtraType.None; });
         }
 
         public void CreateOrUpdateTile(Vector2 tilePosIndex)
@@ -92,6 +102,30 @@ namespace DemBuilder
             BlueprintManager.TileType? type, TileExtraType? extraType, TileBackgroundType? backgroundType)
         {
             var findTileResult = this.FindTile(tilePosIndex);
+            var tile = findTileResult.Tile;
+            // The tile's object is the one tagged Tile that stands at the tile's centre.
+            var tileObject = Array.Find(GameObject.FindGameObjectsWithTag("Tile"), (obj) => { return (Vector2)obj.transform.position == findTileResult.TilePosition.Value; });
+            if (!findTileResult.Found)
+            {
+                tile = new TileModel() { X = findTileResult.TilePosition.Value.x, Y = findTileResult.TilePosition.Value.y };
+                this.Tiles.Add(tile);
+                tileObject = MonoBehaviour.Instantiate(Resources.Load("Prefabs/Tile"), findTileResult.TilePosition.Value, Quaternion.identity) as GameObject;
+            }
+
+            // A null argument leaves that part of the tile as it is.
+            if (type != null)
+            {
+                tile.Type = type.Value;
+                tileObject.GetComponent<TileScript>().UpdateIcon(tile.Type);
+            }
+            if (extraType != null)
+            {
+                tileObject.GetComponent<TileScript>().UpdateIcon(extraType.Value);
+            }
+            if (backgroundType != null)
+            {
+                tileObject.GetComponent<TileScript>().UpdateIcon(backgroundType.Value);
+            }
         }
 
         public void RemoveTile(Vector2 tilePosIndex)
@@ -100,6 +134,7 @@ namespace DemBuilder
             if (tile.Found)
             {
                 this.Tiles.Remove(tile.Tile);
+                MonoBehaviour.Destroy(Array.Find(GameObject.FindGameObjectsWithTag("Tile"), (obj) => { return (Vector2)obj.transform.position == tile.TilePosition.Value; }));
             }
         }
 
@@ -142,6 +177,7 @@ namespace DemBuilder
         public void HandleLMBInput(Vector2 mousePosWorld)
         {
             var mousePos = WorldToTilePosIndex(mousePosWorld);
+            CreateOrUpdateTile(mousePos, Parent.GhostTile.Type, null, null);
 
             StatisticsManager.UpdateStatistics();
         }
@@ -171,6 +207,10 @@ namespace DemBuilder
         public List<NodeTile> GenerateLevel()
         {
             var generatedLevel = new List<NodeTile>();
+            foreach (TileModel tile in this.Tiles)
+            {
+                generatedLevel.Add(new NodeTile() { Type = tile.Type, Position = WorldToTilePosIndex(new Vector2(tile.X, tile.Y)) });
+            }
             return generatedLevel;
         }
 
@@ -185,6 +225,11 @@ namespace DemBuilder
                 // the frame.
                 MonoBehaviour.DestroyImmediate(tileObj);
             }
+            foreach (TileModel tile in model.Tiles)
+            {
+                CreateOrUpdateTile(new Vector2(tile.X, tile.Y), tile.Type, null, null);
+            }
+            StatisticsManager.UpdateStatistics();
 
             // Set correct camera position
             var camWorldPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2));

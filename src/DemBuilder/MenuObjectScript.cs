@@ -18,8 +18,15 @@ namespace DemBuilder
             this.gameManager = GameObject.Find("GameManager").GetComponent<GameManager>();
         }
 
+        /// <summary>
+        /// A tile entry makes its type the ghost tile's type, which the left mouse button places.
+        /// </summary>
         public void OnMouseDown()
         {
+            if (this.TileTypeObject is TileTypeObject tileTypeObject)
+            {
+                this.gameManager.GhostTile.Type = tileTypeObject.Type;
+            }
         }
 
         public override void UpdateIcon(BlueprintManager.TileType type)

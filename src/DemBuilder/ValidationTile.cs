@@ -10,10 +10,16 @@ namespace DemBuilder
         }
 
         /// <summary>
-        /// This overload assigns neither its arguments nor Validation.
+        /// Copies the tile, its ID included, and sets its validation.
         /// </summary>
         public ValidationTile(TileModel tile, ValidationEnum validation)
         {
+            Type = tile.Type;
+            Sign = tile.Sign;
+            X = tile.X;
+            Y = tile.Y;
+            ID = tile.ID;
+            Validation = validation;
         }
     }
 }

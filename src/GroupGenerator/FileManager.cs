@@ -7,10 +7,14 @@ namespace GroupGenerator
     public class FileManager : MonoBehaviour
     {
         /// <summary>
-        /// One path serves as a Resources key when loading and as a file system path relative to
-        /// the working directory when writing.
+        /// The Resources key the groups are loaded by.
         /// </summary>
         private static string groupFilePath = "Levels/groupSets";
+
+        /// <summary>
+        /// The file behind that Resources key, so saving and deleting change what loading reads.
+        /// </summary>
+        private static string GroupFile => Application.dataPath + "/Resources/" + groupFilePath + ".xml";
 
         /// <summary>
         /// Returns the smallest non-negative ID not yet used; for IDs {0,1,3} it returns 2.
@@ -71,9 +75,9 @@ namespace GroupGenerator
         {
             GroupContainer groupContainer = new GroupContainer();
 
-            // Loads the existing groups only when a file exists at the raw path; otherwise the
-            // write replaces the file with just this group.
-            if (System.IO.File.Exists(groupFilePath))
+            // Loads the existing groups only when the file exists; otherwise the write creates it
+            // with just this group.
+            if (System.IO.File.Exists(GroupFile))
             {
                 groupContainer = LoadGroupContainer();
             }
@@ -110,13 +114,12 @@ namespace GroupGenerator
         /// </summary>
         private static bool WriteToFile(GroupContainer groupContainer)
         {
-            Debug.Log("Method not rewritten");
             bool isOk = true;
 
             try
             {
                 System.Xml.Serialization.XmlSerializer xmlSerializer = new System.Xml.Serialization.XmlSerializer(typeof(GroupContainer));
-                System.IO.FileStream fileStream = new System.IO.FileStream(groupFilePath, System.IO.FileMode.Create);
+                System.IO.FileStream fileStream = new System.IO.FileStream(GroupFile, System.IO.FileMode.Create);
                 xmlSerializer.Serialize(fileStream, groupContainer);
                 fileStream.Close();
             }
@@ -135,9 +138,7 @@ namespace GroupGenerator
         /// </summary>
         internal static bool DeleteGroup(GroupModel group)
         {
-            Debug.Log("Method not rewritten");
-
-            if (System.IO.File.Exists(groupFilePath))
+            if (System.IO.File.Exists(GroupFile))
             {
                 GroupContainer container = LoadGroupContainer();
 

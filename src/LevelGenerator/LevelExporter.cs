@@ -148,8 +148,8 @@ namespace LevelGenerator
         #region Private
         /// <summary>
         /// Allows arrays and generics only when their parts are allowed. Also allows List&lt;&gt;,
-        /// Nullable&lt;&gt;, primitives, enums, strings, decimal, and types from LevelModel's own
-        /// assembly.
+        /// Nullable&lt;&gt;, primitives, enums, strings, decimal, Guid (each tile's ID), and types
+        /// from LevelModel's own assembly.
         /// </summary>
         private sealed class LevelBinder : SerializationBinder
         {
@@ -187,7 +187,7 @@ namespace LevelGenerator
                     }
                     return true;
                 }
-                if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal))
+                if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(Guid))
                 {
                     return true;
                 }

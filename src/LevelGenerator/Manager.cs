@@ -5,6 +5,7 @@ namespace LevelGenerator
     public class Manager : MonoBehaviour
     {
         [SerializeField] GamePackageContainer gamePackage;
+        [SerializeField] GameObject prefabLevelPackageTable;
         /// <summary>
         /// Editor test entry that builds a game package and generates level zero in loop mode
         /// without the normal session flow.
@@ -29,6 +30,10 @@ namespace LevelGenerator
             // The blueprint comes from the session's current loop, so the session must be set up
             // first.
             gamePackageContainer.GamePackage.Blueprint = gamePackageContainer.GamePackage.SessionPackage.CurrentLoop.Blueprint;
+            // The loop's counts, sizes and lists come from the level tables, as in the game.
+            LevelPackageTable table = Instantiate(prefabLevelPackageTable).GetComponent<LevelPackageTable>();
+            gamePackageContainer.GamePackage.SetupFromBlueprint(table);
+            Destroy(table.gameObject);
 
             generator.SetupLevel(0, "level.dat", gamePackageContainer.GamePackage.LoopPackage);
         }

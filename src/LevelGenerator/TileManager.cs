@@ -102,6 +102,7 @@ namespace LevelGenerator
             isProduction = true;
 
             globalWaterList = new List<NodeTile>();
+            successfulWater = false;
 
             if (!isSetup)
             {
@@ -994,9 +995,7 @@ namespace LevelGenerator
         {
 			waterStartPosition = Vector2.zero;
 
-			// The int max is exclusive, so the last entry is drawn only when it is the only one
-			// left.
-			Vector2 waterPos = possibleWaterStartPosition[Random.Range(0, possibleWaterStartPosition.Count - 1)];
+			Vector2 waterPos = possibleWaterStartPosition[Random.Range(0, possibleWaterStartPosition.Count)];
             possibleWaterStartPosition.Remove(waterPos);
 
             waterStartPosition = waterPos;

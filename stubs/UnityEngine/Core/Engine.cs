@@ -42,7 +42,7 @@ namespace UnityEngine
             Time.Advance(deltaTime);
             foreach (MonoBehaviour mb in Behaviours().Where(b => b.awoken && !b.started).ToArray())
             {
-                if (!mb.destroyed && mb.isActiveAndEnabled)
+                if (!mb.destroyed && mb.isActiveAndEnabled && !DestroyQueued(mb))
                 {
                     mb.started = true;
                     if (Call(mb, "Start") is IEnumerator routine)
@@ -102,6 +102,19 @@ namespace UnityEngine
             Time.ResetClock();
             SceneManagement.SceneManager.Activate("");
             Resetting?.Invoke();
+        }
+
+        /// <summary>True when a Destroy of the component or of its object (or a parent) waits for the frame's end: such an object never starts.</summary>
+        static bool DestroyQueued(Component c)
+        {
+            for (Transform t = c.transform; t != null; t = t.parentTransform)
+            {
+                if (t.gameObject.destroyPending)
+                {
+                    return true;
+                }
+            }
+            return c.destroyPending;
         }
 
         static void SendToStarted(string message)

@@ -1,0 +1,312 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GameAnalyticsSDK;
+using SimpleMenu;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using TileT = BlueprintManager.TileType;
+using EnemyT = EnemyManager.EnemyType;
+
+public class SaveTests : SceneTest
+{
+    /// <summary>A run's package as the menu leaves it: loops, character, trinket and difficulty, at the given area.</summary>
+    GamePackageContainer Package(DifficultyPackage difficulty, string character, string trinket, int area)
+    {
+        var package = Object.Instantiate(PackagePrefab("Package", Areas("Forest", "Hills", "Lake"))).GetComponent<GamePackageContainer>();
+        package.GamePackage.SessionPackage.Setup(package);
+        package.GamePackage.SessionPackage.SetLoopIndex(area);
+        package.GamePackage.SessionPackage.PrepareNextLoop();
+        package.GamePackage.LoopPackage.LevelCount = 4;
+        package.GamePackage.DifficultyPackage = difficulty;
+        package.GamePackage.CharacterPackage.SetActiveCharacter(Object.Instantiate(CharacterPrefab(character)), package.transform);
+        package.GamePackage.TrinketPackage.SetActiveTrinket(trinket == null ? null : Object.Instantiate(TrinketPrefab(trinket)), package.transform);
+        return package;
+    }
+
+    /// <summary>
+    /// The level managers that the save and the analytics read. The GameSetupManager stays asleep,
+    /// since its Awake builds a whole level; its managers are set as that Awake sets them.
+    /// </summary>
+    static GameSetupManager InLevel(GamePackageContainer package, int area, int level)
+    {
+        var go = new GameObject("GameSetupManager");
+        go.SetActive(false);
+        var setup = go.AddComponent<GameSetupManager>();
+        var display = new GameObject("DisplayManager").AddComponent<DisplayManager>();
+        var save = new GameObject("GameSaveManager").AddComponent<GameSaveManager>();
+        var values = new (string, object)[] { ("gamePackageContainer", package), ("areaIndex", area), ("levelIndex", level), ("displayManager", display),
+            ("gameSaveManager", save), ("canvasManager", go.AddComponent<CanvasManager>()), ("customEventsData", new CustomEventsData(setup)) };
+        foreach (var (field, value) in values)
+        {
+            Set(setup, field, value);
+        }
+        display.Setup(setup, save.Setup(setup));
+        return setup;
+    }
+
+    /// <summary>A player with 5 wood, 3 stone, a key, health 7, a sword repaired once at 6 of 10, and a copper pickaxe at 4.</summary>
+    static Player MakePlayer()
+    {
+        var go = new GameObject("Player");
+        go.SetActive(false);
+        var sword = Add<Item>(new GameObject("Sword"), "type", ItemType.Weapon, "uniqueID", "sword", "maxHealth", 10, "maxDamage", 5, "reductionStep", 3);
+        sword.Setup();
+        sword.Repair();
+        sword.SetHealth(6);
+        var pickaxe = Add<Pickaxe>(new GameObject("Pickaxe"), "pickaxeTier", Pickaxe.PickaxeTier.Copper, "maxHealth", 9);
+        pickaxe.SetupFromSave(4);
+        return Add<Player>(go, "items", new Dictionary<ItemType, Item> { [ItemType.Weapon] = sword }, "pickaxe", pickaxe, "resourceWood", 5, "resourceStone", 3, "resourceKey", 1, "health", 7);
+    }
+
+    string[] SessionKeys()
+    {
+        PlayerPrefs.Save();
+        return File.ReadAllLines(Path.Combine(DataFolder, "PlayerPrefs.txt")).Where(line => line.Contains("session_")).ToArray();
+    }
+
+    /// <summary>The main menu's WorldManager with a normal and a hard package of two areas, the help menu and the unique tile rules.</summary>
+    WorldManager World()
+    {
+        var areas = Areas("Forest", "Hills");
+        var first = areas[0];
+        (first.LoopLength, first.LevelSize, first.IncreaseSizeIncrease, first.EnemyHealthModifier, first.IncreaseEnemyHealthModifier) = (Level.Level1, Level.Level0, Level.Level1, Level.Level0, Level.Level2);
+        (first.DiscoverySpawnPoints, first.IncreaseDiscoverySpawnPoints, first.UniqueTiles, areas[1].UniqueTiles) = (Level.Level0, Level.Level0, Level.Level1, Level.Level2);
+        var rules = Add<UniqueTileRules>(Prefab("Rules"), "characterUnlocked_CharacterCage", CharacterPrefab("cage"), "characterUnlocked_CharacterBjorn", CharacterPrefab("bjorn"));
+        Ui<EventSystem>("EventSystem");
+        var menus = new GameObject("MenuManager");
+        menus.AddComponent<MainMenuActions>();
+        new GameObject("GameSaveManager").AddComponent<GameSaveManager>();
+        var trinkets = Add<TrinketList>(Prefab("Trinkets"), "trinketPrefabs", new List<TrinketMeta> { TrinketPrefab("lamp"), TrinketPrefab("bell") });
+        return Add<WorldManager>(new GameObject("World"), "prefabGamePackageContainerFull", PackagePrefab("Full", areas), "prefabGamePackageContainerHard", PackagePrefab("Hard", areas),
+            "MenuManager", menus.AddComponent<MenuManager>(), "prefabTrinketList", trinkets.gameObject, "HelpMenu", MakeMenu("Help", false), "prefabUniqueTileRules", rules.gameObject);
+    }
+
+    /// <summary>Level tables with rows for the first area's blueprint; the blueprint's unset levels are Level.Test.</summary>
+    static LevelPackageTable Table()
+    {
+        TableMinMax Size(Level level, int size) => new TableMinMax { Level = level, Size = new LevelGenerator.MinMax { Min = size, Max = size } };
+        TableLoopTiles Tiles(params TileT[] tiles) => new TableLoopTiles { Tiles = tiles };
+        var fields = new List<object> {
+            "TableLoopLength", new[] { new TableLoopLength { Level = Level.Level1, Length = 5 } }, "TableLevelSize", new[] { Size(Level.Level0, 8), Size(Level.Level2, 12) },
+            "TableThings", new[] { new TableThings { Things = new Thing.ThingType[0] } }, "TableResourceTileDistribution", new[] { new TableResourceTileDistribution() },
+            "TableTilesResource", new[] { Tiles(TileT.Tree) }, "TableTilesLoot", new[] { Tiles(TileT.Chest) }, "TableTilesShops", new[] { Tiles() }, "TableTilesDangerous", new[] { Tiles() },
+            "TablePlaces", new[] { new TableLoopPlaces { Places = new LevelGenerator.NamePlace[0] } }, "TableLoot", new[] { new TableLoot { Loot = new Enums.Loot[0] } },
+            "TableEnemyHealthModifier", new[] { new TableFloat { Level = Level.Level0, Value = 1.5f } }, "TableEnemies", new[] { new TableEnemies { Types = new[] { EnemyT.Boar } } },
+            "TableDiscoverySpawnPoints", new[] { new TableFloat { Level = Level.Level0, Value = 0.3f } }, "TableItems", new[] { new TableItems { TableItem = new TableItem[0] } },
+            "TableBoss", new[] { new TableBoss { Boss = EnemyT.Boss_1 } }, "TableUniqueTiles", new[] { new TableUniqueTiles { Level = Level.Level1, Tiles = new[] { TileT.CharacterCage, TileT.Character_Bjorn } } } };
+        foreach (string count in new[] { "Berries", "Chest", "Repair", "Spawn", "Traps", "Places" })
+        {
+            fields.AddRange(new object[] { "TableCount" + count, new[] { Size(Level.Test, 2) } });
+        }
+        return Add<LevelPackageTable>(new GameObject("LevelPackageTable"), fields.ToArray());
+    }
+
+    [Fact]
+    public void NewRunBuildsThePackagesFromTheBlueprintAndTablesAndLoadsTheGame()
+    {
+        CharacterMenuManager.SelectedCharacter = Object.Instantiate(CharacterPrefab("hero"));
+        TrinketMenuManager.SelectedTrinket = Object.Instantiate(TrinketPrefab("lamp"));
+        var world = World();
+        Engine.Frame(0.1f);
+        var difficulty = Ui<Button>("Difficulty");
+        var label = Ui<TextMeshProUGUI>("Label", difficulty.gameObject);
+        world.SetNextDifficulty(difficulty);
+        world.SetNextDifficulty(difficulty);
+        Assert.Equal("NORMAL", label.text);
+        world.SetNextDifficulty(difficulty);
+        Assert.Equal("HARD", label.text);
+        var save = GameObject.Find("GameSaveManager").GetComponent<GameSaveManager>();
+        save.SetDebugData(1, 0);
+
+        world.ButtonPressStartSession();
+        Assert.True(((SimpleMenu.Menu)Get(world, "HelpMenu")).IsOpen);
+        var package = GameObject.FindGameObjectWithTag("GamePackageContainer").GetComponent<GamePackageContainer>();
+        GamePackage game = package.GamePackage;
+        Assert.Equal(("Hard(Clone)", "Hard"), (package.name, game.DifficultyPackage.Name));
+        Assert.Equal(("hero", "lamp"), (game.CharacterPackage.ActiveCharacterMeta.UniqueID, game.TrinketPackage.ActiveTrinket.UniqueID));
+        Assert.Equal(new[] { "lamp", "bell" }, game.TrinketPackage.AvailableTrinkets.Select(t => t.UniqueID));
+        Assert.Same(game.SessionPackage.Loops[0].Blueprint, game.Blueprint);
+        Assert.Equal(Level.Level0, game.SessionPackage.Loops[1].Blueprint.UniqueTiles);
+        Assert.Equal("", Scene);
+        world.Click_StartSession();
+        Assert.False(save.IsDebug());
+        Engine.Frame(0.1f);
+        Assert.Equal("Scene", Scene);
+        Assert.True(package != null && game.CharacterPackage.ActiveCharacterMeta != null && game.UniqueTileRules != null);
+
+        // The game scene loads level 2 of the first area from the tables.
+        game.LoadPackage(0, 2, Table());
+        LoopPackage loop = game.LoopPackage;
+        Assert.Equal((1, 5, 12, 1.5f, 0.3f, EnemyT.Boss_1), (loop.AreaNumber, loop.LevelCount, loop.LevelSize.Min, loop.EnemyHealthModifier, loop.DiscoverySpawnPoints, loop.Boss));
+        Assert.Equal(new[] { TileT.Tree, TileT.Chest, TileT.Empty, TileT.Exit, TileT.ExitEntry, TileT.PlayerStart, TileT.CharacterCage, TileT.Character_Bjorn }, loop.AllowedTiles);
+        Assert.Equal(new[] { TileT.CharacterCage, TileT.Empty }, loop.UniqueTiles);
+        Assert.Equal(new[] { EnemyT.Boar, EnemyT.ResourceStone, EnemyT.ResourceTree, EnemyT.Spawn, EnemyT.SpawnGnome, EnemyT.TrapArrow }, loop.AllowedEnemies);
+    }
+
+    [Fact]
+    public void ContinueResumesTheSuppressedRunWithItsCharacterTrinketAndDifficulty()
+    {
+        Resources.Register("Characters/hero", CharacterPrefab("hero").gameObject);
+        Resources.Register("Characters/bob", CharacterPrefab("bob").gameObject);
+        Resources.Register("Trinkets/lamp", TrinketPrefab("lamp").gameObject);
+        var world = World();
+        world.ButtonContinueSuppressedSave();
+        Engine.Frame(0.1f);
+        Assert.Equal("", Scene);
+        Assert.Null(GameObject.FindGameObjectWithTag("GamePackageContainer"));
+
+        var setup = InLevel(Package(DifficultyPackage.GetDifficultyHard(), "bob", "lamp", 1), 1, 2);
+        setup.GameSaveManager.SaveProgress(MakePlayer(), isSuppressed: true);
+        world.ButtonContinueSuppressedSave();
+        Engine.Frame(0.1f);
+        Assert.Equal("Scene", Scene);
+        var package = GameObject.FindGameObjectWithTag("GamePackageContainer").GetComponent<GamePackageContainer>();
+        GamePackage game = package.GamePackage;
+        Assert.Equal(("Hard(Clone)", "Hard"), (package.name, game.DifficultyPackage.Name));
+        Assert.Equal(("bob", "lamp"), (game.CharacterPackage.ActiveCharacterMeta.UniqueID, game.TrinketPackage.ActiveTrinket.UniqueID));
+        var saved = new GameObject("GameSaveManager").AddComponent<GameSaveManager>().LoadProgress();
+        Assert.Equal((true, 1, 2), (saved.IsSuppressed, saved.LastAreaIndex, saved.LastLevelIndex));
+        Resources.Unregister("Characters/hero");
+        Resources.Unregister("Characters/bob");
+        Resources.Unregister("Trinkets/lamp");
+    }
+
+    [Fact]
+    public void SaveProgressWritesTheRunReadsItBackAndFlushClearsEveryKey()
+    {
+        var setup = InLevel(Package(DifficultyPackage.GetDifficultyHard(), "hero", "lamp", 1), 1, 2);
+        GameSaveManager save = setup.GameSaveManager;
+        Assert.Null(save.LoadProgress());
+        Player player = MakePlayer();
+        setup.DisplayManager.ShowHealthType(ItemType.Weapon);
+        save.SaveProgress(player, isSuppressed: false);
+        var s = save.LoadProgress();
+        Assert.Equal((5, 3, 1, 0, 7), (s.Wood, s.Stone, s.Key, s.Iron, s.Health));
+        Assert.Equal((6, 1, "sword", 0, ""), (s.HealthWeapon, s.RepairedWeapon, s.ItemUidWeapon, s.HealthBody, s.ItemUidBody));
+        Assert.Equal((4, (int)Pickaxe.PickaxeTier.Copper), (s.PickaxeHealth, s.PickaxeTier));
+        Assert.Equal((1, 1, 0), (s.ShowHealth, s.ShowWeapon, s.ShowShield));
+        Assert.Equal((2, 1, 3), (s.LastLevelIndex, s.LastAreaIndex, s.LastAreaMaxLevelIndex));
+        Assert.False(s.IsSuppressed || save.IsSuppressed());
+        Assert.Null(save.LoadSuppressedData());
+        var display = new GameObject("Display").AddComponent<DisplayManager>();
+        display.Setup(setup, s);
+        Assert.True(display.ShowHealthWeapon && !display.ShowHealthShield);
+
+        // Save and quit keeps the run suppressed, with its character, trinket and difficulty.
+        save.SaveProgress(player, isSuppressed: true);
+        var resume = save.LoadSuppressedData();
+        Assert.Equal(("hero", "lamp", 3, 2, 1), (resume.SuppressedCharacterUid, resume.SuppressedTrinkedUid, resume.Difficulty, resume.LastLevelIndex, resume.LastAreaIndex));
+        save.SetDebugData(2, 0);
+        Assert.Equal((2, 0), (save.LoadDebugData().LastAreaIndex, save.LoadDebugData().LastLevelIndex));
+        Assert.NotEmpty(SessionKeys());
+        save.FlushProgress();
+        Assert.Empty(SessionKeys());
+        Assert.Null(save.LoadProgress());
+        Assert.False(save.IsSuppressed() || save.IsDebug());
+    }
+
+    [Fact]
+    public void QuittingKeepsOnlyASuppressedRunAndDifficultiesAreSavedByName()
+    {
+        DifficultyPackage normal = DifficultyPackage.GetDifficultyNormal(), hard = DifficultyPackage.GetDifficultyHard();
+        Assert.True(hard.DiscoveryThreshold_Berries > normal.DiscoveryThreshold_Berries && hard.DiscoveryThreshold_Mushroom < normal.DiscoveryThreshold_Mushroom
+            && hard.DiscoveryThreshold_EnemySpawn < normal.DiscoveryThreshold_EnemySpawn && hard.ResourceEnemySpawnMultiplier > normal.ResourceEnemySpawnMultiplier);
+        Player player = MakePlayer();
+        var saved = new[] { normal, hard, DifficultyPackage.GetDifficultyDemo(), new DifficultyPackage { Name = "Custom" } }.Select(d =>
+        {
+            GameSaveManager save = InLevel(Package(d, "hero", null, 0), 0, 1).GameSaveManager;
+            save.SaveProgress(player, isSuppressed: true);
+            return save.LoadSuppressedData().Difficulty;
+        });
+        Assert.Equal(new[] { 2, 3, 1, 0 }, saved);
+
+        GameSaveManager quit = InLevel(Package(normal, "hero", null, 0), 0, 1).GameSaveManager;
+        Assert.Equal("", quit.LoadSuppressedData().SuppressedTrinkedUid);
+        quit.gameObject.SendMessage("OnApplicationQuit");
+        Assert.True(quit.IsSuppressed());
+        quit.SaveProgress(player, isSuppressed: false);
+        quit.gameObject.SendMessage("OnApplicationQuit");
+        Assert.Null(quit.LoadProgress());
+    }
+
+    [Fact]
+    public void AnalyticsReportsMenuSessionAndLevelEventsWithTheirValues()
+    {
+        new GameObject("MainMenu").AddComponent<MainMenuAnalytics>();
+        var actions = new GameObject("MenuManager").AddComponent<MainMenuActions>();
+        Engine.Frame(0.1f);
+        actions.StartSessionAnalytics();
+        actions.GotoSteam();
+        var setup = InLevel(Package(DifficultyPackage.GetDifficultyNormal(), "hero", null, 1), 1, 2);
+        AnalyticsManager.LevelStart(setup);
+        setup.GameSaveManager.SaveProgress(MakePlayer(), isSuppressed: false);
+        CustomEventsData data = setup.CustomEventsData;
+        (data.Combat_BodyAttackCount, data.Combat_WeaponAttackCount, data.Combat_SkillAttackCount, data.Craft_CraftedOnce) = (2, 1, 3, true);
+        GameManager.TriggeredSave = true;
+        var gameManager = Add<GameManager>(new GameObject("GameManager(Clone)"), "gameSetupManager", setup, "gameSaveManager", setup.GameSaveManager);
+        gameManager.enabled = false;
+
+        // Leaving the level through the exit menu reports it as failed and clears the save.
+        new GameObject("CanvasExit").AddComponent<CanvasMenuActions>().GotoMenu();
+        Engine.Frame(0.1f);
+        Assert.Equal(new[] { "MainMenu:Started", "Controller:Keyboard", "Click:SteamLink", "Progression:Start, Area 1, Level 2", "Combat:UsedMixedAttacks, 1", "Combat:BodyAttacks, 2",
+            "Combat:WeaponAttacks, 1", "Combat:ShieldAttacks, 0", "Combat:SkillAttacks, 3", "Behaviour:Combat:VariedAttacks:Area 2 Level 2, 1",
+            "Behaviour:Craft:Crafted:Area 2 Level 2, 1", "Progression:Fail, Area 1, Level 2", "Save:Failed, 1" },
+            GameAnalytics.Calls.Select(c => c.ToString().Replace("NewDesignEvent(", "").Replace("NewProgressionEvent(", "Progression:").TrimEnd(')')));
+        Assert.Equal("Menu", Scene);
+        Assert.Null(setup.GameSaveManager.LoadProgress());
+        GameManager.TriggeredSave = false;
+
+        Toolbox.UnityAnalytics.SendEvent("Menu", new Dictionary<string, object> { ["area"] = 2 });
+        Toolbox.UnityAnalytics.SendEvent("Quit");
+        Assert.Equal(new[] { "CustomEvent(Menu, {area=2})", "CustomEvent(Quit)" }, UnityEngine.Analytics.Analytics.Calls.Select(c => c.ToString()));
+    }
+
+    [Theory]
+    [InlineData(2, 0, 0, 0, "0")]
+    [InlineData(1, 1, 0, 0, "1")]
+    [InlineData(0, 0, 1, 0, "1")]
+    [InlineData(0, 0, 0, 3, null)]
+    public void MixedAttacksAreReportedOnlyForLevelsWithPlainAttacks(int body, int weapon, int shield, int skill, string mixed)
+    {
+        CustomEventsData data = InLevel(Package(DifficultyPackage.GetDifficultyNormal(), "hero", null, 0), 0, 0).CustomEventsData;
+        (data.Combat_BodyAttackCount, data.Combat_WeaponAttackCount, data.Combat_ShieldAttackCount, data.Combat_SkillAttackCount) = (body, weapon, shield, skill);
+        data.SendEvents();
+        var sent = GameAnalytics.Calls.Select(c => c.ToString()).ToList();
+        Assert.Equal(mixed, sent.Where(c => c.StartsWith("NewDesignEvent(Combat:UsedMixedAttacks, ")).Select(c => c.Substring(c.Length - 2, 1)).SingleOrDefault());
+        Assert.Equal(mixed == null ? null : "NewDesignEvent(Behaviour:Combat:VariedAttacks:Area 1 Level 0, " + mixed + ")", sent.SingleOrDefault(c => c.Contains("VariedAttacks")));
+        Assert.Contains("NewDesignEvent(Combat:SkillAttacks, " + skill + ")", sent);
+    }
+
+    [Fact]
+    public void SteamAchievementsUnlockOnceUnderOneLastingController()
+    {
+        var steamManager = Prefab("SteamManager");
+        steamManager.AddComponent<SteamManager>();
+        var steam = Add<SteamController>(new GameObject("SteamController"), "prefabSteamManager", steamManager);
+        var second = Add<SteamController>(new GameObject("SteamController"), "prefabSteamManager", steamManager);
+        Assert.True(SteamController.UseSteam && !steam.IsSteamInitialized);
+        Engine.Frame(0.1f);
+        Assert.True(steam.IsSteamInitialized);
+        Assert.True(second == null);
+        Assert.Same(steam, SteamController.Instance);
+
+        steam.UnlockSteamAchievement("BOSS_1");
+        steam.UnlockSteamAchievement("CAGE");
+        steam.DEBUG_LockSteamAchievement("BOSS_1");
+        steam.UnlockSteamAchievement("CAGE");
+        Assert.Equal(new[] { "BOSS_1", "CAGE" }, Steamworks.SteamUserStats.StoredAchievements.OrderBy(a => a));
+        steam.UnlockSteamAchievement("BOSS_1");
+        Steamworks.SteamUserStats.GetAchievement("BOSS_1", out bool unlocked);
+        Assert.True(unlocked);
+        SceneManager.LoadScene("Menu");
+        Engine.Frame(0.1f);
+        Assert.True(steam != null);
+        SteamController.UseSteam = false;
+    }
+}
