@@ -19,6 +19,7 @@ public class BossTests : GameTest
         {
             holder = new GameObject("Prefabs");
             holder.SetActive(false);
+            UnityEngine.Object.DontDestroyOnLoad(holder);
         }
         return Child(holder, name, types);
     }
@@ -98,13 +99,13 @@ public class BossTests : GameTest
             Set(Gsm, "levelIndex", levelIndex);
             Set(Gsm, "customEventsData", new CustomEventsData(Gsm));
             Add<MusicManager>("musicManager");
-            Add<DisplayManager>("displayManager").Setup(Gsm, null);
             Player = Add<Player>("player");
             Player.enabled = false;
             Set(Player, "input", Rewired.ReInput.players.GetPlayer("Player"));
             Set(Add<CombatManager>("combatManager"), "player", Player);
             Canvas = Add<CanvasManager>("canvasManager");
             Set(Canvas, "gameSetupManager", Gsm);
+            Add<DisplayManager>("displayManager").Setup(Gsm, null);
             Add<GameSaveManager>("gameSaveManager").Setup(Gsm);
             Game = Add<GameManager>("gameManager");
             Game.Setup(Gsm);

@@ -9,25 +9,23 @@ using Xunit;
 public class CombatTests : GameTest
 {
     /// <summary>
-    /// One level made in code the way GameSetupManager.Awake makes it: its managers, the canvas
-    /// objects CanvasManager and CombatManager find by name, the audio singleton, and a level of
-    /// ground tiles read from a map ('P' start, '.' empty, 'A' arrow trap, 'B' bear trap) with the
-    /// player on the start. Prefabs sit under an inactive holder, as assets never wake.
+    /// One level made in code as GameSetupManager.Awake makes it: its managers, the canvas objects
+    /// CanvasManager and CombatManager find by name, the audio singleton, and ground tiles from a map
+    /// ('P' start, '.' empty, 'A' arrow trap, 'B' bear trap, 'S' spawn, ' ' none). Prefabs sit under
+    /// an inactive holder, as assets never wake.
     /// </summary>
     internal sealed class World
     {
-        public readonly Transform Prefabs;
-        public readonly GameSetupManager Gsm;
+        public readonly Transform Prefabs = Inactive("Prefabs").transform;
+        public readonly GameSetupManager Gsm = Inactive("GameSetupManager").AddComponent<GameSetupManager>();
         public readonly GamePackage Package = new GamePackage();
         public readonly List<GameObject> StartItems = new List<GameObject>();
-        public readonly List<EnemyManager.EnemyContainer> EnemyTypes = new List<EnemyManager.EnemyContainer>();
+        readonly List<EnemyManager.EnemyContainer> enemyTypes = new List<EnemyManager.EnemyContainer>();
         public Player Player;
         public CombatManager Combat;
         public EnemyManager Enemies;
         public CanvasManager Canvas;
         public LevelManager Level;
-        public LevelFactory Factory;
-        public Transform Root;
         public int PlayerHealth = 10;
         public Rewired.Player Input => Rewired.ReInput.players.GetPlayer("Player");
 
@@ -36,17 +34,16 @@ public class CombatTests : GameTest
             GameManager.GameOver = GameManager.GamePaused = false;
             GameManager.PlayerControlsEnabled = true;
             CombatManager.PlayerCombat = null;
-            Prefabs = new GameObject("Prefabs").transform;
-            Prefabs.gameObject.SetActive(false);
-            GameObject camera = new GameObject("Main Camera", typeof(Camera), typeof(Toolbox.CameraFollow));
-            camera.tag = "MainCamera";
+            GameObject camera = new GameObject("Main Camera", typeof(Camera), typeof(Toolbox.CameraFollow)) { tag = "MainCamera" };
             new GameObject("SpriteLightCamera", typeof(Camera)).transform.SetParent(camera.transform);
-            GameObject game = new GameObject("GameSetupManager");
-            game.SetActive(false);
-            Gsm = game.AddComponent<GameSetupManager>();
-            game.AddComponent<ScreenShake>();
-            MakeAudio();
-            Root = MakeCanvas();
+            Gsm.gameObject.AddComponent<ScreenShake>();
+            GameObject audio = Inactive("Audio", typeof(AudioSource), typeof(AudioSource));
+            AudioContainer sounds = audio.AddComponent<AudioContainer>();
+            sounds.SoundEffects = Enum.GetValues(typeof(SoundType)).Cast<SoundType>().Distinct().Select(t => new AudioContainer.SoundEffect { SoundType = t }).ToArray();
+            sounds.MusicTracks = Enum.GetValues(typeof(MusicType)).Cast<MusicType>().Distinct().Select(t => new AudioContainer.MusicTrack { MusicType = t, Audio = new AudioClip { length = 60 } }).ToArray();
+            S(audio.AddComponent<AudioManager>(), "AudioPlayer", S(audio.AddComponent<AudioPlayer>(), "audioContainer", sounds), "MusicPlayer", S(audio.AddComponent<MusicPlayer>(), "audioContainer", sounds));
+            audio.SetActive(true);
+            MakeCanvas();
             LoopPackage loop = Package.LoopPackage;
             loop.AreaNumber = 1;
             loop.EnemyHealthModifier = 1f;
@@ -59,156 +56,105 @@ public class CombatTests : GameTest
             Package.DifficultyPackage = DifficultyPackage.GetDifficultyNormal();
         }
 
+        static GameObject Inactive(string name, params Type[] types)
+        {
+            GameObject go = new GameObject(name, types);
+            go.SetActive(false);
+            return go;
+        }
+
         static GameObject New(string name, Transform parent, params Type[] types)
         {
-            GameObject go = new GameObject(name);
-            go.AddComponent<RectTransform>();
+            GameObject go = new GameObject(name, typeof(RectTransform));
             go.transform.SetParent(parent);
-            foreach (Type t in types)
-            {
-                go.AddComponent(t);
-            }
+            Array.ForEach(types, t => go.AddComponent(t));
             return go;
+        }
+
+        static T New<T>(string name, Transform parent) where T : Component { return New(name, parent, typeof(T)).GetComponent<T>(); }
+
+        /// <summary>Sets serialized fields as the inspector would, from name and value pairs.</summary>
+        static T S<T>(T target, params object[] pairs)
+        {
+            for (int i = 0; i < pairs.Length; i += 2)
+            {
+                Set(target, (string)pairs[i], pairs[i + 1]);
+            }
+            return target;
         }
 
         public GameObject Prefab(string name, params Type[] types) { return New(name, Prefabs, types); }
 
-        static T Text<T>(string name, Transform parent) where T : Component { return New(name, parent, typeof(T)).GetComponent<T>(); }
-
-        void MakeAudio()
-        {
-            GameObject audio = new GameObject("Audio");
-            audio.SetActive(false);
-            AudioContainer container = audio.AddComponent<AudioContainer>();
-            container.SoundEffects = Enum.GetValues(typeof(SoundType)).Cast<SoundType>().Distinct().Select(s => new AudioContainer.SoundEffect { SoundType = s }).ToArray();
-            audio.AddComponent<AudioSource>();
-            audio.AddComponent<AudioSource>();
-            AudioPlayer player = audio.AddComponent<AudioPlayer>();
-            player.audioContainer = container;
-            AudioManager manager = audio.AddComponent<AudioManager>();
-            Set(manager, "AudioPlayer", player);
-            Set(manager, "MusicPlayer", audio.AddComponent<MusicPlayer>());
-            audio.SetActive(true);
-        }
-
-        Transform MakeCanvas()
+        void MakeCanvas()
         {
             Transform root = New("Canvas", null, typeof(Canvas)).transform;
             ((RectTransform)root).sizeDelta = new Vector2(800, 600);
-            foreach (string name in new[] { "CanvasTileHUD", "CanvasExit", "CanvasEnding", "CanvasError", "HUDBottom", "ResourceAnchorStart", "ResourceAnchorEnd", "ProtectionBody", "ProtectionWeapon", "ProtectionShield", "EnemyInfo", "ContentGameOver", "AnchorGameOverStart", "AnchorGameOverEnd", "ShieldAnchorWeapon", "ShieldAnchorArmor", "ShieldAnchorShield", "MarkerPositionBody", "MarkerPositionWeapon", "MarkerPositionShield", "MarkerPositionSpecial", "AnchorCraftStart", "AnchorCraftEnd", "CraftMarker" })
+            foreach (string name in ("CanvasTileHUD CanvasExit CanvasEnding CanvasError HUDBottom ResourceAnchorStart ResourceAnchorEnd ProtectionBody ProtectionWeapon ProtectionShield EnemyInfo ContentGameOver " +
+                "AnchorGameOverStart AnchorGameOverEnd ShieldAnchorWeapon ShieldAnchorArmor ShieldAnchorShield MarkerPositionBody MarkerPositionWeapon MarkerPositionShield MarkerPositionSpecial AnchorCraftStart AnchorCraftEnd CraftMarker").Split(' '))
             {
                 New(name, root);
             }
-            foreach (string name in new[] { "CanvasHUD", "CanvasGameOver", "CanvasCombat" })
-            {
-                New(name, root, typeof(CanvasGroup));
-            }
+            Array.ForEach("CanvasHUD CanvasGameOver CanvasCombat".Split(' '), name => New(name, root, typeof(CanvasGroup)));
+            Array.ForEach("ProtectionIconBody ProtectionIconWeapon ProtectionIconShield EnemyIconDamage BossIconDamage".Split(' '), name => New(name, root, typeof(Image)));
+            Array.ForEach("EnemyName EnemyHealthValue EnemyDamageValue BossDamageValue CombatMarkerText".Split(' '), name => New(name, root, typeof(TextMeshProUGUI)));
             New("Main", New("CanvasCraft", root, typeof(CanvasGroup)).transform);
-            foreach (string name in new[] { "ProtectionIconBody", "ProtectionIconWeapon", "ProtectionIconShield", "EnemyIconDamage", "BossIconDamage" })
-            {
-                New(name, root, typeof(Image));
-            }
-            foreach (string name in new[] { "EnemyName", "EnemyHealthValue", "EnemyDamageValue", "BossDamageValue", "CombatMarkerText" })
-            {
-                New(name, root, typeof(TextMeshProUGUI));
-            }
-            GameObject marker = New("CombatMarker", root, typeof(CanvasGroup));
-            New("Icon", marker.transform);
-            New("Background", marker.transform);
+            Transform marker = New("CombatMarker", root, typeof(CanvasGroup)).transform;
+            New("Icon", marker);
+            New("Background", marker);
             CanvasBoss boss = New("CanvasBoss", root, typeof(CanvasGroup), typeof(CanvasBoss)).GetComponent<CanvasBoss>();
-            Set(boss, "panelHealth", New("PanelHealth", boss.transform).transform);
+            S(boss, "panelHealth", New("PanelHealth", boss.transform).transform);
             foreach (string name in new[] { "Controls", "Combat", "Craft" })
             {
-                CanvasIntroduction intro = New("CanvasIntroduction" + name, root, typeof(CanvasGroup), typeof(CanvasIntroduction)).GetComponent<CanvasIntroduction>();
-                foreach (string field in new[] { "panelRect", "inPosition", "outPosition" })
-                {
-                    Set(intro, field, New(field, intro.transform).transform);
-                }
+                Transform intro = New("CanvasIntroduction" + name, root, typeof(CanvasGroup), typeof(CanvasIntroduction)).transform;
+                S(intro.GetComponent<CanvasIntroduction>(), "panelRect", New<RectTransform>("Panel", intro), "inPosition", New<RectTransform>("In", intro), "outPosition", New<RectTransform>("Out", intro));
             }
-            foreach (string name in new[] { "Wood", "Stone", "Copper", "Iron", "Leather", "Tin", "Coal", "Steel", "Bronze", "Key" })
+            foreach (string name in "Wood Stone Copper Iron Leather Tin Coal Steel Bronze Key".Split(' '))
             {
-                ResourceHUD hud = New("Resource" + name, root, typeof(CanvasGroup), typeof(ResourceHUD)).GetComponent<ResourceHUD>();
-                Set(hud, "valuePro", Text<TextMeshProUGUI>("Value", hud.transform));
-                Set(hud, "icon", Text<Image>("Icon", hud.transform));
+                Transform hud = New("Resource" + name, root, typeof(CanvasGroup), typeof(ResourceHUD)).transform;
+                S(hud.GetComponent<ResourceHUD>(), "valuePro", New<TextMeshProUGUI>("Value", hud), "icon", New<Image>("Icon", hud));
             }
-            foreach (string name in new[] { "Body", "Weapon", "Shield", "Special" })
-            {
-                Bar("Health_Equipped_" + name, root, typeof(HealthBarPlayer));
-            }
-            Text<TextMeshProUGUI>("HealthValue", Bar("Health_Equipped_Health", root, typeof(HealthBar)).transform);
+            Array.ForEach("Body Weapon Shield Special".Split(' '), name => Bar("Health_Equipped_" + name, root, typeof(HealthBarPlayer)));
+            New<TextMeshProUGUI>("Name", GameObject.Find("Health_Equipped_Special").transform);
+            New<TextMeshProUGUI>("HealthValue", Bar("Health_Equipped_Health", root, typeof(HealthBar)).transform);
             Bar("HealthbarEnemy", root, typeof(HealthBar));
-            PickaxeUI pickaxe = New("Pickaxe Group", root, typeof(PickaxeUI)).GetComponent<PickaxeUI>();
-            Set(pickaxe, "icon", Text<Image>("Icon", pickaxe.transform));
-            Set(pickaxe, "healthFill", Text<Image>("Fill", pickaxe.transform));
-            Text<TextMeshProUGUI>("Name", GameObject.Find("Health_Equipped_Special").transform);
-            CanvasWorldspace world = New("CanvasWorldspace", null, typeof(CanvasWorldspace)).GetComponent<CanvasWorldspace>();
-            GameObject equipBar = Bar("EquipPopupBar", New("Group", world.transform, typeof(CanvasGroup)).transform, typeof(HealthBar)).gameObject;
+            Transform pickaxe = New("Pickaxe Group", root, typeof(PickaxeUI)).transform;
+            S(pickaxe.GetComponent<PickaxeUI>(), "icon", New<Image>("Icon", pickaxe), "healthFill", New<Image>("Fill", pickaxe));
+            CanvasWorldspace world = New<CanvasWorldspace>("CanvasWorldspace", null);
+            HealthBar equipBar = Bar("EquipPopupBar", New("Group", world.transform, typeof(CanvasGroup)).transform, typeof(HealthBar));
             equipBar.transform.localScale = new Vector3(0.5f, 0.5f, 1);
-            Set(world, "equipPopupWorldspace", equipBar);
-            Set(world, "equipPopupWorldspaceAnchor", New("Anchor", world.transform));
-            return root;
+            S(world, "equipPopupWorldspace", equipBar.gameObject, "equipPopupWorldspaceAnchor", New("Anchor", world.transform));
         }
 
         /// <summary>A bar with ten segments, its icon (with the "Disabled" child), damage, block and info panel.</summary>
         public static HealthBar Bar(string name, Transform parent, Type type)
         {
-            HealthBar bar = (HealthBar)New(name, parent, type).GetComponent(type);
-            Transform t = bar.transform;
-            Set(bar, "segments", Enumerable.Range(0, 10).Select(i => Text<Image>("Segment" + i, t)).ToArray());
-            Set(bar, "bar", New("Bar", t));
-            Set(bar, "border", Text<Image>("Border", t));
-            GameObject background = New("BackgroundMain", t);
+            Transform t = New(name, parent, type).transform;
+            GameObject background = New("BackgroundMain", t), icon = New("Icon", t, typeof(Image));
             New("BackgroundImage", background.transform, typeof(Image));
-            Set(bar, "backgroundMain", background);
-            Set(bar, "subSection", New("SubSection", t, typeof(Image)));
-            GameObject icon = New("Icon", t, typeof(Image));
             New("Disabled", icon.transform, typeof(Image));
-            Set(bar, "icon", icon);
-            Set(bar, "damageObject", New("Damage", t));
-            Set(bar, "blockObject", New("Block", t));
-            Set(bar, "damageText", Text<TextMeshProUGUI>("DamageText", t));
-            Set(bar, "blockText", Text<TextMeshProUGUI>("BlockText", t));
-            Set(bar, "damageModifierText", Text<TextMeshProUGUI>("ModifierText", t));
-            if (bar is HealthBarPlayer)
+            S(t.GetComponent(type), "segments", Enumerable.Range(0, 10).Select(i => New<Image>("Segment" + i, t)).ToArray(), "bar", New("Bar", t), "border", New<Image>("Border", t),
+                "backgroundMain", background, "subSection", New("SubSection", t, typeof(Image)), "icon", icon, "damageObject", New("Damage", t), "blockObject", New("Block", t),
+                "damageText", New<TextMeshProUGUI>("DamageText", t), "blockText", New<TextMeshProUGUI>("BlockText", t), "damageModifierText", New<TextMeshProUGUI>("ModifierText", t));
+            if (type == typeof(HealthBarPlayer))
             {
-                Set(bar, "infoPanel", New("InfoPanel", t));
-                Set(bar, "infoName", Text<TextMeshProUGUI>("InfoName", t));
-                Set(bar, "infoHealth", Text<TextMeshProUGUI>("InfoHealth", t));
+                S(t.GetComponent(type), "infoPanel", New("InfoPanel", t), "infoName", New<TextMeshProUGUI>("InfoName", t), "infoHealth", New<TextMeshProUGUI>("InfoHealth", t));
             }
-            return bar;
+            return t.GetComponent<HealthBar>();
         }
 
         public GameObject ItemPrefab(ItemType type, int health, int damage, int step = 0, int block = 0, string id = null)
         {
-            Item item = Prefab(type + "Item", typeof(Item)).GetComponent<Item>();
-            Set(item, "type", type);
-            Set(item, "itemName", type + " item");
-            Set(item, "uniqueID", id ?? type.ToString());
-            Set(item, "maxHealth", health);
-            Set(item, "maxDamage", damage);
-            Set(item, "reductionStep", step);
-            Set(item, "block", block);
-            return item.gameObject;
+            return S(Prefab(type + "Item", typeof(Item)).GetComponent<Item>(), "type", type, "itemName", type + " item", "uniqueID", id ?? type.ToString(),
+                "maxHealth", health, "maxDamage", damage, "reductionStep", step, "block", block).gameObject;
         }
 
-        /// <summary>An enemy prefab of the given variant registered with the enemy manager under its type.</summary>
-        public GameObject EnemyPrefab<T>(EnemyManager.EnemyType type, int health, int damage, int ticksToMove = 1, params LootManager.LootReward[] loot) where T : Enemy
-        {
-            return EnemyPrefab(typeof(T), type, health, damage, ticksToMove, loot);
-        }
-
+        /// <summary>An enemy prefab of the given variant, allowed in the loop and known to the enemy manager under its type.</summary>
         public GameObject EnemyPrefab(Type variant, EnemyManager.EnemyType type, int health, int damage, int ticksToMove = 1, params LootManager.LootReward[] loot)
         {
             GameObject go = Prefab(type.ToString(), typeof(SpriteRenderer), variant);
-            Enemy enemy = (Enemy)go.GetComponent(variant);
-            Set(enemy, "sprite", go.GetComponent<SpriteRenderer>());
-            Set(enemy, "enemyName", type.ToString());
-            Set(enemy, "maxHealth", health);
-            Set(enemy, "minDamage", damage);
-            Set(enemy, "maxDamage", damage);
-            Set(enemy, "ticksToMove", ticksToMove);
-            Set(enemy, "availableLoot", loot);
-            EnemyTypes.Add(new EnemyManager.EnemyContainer { Prefab = go, Type = type });
+            S(go.GetComponent(variant), "sprite", go.GetComponent<SpriteRenderer>(), "enemyName", type.ToString(), "maxHealth", health, "minDamage", damage, "maxDamage", damage,
+                "ticksToMove", ticksToMove, "availableLoot", loot);
+            enemyTypes.Add(new EnemyManager.EnemyContainer { Prefab = go, Type = type });
             Package.LoopPackage.AllowedEnemies.Add(type);
             return go;
         }
@@ -217,139 +163,107 @@ public class CombatTests : GameTest
         GameObject PopupPrefab(Type front, params string[] children)
         {
             Popup popup = Prefab(front.Name, typeof(Popup)).GetComponent<Popup>();
-            GameObject frontObject = New("Front", popup.transform, front);
-            foreach (string child in children)
-            {
-                New(child, frontObject.transform, child.StartsWith("Image") ? typeof(SpriteRenderer) : child.StartsWith("Text") ? typeof(TextMeshPro) : typeof(RectTransform));
-            }
-            GameObject frame = New("Frame", popup.transform, typeof(PopupFrame));
+            GameObject frontObject = New("Front", popup.transform, front), frame = New("Frame", popup.transform, typeof(PopupFrame));
+            Array.ForEach(children, child => New(child, frontObject.transform, child.StartsWith("Image") ? typeof(SpriteRenderer) : child.StartsWith("Text") ? typeof(TextMeshPro) : typeof(RectTransform)));
             New("Background", frame.transform, typeof(SpriteRenderer));
-            Set(popup, "front", frontObject.GetComponent(front));
-            Set(popup, "frame", frame.GetComponent<PopupFrame>());
-            return popup.gameObject;
+            return S(popup, "front", frontObject.GetComponent(front), "frame", frame.GetComponent<PopupFrame>()).gameObject;
         }
 
-        GameObject TilePrefab(Type type)
+        BlueprintManager.TilePrefabNormal TileOf(BlueprintManager.TileType type, Type component, params object[] fields)
         {
-            GameObject go = Prefab(type.Name, type);
+            GameObject go = Prefab(component.Name, component);
             New("Icon", go.transform, typeof(SpriteRenderer));
-            return go;
+            New("IconChest", go.transform, typeof(SpriteRenderer));
+            S(go.GetComponent(component), fields);
+            return new BlueprintManager.TilePrefabNormal { Type = type, Prefab = go };
         }
 
-        T Manager<T>(string field) where T : Component
+        T Manager<T>(string field, params object[] fields) where T : Component
         {
-            T manager = new GameObject(typeof(T).Name).AddComponent<T>();
+            T manager = S(new GameObject(typeof(T).Name).AddComponent<T>(), fields);
             Set(Gsm, field, manager);
             return manager;
         }
 
-        /// <summary>Sets up the managers in GameSetupManager.Awake's order for the given map, skill and trinket.</summary>
+        /// <summary>Sets up the managers in GameSetupManager.Awake's order for the given map, skill, trinket and save.</summary>
         public World Start(string[] map, Type skill = null, Type trinket = null, GameSaveManager.GameSave save = null)
         {
             GameObject theme = new GameObject("Theme", typeof(ThemeSettings), typeof(LoopPackageBlueprintContainer));
             theme.GetComponent<LoopPackageBlueprintContainer>().LoopPackageBlueprint = new LoopPackageBlueprint { Theme = theme.GetComponent<ThemeSettings>() };
-            Set(Package.SessionPackage, "currentLoop", theme.GetComponent<LoopPackageBlueprintContainer>());
-            GameObject character = new GameObject("Character");
-            character.SetActive(false);
-            CharacterMeta meta = character.AddComponent<CharacterMeta>();
-            Set(meta, "prefabSkill", Prefab("Skill", skill ?? typeof(Skill_Base)).GetComponent<Skill_Base>());
-            Set(meta, "playerSprites", Enum.GetValues(typeof(Player.EnumPose)).Cast<Player.EnumPose>().Select(p => new Player.PoseSprite { Name = p, ShowItemWeapon = true, ShowItemShield = true }).ToArray());
+            S(Package.SessionPackage, "currentLoop", theme.GetComponent<LoopPackageBlueprintContainer>());
+            GameObject character = Inactive("Character");
+            Package.CharacterPackage.SetActiveCharacter(S(character.AddComponent<CharacterMeta>(), "prefabSkill", Prefab("Skill", skill ?? typeof(Skill_Base)).GetComponent<Skill_Base>(),
+                "playerSprites", Enum.GetValues(typeof(Player.EnumPose)).Cast<Player.EnumPose>().Select(p => new Player.PoseSprite { Name = p, ShowItemWeapon = true, ShowItemShield = true }).ToArray()));
             character.SetActive(true);
-            Package.CharacterPackage.SetActiveCharacter(meta);
             if (trinket != null)
             {
                 Package.TrinketPackage.SetActiveTrinket(new GameObject("Trinket", typeof(TrinketMeta), trinket).GetComponent<TrinketMeta>());
             }
-            GamePackageContainer container = new GameObject("GamePackageContainer").AddComponent<GamePackageContainer>();
-            container.GamePackage = Package;
-            Set(Gsm, "gamePackageContainer", container);
+            Set(Gsm, "gamePackageContainer", new GameObject("GamePackageContainer").AddComponent<GamePackageContainer>());
+            Gsm.GamePackage.GamePackage = Package;
             Set(Gsm, "customEventsData", new CustomEventsData(Gsm));
-
             GameObject ground = Prefab("Ground", typeof(Ground));
             New("Sprite", ground.transform, typeof(SpriteRenderer));
-            Set(ground.GetComponent<Ground>(), "prefabBackgroundHider", Prefab("Hider"));
+            S(ground.GetComponent<Ground>(), "prefabBackgroundHider", Prefab("Hider"));
             GameObject arrow = Prefab("Arrow", typeof(SpriteRenderer), typeof(TrapArrow));
-            Set(arrow.GetComponent<TrapArrow>(), "sprite", arrow.GetComponent<SpriteRenderer>());
-            GameObject trapArrow = TilePrefab(typeof(TileTrapArrow));
-            Set(trapArrow.GetComponent<TileTrapArrow>(), "prefabArrow", arrow);
-            GameObject trapBear = TilePrefab(typeof(TileTrapBear));
-            Set(trapBear.GetComponent<TileTrapBear>(), "trapTimer", 0.5f);
-            GameObject spawn = TilePrefab(typeof(TileSpawn));
-            Set(spawn.GetComponent<TileSpawn>(), "tickSpawnTime", 1);
-            Set(spawn.GetComponent<TileSpawn>(), "maxEnemies", 1);
-            GameObject chest = TilePrefab(typeof(TileItem));
-            New("IconChest", chest.transform, typeof(SpriteRenderer));
-            GameObject blueprints = new GameObject("BlueprintManager");
-            blueprints.SetActive(false);
-            BlueprintManager blueprint = blueprints.AddComponent<BlueprintManager>();
-            blueprint.NormalTiles = new[]
+            S(arrow.GetComponent<TrapArrow>(), "sprite", arrow.GetComponent<SpriteRenderer>());
+            GameObject blueprints = Inactive("BlueprintManager");
+            blueprints.AddComponent<BlueprintManager>().NormalTiles = new[]
             {
-                new BlueprintManager.TilePrefabNormal { Type = BlueprintManager.TileType.Empty, Prefab = TilePrefab(typeof(Tile)) },
-                new BlueprintManager.TilePrefabNormal { Type = BlueprintManager.TileType.TrapArrow, Prefab = trapArrow },
-                new BlueprintManager.TilePrefabNormal { Type = BlueprintManager.TileType.TrapBear, Prefab = trapBear },
-                new BlueprintManager.TilePrefabNormal { Type = BlueprintManager.TileType.TreeStump, Prefab = spawn },
-                new BlueprintManager.TilePrefabNormal { Type = BlueprintManager.TileType.Item, Prefab = chest },
+                TileOf(BlueprintManager.TileType.Empty, typeof(Tile)), TileOf(BlueprintManager.TileType.TrapArrow, typeof(TileTrapArrow), "prefabArrow", arrow),
+                TileOf(BlueprintManager.TileType.TrapBear, typeof(TileTrapBear), "trapTimer", 0.5f), TileOf(BlueprintManager.TileType.TreeStump, typeof(TileSpawn), "tickSpawnTime", 1, "maxEnemies", 1),
+                TileOf(BlueprintManager.TileType.Item, typeof(TileItem)),
             };
             blueprints.SetActive(true);
-            Set(Gsm, "blueprintManager", blueprint);
-
-            Player = Instantiate(PlayerPrefab()).GetComponent<Player>();
+            Set(Gsm, "blueprintManager", blueprints.GetComponent<BlueprintManager>());
+            Player = UnityEngine.Object.Instantiate(PlayerPrefab()).GetComponent<Player>();
             Set(Gsm, "player", Player);
-            Factory = Manager<LevelFactory>("levelFactory");
-            Set(Factory, "tileSizePixels", new Vector2(16, 16));
-            Set(Factory, "prefabGround", ground);
-            Combat = Manager<CombatManager>("combatManager");
+            LevelFactory factory = Manager<LevelFactory>("levelFactory", "tileSizePixels", new Vector2(16, 16), "prefabGround", ground);
+            Combat = Manager<CombatManager>("combatManager", "prefabEnemyShieldIcon", Prefab("ShieldIcon", typeof(Image), typeof(EnemyArmorIcon)), "prefabItemNoArmor", ItemPrefab(ItemType.Body, 1, 1, id: "NoArmor"));
             Combat.gameObject.AddComponent<CombatSelectionMarkerHandler>();
-            GameObject shieldIcon = Prefab("ShieldIcon", typeof(Image), typeof(EnemyArmorIcon));
-            Set(Combat, "prefabEnemyShieldIcon", shieldIcon);
-            Set(Combat, "prefabItemNoArmor", ItemPrefab(ItemType.Body, 1, 1, id: "NoArmor"));
-            TickManager ticks = new GameObject("TickManager").AddComponent<TickManager>();
-            Set(ticks, "tickSpeed", 1f);
+            TickManager ticks = S(new GameObject("TickManager").AddComponent<TickManager>(), "tickSpeed", 1f);
             Level = Manager<LevelManager>("levelManager");
-            Enemies = Manager<EnemyManager>("enemyManager");
-            Set(Enemies, "enemyContainer", EnemyTypes.ToArray());
-            Set(Enemies, "buff_mushroom", Prefab("Buff"));
-            Canvas = Manager<CanvasManager>("canvasManager");
-            Set(Canvas, "canvasManagerCraft", new GameObject("CanvasManagerCraft").AddComponent<CanvasManagerCraft>());
-            foreach (string field in new[] { "prefabTextPlayerGather", "prefabTextPlayerCombat" })
+            Enemies = Manager<EnemyManager>("enemyManager", "enemyContainer", enemyTypes.ToArray(), "buff_mushroom", Prefab("Buff"));
+            GameObject trinketText = Prefab("Trinket", typeof(TextPlayerTrinket));
+            New("Text", trinketText.transform, typeof(TextMeshProUGUI));
+            New("Image", trinketText.transform, typeof(Image));
+            Canvas = Manager<CanvasManager>("canvasManager", "canvasManagerCraft", new GameObject("CanvasManagerCraft").AddComponent<CanvasManagerCraft>(), "prefabTextPlayerTrinket", trinketText,
+                "prefabTextPlayerGather", Prefab("Gather", typeof(TextMeshProUGUI), typeof(TextPlayerGather)), "prefabTextPlayerCombat", Prefab("Combat", typeof(TextMeshProUGUI), typeof(TextPlayerGather)),
+                "prefabTextPlayerFeedback", Prefab("Feedback", typeof(TextMeshProUGUI), typeof(TextPlayerFeedback)));
+            foreach (Transform text in Prefabs)
             {
-                Set(Canvas, field, Prefab(field, typeof(TextMeshProUGUI), typeof(TextPlayerGather)));
+                if (text.GetComponent<TextPlayerGather>() || text.GetComponent<TextPlayerFeedback>() || text.GetComponent<TextPlayerTrinket>())
+                {
+                    S(text.GetComponents<MonoBehaviour>().Last(), "lifetime", 1f);
+                }
             }
-            Set(Canvas, "prefabTextPlayerFeedback", Prefab("Feedback", typeof(TextMeshProUGUI), typeof(TextPlayerFeedback)));
-            Set(Canvas, "prefabTextPlayerTrinket", Prefab("Trinket", typeof(TextPlayerTrinket)));
             ItemManager items = Manager<ItemManager>("itemManager");
             TrinketDropList drops = Manager<TrinketDropList>("trinketDropList");
             DisplayManager display = Manager<DisplayManager>("displayManager");
-            PickaxeManager pickaxes = Manager<PickaxeManager>("pickaxeManager");
             TrinketManager trinkets = Manager<TrinketManager>("trinketManager");
             LootManager loot = Manager<LootManager>("lootManager");
-            Manager<BossManager>("bossManager");
-            Manager<GroundManager>("groundManager");
-            DiscoveryManager discovery = Manager<DiscoveryManager>("discoveryManager");
-            Set(discovery, "spawnContainer", new[] { new DiscoveryManager.EnemySpawnContainer { Type = EnemyManager.EnemyType.Boar, Chance = 1 } });
-            Mark mark = Prefab("Mark", typeof(SpriteRenderer), typeof(Mark)).GetComponent<Mark>();
-            Set(mark, "spriteExclamationMark", new Sprite { name = "!" });
-            Set(discovery, "prefabQuestionMark", mark.gameObject);
-            PopupManager popups = Manager<PopupManager>("popupManager");
-            Set(popups, "prefabSimpleMessage", PopupPrefab(typeof(Popup_Text), "Text"));
-            Set(popups, "prefabEquipItem", PopupPrefab(typeof(Popup_Weapon), "TextName", "TextDamage", "TextHealthMax", "TextDamageMax", "TextBlock", "ImageIcon", "ImageBlock", "AnchorHealthBar"));
             GameManager gameManager = Manager<GameManager>("gameManager");
-            Set(Gsm, "levelIndex", 1);
+            Manager<PickaxeManager>("pickaxeManager");
+            Manager<BossManager>("bossManager");
+            Manager<MusicManager>("musicManager");
+            DiscoveryManager discovery = Manager<DiscoveryManager>("discoveryManager", "spawnContainer", new[] { new DiscoveryManager.EnemySpawnContainer { Type = EnemyManager.EnemyType.Boar, Chance = 1 } },
+                "prefabQuestionMark", S(Prefab("Mark", typeof(SpriteRenderer), typeof(Mark)).GetComponent<Mark>(), "spriteExclamationMark", new Sprite { name = "!" }).gameObject);
+            Manager<PopupManager>("popupManager", "prefabSimpleMessage", PopupPrefab(typeof(Popup_Text), "Text"),
+                "prefabEquipItem", PopupPrefab(typeof(Popup_Weapon), "TextName", "TextDamage", "TextHealthMax", "TextDamageMax", "TextBlock", "ImageIcon", "ImageBlock", "AnchorHealthBar"));
 
             drops.Setup(Gsm);
             display.Setup(Gsm, null);
             ticks.Setup();
             Canvas.Setup(Gsm);
             items.Setup(Gsm);
-            pickaxes.Setup(Gsm);
             discovery.Setup(Gsm, null);
             Level.SetupEarly();
-            Factory.Setup(Gsm);
-            Factory.CreateLevel(Model(map));
-            Level.Setup(Gsm, Factory.Level);
+            factory.Setup(Gsm);
+            factory.CreateLevel(Model(map));
+            Level.Setup(Gsm, factory.Level);
             Combat.Setup(Gsm, Player);
             trinkets.Setup(Gsm);
-            Player.Setup(Gsm, Factory.PlayerStartPosition, save);
+            Player.Setup(Gsm, factory.PlayerStartPosition, save);
             Enemies.Setup(Gsm);
             gameManager.Setup(Gsm);
             loot.Setup(Gsm);
@@ -365,16 +279,10 @@ public class CombatTests : GameTest
             {
                 for (int x = 0; x < map[row].Length; x++)
                 {
-                    BlueprintManager.TileType type = map[row][x] switch
+                    BlueprintManager.TileType type = (BlueprintManager.TileType)Enum.Parse(typeof(BlueprintManager.TileType), map[row][x] switch
                     {
-                        'P' => BlueprintManager.TileType.PlayerStart,
-                        '.' => BlueprintManager.TileType.Empty,
-                        'A' => BlueprintManager.TileType.TrapArrow,
-                        'B' => BlueprintManager.TileType.TrapBear,
-                        'S' => BlueprintManager.TileType.TreeStump,
-                        'I' => BlueprintManager.TileType.Item,
-                        _ => BlueprintManager.TileType.Void,
-                    };
+                        'P' => "PlayerStart", '.' => "Empty", 'A' => "TrapArrow", 'B' => "TrapBear", 'S' => "TreeStump", _ => "Void",
+                    });
                     model.Tiles.Add(new TileModel { Type = type, X = x, Y = map.Length - 1 - row });
                 }
             }
@@ -384,30 +292,21 @@ public class CombatTests : GameTest
         GameObject PlayerPrefab()
         {
             GameObject go = Prefab("Player", typeof(SpriteRenderer), typeof(Player));
-            Player player = go.GetComponent<Player>();
-            Set(player, "sprite", go.GetComponent<SpriteRenderer>());
-            Set(player, "maxHealth", PlayerHealth);
-            Set(player, "startItems", StartItems.ToArray());
-            GameObject visuals = New("Visuals", go.transform);
-            Set(player, "visualsObject", visuals);
+            Transform visuals = New("Visuals", go.transform).transform;
             Type visualType = typeof(Player).GetNestedType("PlayerVisuals", System.Reflection.BindingFlags.NonPublic);
             Array array = Array.CreateInstance(visualType, 3);
             foreach (ItemType type in new[] { ItemType.Body, ItemType.Weapon, ItemType.Shield })
             {
-                object entry = Activator.CreateInstance(visualType);
-                visualType.GetField("Type").SetValue(entry, type);
-                visualType.GetField("SpriteRenderer").SetValue(entry, New(type.ToString(), visuals.transform, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>());
-                visualType.GetField("PoseAnchors").SetValue(entry, new List<Player.PoseAnchor>());
-                array.SetValue(entry, (int)type);
+                array.SetValue(S(Activator.CreateInstance(visualType), "Type", type, "SpriteRenderer", New<SpriteRenderer>(type.ToString(), visuals), "PoseAnchors", new List<Player.PoseAnchor>()), (int)type);
             }
-            Set(player, "playerVisualsInspector", array);
+            S(go.GetComponent<Player>(), "sprite", go.GetComponent<SpriteRenderer>(), "maxHealth", PlayerHealth, "startItems", StartItems.ToArray(), "visualsObject", visuals.gameObject, "playerVisualsInspector", array);
             return go;
         }
 
         /// <summary>The ground at a map position.</summary>
         public Ground At(int x, int y) { return Level.GetGroundObject(new Tile.Position(x, y)).GetComponent<Ground>(); }
 
-        /// <summary>Puts the player on another ground the way Player.Move does, without the reveal of GroundManager (job 10).</summary>
+        /// <summary>Puts the player on another ground as Player.Move does, without GroundManager's reveal (job 10).</summary>
         public void Step(int x, int y)
         {
             typeof(Entity).GetMethod("MoveToGroundPosition", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(Player, new object[] { At(x, y).gameObject, true });
@@ -421,10 +320,6 @@ public class CombatTests : GameTest
             Engine.Frame(0.1f);
             Input.ReleaseButton(action);
         }
-
-        static void Set(object target, string field, object value) { GameTest.Set(target, field, value); }
-
-        static GameObject Instantiate(GameObject prefab) { return UnityEngine.Object.Instantiate(prefab); }
     }
 
     /// <summary>Runs frames of 0.1 s for the given time.</summary>
@@ -441,7 +336,7 @@ public class CombatTests : GameTest
     {
         World w = new World();
         w.StartItems.AddRange(items.Select(i => w.ItemPrefab(i.type, i.health, i.damage, block: i.block)));
-        GameObject prefab = w.EnemyPrefab<EnemyStatic>(EnemyManager.EnemyType.Static, enemyHealth, enemyDamage);
+        GameObject prefab = w.EnemyPrefab(typeof(EnemyStatic), EnemyManager.EnemyType.Static, enemyHealth, enemyDamage);
         if (shields > 0)
         {
             Set(prefab.AddComponent<Defence_Basic>(), "shieldCount", shields);
@@ -543,5 +438,43 @@ public class CombatTests : GameTest
         Assert.Equal(inCombat, w.Player.InCombat);
         Assert.Equal(keepsWeapon, w.Player.HasItemWeapon);
         Assert.Equal(wood >= 2 ? 0 : wood, w.Player.ResourceWood);
+    }
+
+    [Fact]
+    public void TrinketsAnswerTheirRulesAndNoTrinketTheNeutralOnes()
+    {
+        GameObject game = new GameObject("GameSetupManager");
+        game.SetActive(false);
+        GameSetupManager gsm = game.AddComponent<GameSetupManager>();
+        GamePackageContainer container = new GameObject("GamePackageContainer").AddComponent<GamePackageContainer>();
+        container.GamePackage.TrinketPackage = new TrinketPackage();
+        Set(gsm, "gamePackageContainer", container);
+        TrinketManager trinkets = new GameObject("TrinketManager").AddComponent<TrinketManager>();
+        trinkets.Setup(gsm);
+        void Use(Type type) => container.GamePackage.TrinketPackage.SetActiveTrinket(new GameObject(type.Name, typeof(TrinketMeta), type).GetComponent<TrinketMeta>());
+        // Out of 1010 rolls, a chance of c percent passes about (c + 1) / 101 of them.
+        int Passes(Func<bool> rule) => Enumerable.Range(0, 1010).Count(_ => rule());
+        Assert.True(trinkets.Trigger_Trap() && trinkets.ResultEnemySpawn_Tree() && trinkets.ResultEnemySpawn_Stone());
+        Assert.False(trinkets.ResultAvoidDamage_Shield() || trinkets.ResultAvoidDamage_Looting() || trinkets.CanPlayer_Lockpick() || trinkets.Chest_LockpickResult());
+        Assert.Equal(0, trinkets.AddWood_Tree() + trinkets.AddHealth_Berries() + trinkets.DamageWeapon_Extra() + trinkets.DamageBody_Extra() + trinkets.DamageShield_Extra());
+        Use(typeof(Trinket_Slippers));
+        Assert.False(trinkets.Trigger_Trap());
+        Use(typeof(Trinket_LeatherGloves));
+        Assert.True(trinkets.ResultAvoidDamage_Looting());
+        Assert.True(trinkets.Trigger_Trap());
+        Use(typeof(Trinket_LockPick));
+        Assert.True(trinkets.CanPlayer_Lockpick());
+        Assert.InRange(Passes(trinkets.Chest_LockpickResult), 260 - 50, 260 + 50);
+        Use(typeof(Trinket_Glue));
+        Assert.InRange(Passes(trinkets.ResultAvoidDamage_Shield), 210 - 50, 210 + 50);
+        Use(typeof(Trinket_WoodcuttersCap));
+        Assert.InRange(Passes(() => trinkets.AddWood_Tree() == 1), 260 - 50, 260 + 50);
+        Use(typeof(Trinket_Basket));
+        Assert.InRange(Passes(() => trinkets.AddHealth_Berries() == 1), 510 - 60, 510 + 60);
+        Use(typeof(Trinket_UnusualStick));
+        Assert.InRange(Passes(trinkets.ResultEnemySpawn_Tree), 510 - 60, 510 + 60);
+        Assert.True(trinkets.ResultEnemySpawn_Stone());
+        Use(typeof(Trinket_StoneFigurine));
+        Assert.InRange(Passes(trinkets.ResultEnemySpawn_Stone), 510 - 60, 510 + 60);
     }
 }

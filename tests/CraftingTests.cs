@@ -110,4 +110,55 @@ public class CraftingTests : GameTest
         Assert.Equal(0, rig.Player.ResourceWood);
         Assert.Equal(1, rig.Player.ResourceStone);
     }
+    [Fact]
+    public void UnlockedRecipesStayShownRepairPaysForWearAndSaveIsMarked()
+    {
+        LevelRig rig = LevelRig.Build(new[] { "P.." }, r =>
+        {
+            Item body = r.ItemPrefabs[ItemType.Body].GetComponent<Item>();
+            LevelRig.Set(body, "costRepairPerDamage", new Cost { Wood = 1 });
+            LevelRig.Set(body, "costRepairPerTime", new Cost { Wood = 2 });
+        });
+        GameObject lamp = CraftingRig.Recipe<CraftingResource>("Lamp", new Cost { Iron = 1 }, r =>
+        {
+            LevelRig.Set(r, "unlockResource", Enums.Resource.Iron); LevelRig.Set(r, "resource", Enums.Resource.Stone); LevelRig.Set(r, "amount", 1);
+        });
+        GameObject mend = CraftingRig.Recipe<CraftingRepair>("Mend", new Cost(), r => LevelRig.Set(r, "itemType", ItemType.Body));
+        GameObject save = CraftingRig.Recipe<CraftingSuppressSave>("Save", new Cost { Stone = 1 });
+        CraftingRig.Setup(rig, new[] { mend, lamp, save });
+        new GameObject("SaveIcon");
+        LevelRig.Child<Image>(GameObject.Find("SaveIcon"), "Image").enabled = false;
+        rig.Player.AddResourceWood(10);
+        rig.Player.AddResourceIron(1);
+        rig.Player.HealthBody = 6;
+        Engine.Frame(0.25f);
+
+        // The first repair pays 1 wood per missing point; later ones also 2 per earlier repair.
+        rig.Tap("Craft");
+        Assert.Equal("4", CraftingRig.CostText("Wood"));
+        CraftingRig.Panel("Mend").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(10, rig.Player.HealthBody);
+        Assert.Equal(6, rig.Player.ResourceWood);
+        rig.Player.HealthBody = 9;
+        Engine.Frame(0.25f);
+        rig.Tap("Craft");
+        Assert.Equal("3", CraftingRig.CostText("Wood"));
+        CraftingRig.Panel("Lamp").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(0, rig.Player.ResourceIron);
+        Assert.Equal(1, rig.Player.ResourceStone);
+
+        // Shown once, the lamp stays on the screen without iron; the Craft key closes it again.
+        Engine.Frame(0.25f);
+        rig.Tap("Craft");
+        Assert.NotNull(CraftingRig.Panel("Lamp"));
+        CraftingRig.Panel("Save").GetComponent<Button>().onClick.Invoke();
+        Assert.True(GameManager.TriggeredSave);
+        Assert.Equal(0, rig.Player.ResourceStone);
+        Assert.Contains(GameAnalyticsSDK.GameAnalytics.Calls, c => (string)c.Args[0] == "Save:Crafted");
+        Engine.Frame(0.25f);
+        rig.Tap("Craft");
+        rig.Tap("Craft");
+        Assert.False(rig.Canvas.CanvasManagerCraft.IsCanvasShownCraft);
+        Assert.False(GameManager.GamePaused);
+    }
 }

@@ -54,7 +54,8 @@ public class EndOfGameTests : GameTest
     [Fact]
     public void FinishedGameMarksTheCharacterCompleted()
     {
-        // The end screen opened on its own (no run) marks nothing.
+        // The end screen opened on its own (no run) shows the cursor and marks nothing.
+        Cursor.visible = false;
         Child(null, "EndScreenManager", typeof(EndScreenManager));
         Assert.True(Cursor.visible);
 
@@ -91,6 +92,7 @@ public class EndOfGameTests : GameTest
         Child(null, "EndScreenManager", typeof(EndScreenManager));
         Assert.True(MetaManager.GetCharacterStatusCompletedNormal("freja"));
         Assert.Contains("FREJA_DONE", Steamworks.SteamUserStats.StoredAchievements);
+        SteamController.UseSteam = false;
     }
 
     [Fact]
@@ -127,7 +129,6 @@ public class EndOfGameTests : GameTest
         Assert.True(health.gameObject.activeSelf);
         Assert.False(run.Gsm.DisplayManager.ShowHealth);
         run.Canvas.HideHealthBarsCombat();
-        Assert.True(Engine.RunUntil(() => !health.gameObject.activeSelf, 20));
-        Assert.False(body.gameObject.activeSelf);
+        Assert.True(Engine.RunUntil(() => !health.gameObject.activeSelf && !body.gameObject.activeSelf, 20));
     }
 }

@@ -16,16 +16,18 @@ public class EnemyTests : GameTest
         w.Package.LoopPackage.EnemyHealthModifier = 1.5f;
         w.Package.LoopPackage.DiscoverySpawnPoints = 1f;
         w.Package.LoopPackage.AllowedLoot.Add(Enums.Loot.Wood);
-        w.EnemyPrefab<EnemySpawn>(EnemyManager.EnemyType.Spawn, 5, 0);
-        w.EnemyPrefab<EnemySpawnUnit>(EnemyManager.EnemyType.SpawnGnome, 4, 1, 1, new Reward { LootType = Enums.Loot.Wood, AmountMin = 2, AmountMax = 2, Chance = 1 });
-        w.EnemyPrefab<EnemyStatic>(EnemyManager.EnemyType.Boar, 4, 1);
+        w.EnemyPrefab(typeof(EnemySpawn), EnemyManager.EnemyType.Spawn, 5, 0);
+        w.EnemyPrefab(typeof(EnemySpawnUnit), EnemyManager.EnemyType.SpawnGnome, 4, 1, 1, new Reward { LootType = Enums.Loot.Wood, AmountMin = 2, AmountMax = 2, Chance = 1 });
+        w.EnemyPrefab(typeof(EnemyStatic), EnemyManager.EnemyType.Boar, 4, 1);
         // The player stands apart: the gap at x 1 holds no ground.
         w.Start(new[] { "P S.." });
         Engine.Frame(0.1f);
         Assert.IsType<EnemySpawn>(w.At(2, 0).Entities.Single());
-        // A peeked ground with its question mark is a spawn point; ten discovery points trigger
-        // both the spawn point and the spawn tile.
-        w.Gsm.GroundManager.PeekedGround.Add(w.At(4, 0));
+        // A ground peeked at by the ground manager, with its question mark, is a spawn point; ten
+        // discovery points trigger both the spawn point and the spawn tile.
+        GroundManager grounds = new GameObject("GroundManager").AddComponent<GroundManager>();
+        Set(w.Gsm.DiscoveryManager, "groundManager", grounds);
+        grounds.PeekedGround.Add(w.At(4, 0));
         UnityEngine.Object.Instantiate(w.Prefabs.Find("Mark").gameObject).GetComponent<Mark>().Setup(w.At(4, 0));
         w.Gsm.DiscoveryManager.AddDiscoveryPoints(10);
         Enemy gnome = EnemyAt(w, 2);
@@ -92,7 +94,7 @@ public class EnemyTests : GameTest
     {
         World w = new World { PlayerHealth = 20 };
         w.StartItems.Add(w.ItemPrefab(ItemType.Weapon, 5, 4));
-        w.EnemyPrefab<EnemyTrapArrow>(EnemyManager.EnemyType.TrapArrow, 3, 0);
+        w.EnemyPrefab(typeof(EnemyTrapArrow), EnemyManager.EnemyType.TrapArrow, 3, 0);
         w.Start(new[] { "A.P" });
         w.At(0, 0).HandleDiscovery(true);
         Engine.Frame(0.1f);

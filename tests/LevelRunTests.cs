@@ -1,31 +1,25 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using GameAnalyticsSDK;
 using LevelGenerator;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.Tilemaps;
 using Xunit;
 using TileType = BlueprintManager.TileType;
 
 /// <summary>Job 9, and the level scene that the tile and surroundings tests build on.</summary>
-public class LevelRunTests : GameTest, IDisposable
+public class LevelRunTests : GameTest
 {
     static Transform prefabs;
-    static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+    static readonly Type[] types = typeof(Tile).Assembly.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes()).ToArray();
 
-    /// <summary>A game or stand-in type by full name, or by short name if that is unique enough.</summary>
-    internal static Type T(string name)
+    /// <summary>A game or stand-in type by full name, else by short name.</summary>
+    static Type T(string name)
     {
-        if (!types.TryGetValue(name, out Type type))
-        {
-            var all = new[] { typeof(GameSetupManager).Assembly, typeof(GameObject).Assembly, typeof(TMPro.TextMeshPro).Assembly, typeof(UnityEngine.UI.Image).Assembly, typeof(Prime31.SpriteLightKit).Assembly }
-                .Distinct().SelectMany(a => a.GetTypes());
-            types[name] = type = all.FirstOrDefault(t => t.FullName == name) ?? all.FirstOrDefault(t => t.Name == name);
-        }
-        return type;
+        return types.FirstOrDefault(t => t.FullName == name) ?? types.FirstOrDefault(t => t.Name == name);
     }
 
     /// <summary>A prefab: kept under an inactive holder, so it never wakes or updates itself.</summary>
@@ -81,8 +75,9 @@ public class LevelRunTests : GameTest, IDisposable
                 bool part = !f.Name.StartsWith("prefab") && (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType.Assembly != typeof(Tile).Assembly);
                 if (part && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && f.GetValue(c) as UnityEngine.Object == null)
                 {
-                    GameObject child = O(f.Name, c.transform);
-                    f.SetValue(c, f.FieldType == typeof(GameObject) ? child : (object)(child.GetComponent(f.FieldType) ?? child.AddComponent(f.FieldType)));
+                    Component own = f.FieldType == typeof(GameObject) ? null : c.GetComponent(f.FieldType);
+                    GameObject child = own != null ? null : O(f.Name, c.transform);
+                    f.SetValue(c, own != null ? own : f.FieldType == typeof(GameObject) ? child : (object)(child.GetComponent(f.FieldType) ?? child.AddComponent(f.FieldType)));
                 }
             }
         }
@@ -117,22 +112,25 @@ public class LevelRunTests : GameTest, IDisposable
     static T C<T>(GameObject go) where T : Component { return go.GetComponent<T>(); }
 
     /// <summary>A tile prefab of a tile class, with its icon (and the exit's lock).</summary>
-    static GameObject TilePrefab(string type)
+    static GameObject NewTilePrefab(string type)
     {
         GameObject go = P(type, type);
         O("Icon", go.transform, "SpriteRenderer");
         O("Lock", go.transform, "SpriteRenderer");
+        O("IconChest", go.transform, "SpriteRenderer");
         return go;
     }
 
     /// <summary>
     /// The game scene as its file and prefabs would hold it: camera, canvas, grid, audio and a
     /// GameSetupManager with every manager prefab. The level is generated from one group of nodes
-    /// (each "x,y"); the tile classes name the prefab of each tile type. Awake builds the level.
+    /// (each "x,y"); each tile type's prefab holds the tile class named after it. The run has
+    /// loops areas of levelCount levels and the given items (the first one drops from item
+    /// tiles). Awake builds the level.
     /// </summary>
-    internal static GameSetupManager BuildScene(string groupNodes, int levelCount = 2, params (TileType, string)[] tiles)
+    internal static GameSetupManager BuildScene(string groupNodes, int levelCount = 2, GameObject[] items = null, int loops = 1, params GameObject[] startItems)
     {
-        prefabs = null;
+        items = items ?? new GameObject[0];
         GameObject camera = O("Main Camera", null, "Camera", "Toolbox.CameraFollow", "Prime31.SpriteLightKitImageEffect");
         camera.tag = "MainCamera";
         O("SpriteLightCamera", camera.transform, "Camera", "Prime31.SpriteLightKit");
@@ -176,11 +174,12 @@ public class LevelRunTests : GameTest, IDisposable
 
         // Prefabs of the tiles, the ground and what the managers instantiate.
         var blueprint = P("BlueprintManager", "BlueprintManager");
-        var tilePrefabs = new List<(TileType, string)> { (TileType.Empty, "TileEmpty"), (TileType.Exit, "TileExit"), (TileType.ExitEntry, "TileExitEntry"), (TileType.HiddenChest, "TileChest"), (TileType.Bridge, "TileBridge") };
-        tilePrefabs.AddRange(tiles);
-        C<BlueprintManager>(blueprint).NormalTiles = tilePrefabs.Select(p => new BlueprintManager.TilePrefabNormal { Type = p.Item1, Prefab = TilePrefab(p.Item2) }).ToArray();
-        Set(C<TileChest>(C<BlueprintManager>(blueprint).NormalTiles[3].Prefab), "isHidden", true);
-        S(C<TileExit>(C<BlueprintManager>(blueprint).NormalTiles[1].Prefab), "spritesHorizontal", new[] { new Sprite() }, "spritesVertical", new[] { new Sprite() });
+        var classes = new Dictionary<TileType, string> { { TileType.HiddenChest, "TileChest" }, { TileType.Repair, "TileThing" }, { TileType.WeaponSmith, "TileRepairStation" }, { TileType.TreeStump, "TileSpawn" } };
+        C<BlueprintManager>(blueprint).NormalTiles = Enum.GetValues(typeof(TileType)).Cast<TileType>().Where(t => classes.ContainsKey(t) || T("Tile" + t) != null)
+            .Select(t => new BlueprintManager.TilePrefabNormal { Type = t, Prefab = NewTilePrefab(classes.TryGetValue(t, out string c) ? c : "Tile" + t) }).ToArray();
+        GameObject TilePrefabOf(TileType type) { return C<BlueprintManager>(blueprint).NormalTiles.First(n => n.Type == type).Prefab; }
+        Set(C<TileChest>(TilePrefabOf(TileType.HiddenChest)), "isHidden", true);
+        S(C<TileExit>(TilePrefabOf(TileType.Exit)), "spritesHorizontal", new[] { new Sprite() }, "spritesVertical", new[] { new Sprite() });
         GameObject ground = P("Ground", "Ground");
         O("Sprite", ground.transform, "SpriteRenderer");
         Set(C<Ground>(ground), "prefabBackgroundHider", P("BackgroundHider"));
@@ -191,40 +190,46 @@ public class LevelRunTests : GameTest, IDisposable
         GameObject icon = P("BackgroundIcon");
         O("Icon", icon.transform, "SpriteRenderer", "Wind");
         O("IconSecondary", icon.transform, "SpriteRenderer");
-        O("BackgroundIconSmall", icon.transform, "DistanceDarkness");
-        icon.AddComponent<BackgroundIcon>();
+        O("BackgroundIconSmall", icon.transform, "SpriteRenderer", "DistanceDarkness");
+        S(icon.AddComponent<BackgroundIcon>(), "prefabBackgroundIconCollider", P("IconCollider", "BoxCollider2D", "BackgroundColoring", "BackgroundIconCollider"));
         Set(C<DistanceDarkness>(icon.transform.Find("BackgroundIconSmall").gameObject), "backgroundIconObject", C<BackgroundIcon>(icon));
+        S(icon.AddComponent<IconPickerBig>(), "child1", icon.transform.Find("Icon").gameObject, "Styles", new[] { new IconPickerBig.Style { Chance = 1, Sprite = new Sprite(), SpriteFaded = new Sprite(), IsBig = true } });
 
         // The run's package: one loop whose blueprint reads level 0 of every table.
-        var theme = P("Theme", "ThemeSettings");
-        C<ThemeSettings>(theme).BackgroundMainObject = icon;
+        var theme = C<ThemeSettings>(P("Theme", "ThemeSettings"));
+        theme.BackgroundMainObject = icon;
+        theme.BackgroundTileLight = ScriptableObject.CreateInstance<RuleTile>();
+        theme.BackgroundTileDark = ScriptableObject.CreateInstance<RuleTile>();
+        theme.BackgroundTileShadow = ScriptableObject.CreateInstance<RuleTile>();
+        theme.Effects.Add(ThemeSettings.ThemeEffects.GodRay);
         var loop = P("Loop", "LoopPackageBlueprintContainer");
-        C<LoopPackageBlueprintContainer>(loop).LoopPackageBlueprint.Theme = C<ThemeSettings>(theme);
+        C<LoopPackageBlueprintContainer>(loop).LoopPackageBlueprint.Theme = theme;
         var package = P("GamePackageContainer", "GamePackageContainer");
         package.tag = "GamePackageContainer";
-        Set(C<GamePackageContainer>(package).GamePackage.SessionPackage, "prefabLoops", new[] { loop });
+        Set(C<GamePackageContainer>(package).GamePackage.SessionPackage, "prefabLoops", Enumerable.Repeat(loop, loops).ToArray());
         var table = P("LevelPackageTable", "LevelPackageTable");
         foreach (FieldInfo f in typeof(LevelPackageTable).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType.IsArray))
         {
             Array row = Array.CreateInstance(f.FieldType.GetElementType(), 1);
-            object entry = Activator.CreateInstance(f.FieldType.GetElementType());
-            foreach (FieldInfo a in entry.GetType().GetFields().Where(a => a.FieldType.IsArray))
+            row.SetValue(Activator.CreateInstance(f.FieldType.GetElementType()), 0);
+            foreach (FieldInfo a in row.GetValue(0).GetType().GetFields().Where(a => a.FieldType.IsArray))
             {
-                a.SetValue(entry, Array.CreateInstance(a.FieldType.GetElementType(), 0));
+                a.SetValue(row.GetValue(0), Array.CreateInstance(a.FieldType.GetElementType(), 0));
             }
-            row.SetValue(entry, 0);
             f.SetValue(C<LevelPackageTable>(table), row);
         }
-        ((TableLoopLength[])Get(C<LevelPackageTable>(table), "TableLoopLength"))[0].Length = levelCount;
-        ((TableMinMax[])Get(C<LevelPackageTable>(table), "TableLevelSize"))[0].Size = new MinMax { Min = 1, Max = 1 };
-        ((TableBoss[])Get(C<LevelPackageTable>(table), "TableBoss"))[0].Boss = EnemyManager.EnemyType.None;
-        foreach (string name in new[] { "TableCountBerries", "TableCountChest", "TableCountRepair", "TableCountSpawn", "TableCountTraps", "TableCountPlaces" })
+        R Row<R>(string name) { return ((R[])Get(C<LevelPackageTable>(table), name))[0]; }
+        Row<TableLoopLength>("TableLoopLength").Length = levelCount;
+        Row<TableMinMax>("TableLevelSize").Size = new MinMax { Min = 1, Max = 1 };
+        Row<TableBoss>("TableBoss").Boss = EnemyManager.EnemyType.None;
+        Row<TableLoot>("TableLoot").Loot = Enum.GetValues(typeof(Enums.Loot)).Cast<Enums.Loot>().ToArray();
+        Row<TableItems>("TableItems").TableItem = items.Select((item, i) => new TableItem { Prefab = item, Chance = i == 0 ? 1 : 0 }).ToArray();
+        foreach (string name in new[] { "Berries", "Chest", "Repair", "Spawn", "Traps", "Places" })
         {
-            ((TableMinMax[])Get(C<LevelPackageTable>(table), name))[0].Size = new MinMax();
+            Row<TableMinMax>("TableCount" + name).Size = new MinMax();
         }
-        var skill = P("Skill", "Skill_Base");
         var character = P("Character", "CharacterMeta");
-        S(C<CharacterMeta>(character), "prefabSkill", C<Skill_Base>(skill), "uniqueID", "hero",
+        S(C<CharacterMeta>(character), "prefabSkill", C<Skill_Base>(P("Skill", "Skill_Base")), "uniqueID", "hero",
             "playerSprites", Enum.GetValues(typeof(Player.EnumPose)).Cast<Player.EnumPose>().Select(p => new Player.PoseSprite { Name = p }).ToArray());
 
         // The level generator: one group, no places, no resources unless a test adds them.
@@ -257,37 +262,41 @@ public class LevelRunTests : GameTest, IDisposable
             "prefabDebugCharacter", character, "prefabTrinketListDebug", P("TrinketList", "TrinketList"));
         GameObject Prefab(string field) { return (GameObject)Get(gsm, field); }
         S(C<LevelFactory>(Prefab("prefabLevelFactory")), "tileSizePixels", new Vector2(16, 16), "prefabGround", ground);
-        S(C<Player>(Prefab("prefabPlayer")), "maxHealth", 10);
-        var visuals = typeof(Player).GetNestedType("PlayerVisuals", BindingFlags.NonPublic);
+        S(C<Player>(Prefab("prefabPlayer")), "maxHealth", 10, "startItems", startItems);
+        Type visuals = typeof(Player).GetNestedType("PlayerVisuals", BindingFlags.NonPublic);
         Array slots = Array.CreateInstance(visuals, 3);
         foreach (ItemType slot in new[] { ItemType.Body, ItemType.Weapon, ItemType.Shield })
         {
-            object v = Activator.CreateInstance(visuals);
-            visuals.GetField("Type").SetValue(v, slot);
-            visuals.GetField("SpriteRenderer").SetValue(v, O(slot.ToString(), Prefab("prefabPlayer").transform, "SpriteRenderer").GetComponent<SpriteRenderer>());
-            visuals.GetField("PoseAnchors").SetValue(v, new List<Player.PoseAnchor>());
-            slots.SetValue(v, slot == ItemType.Body ? 0 : slot == ItemType.Weapon ? 1 : 2);
+            slots.SetValue(S(Activator.CreateInstance(visuals), "Type", slot, "PoseAnchors", new List<Player.PoseAnchor>(),
+                "SpriteRenderer", O(slot.ToString(), Prefab("prefabPlayer").transform, "SpriteRenderer").GetComponent<SpriteRenderer>()), (int)slot);
         }
         Set(C<Player>(Prefab("prefabPlayer")), "playerVisualsInspector", slots);
         Prefab("prefabCombatManager").AddComponent<CombatSelectionMarkerHandler>();
         S(C<CanvasManager>(Prefab("prefabCanvasManager")), "prefabTextPlayerGather", text, "prefabTextPlayerCombat", text, "prefabTextPlayerDamage", text,
             "prefabTextPlayerFeedback", text, "prefabTextPlayerTrinket", text, "canvasManagerCraft", Prefab("prefabCanvasManager").AddComponent<CanvasManagerCraft>());
-        S(C<PopupManager>(Prefab("prefabPopupManager")), "prefabSimpleMessage", popup, "prefabSimpleTrade", popup);
+        foreach (string f in new[] { "SimpleMessage", "SimpleTrade", "SimpleTradeTwoIcons", "SimpleMessageTwoTexts", "SimpleTradeCost", "BuyTrinket", "EquipItem" })
+        {
+            Set(C<PopupManager>(Prefab("prefabPopupManager")), "prefab" + f, popup);
+        }
         S(C<FadeManager>(Prefab("prefabFadeManager")), "prefabFadeCanvas", P("FadeCanvas", "RectTransform", "CanvasGroup"), "fadeTime", 0.5f);
         S(C<TickManager>(Prefab("prefabTickManager")), "tickSpeed", 1f);
         S(C<DiscoveryManager>(Prefab("prefabDiscoveryManager")), "prefabQuestionMark", P("Mark", "SpriteRenderer", "Mark"));
         S(C<MushroomManager>(Prefab("prefabMushroomManager")), "prefabMushroom", P("Mushroom", "Mushroom"));
         S(C<CraftingManager>(Prefab("prefabCraftingManager")), "prefabSaveStateCraft", P("SaveStateCraft", "SaveStateCraft"));
         S(C<BackgroundManager>(Prefab("prefabBackgroundManager")), "frameTilesHorizontal", 3, "frameTilesVertical", 2,
-            "prefabTile", S(P("TileBackground", "TileBackground").GetComponent<TileBackground>(), "prefabBackgroundHiderWater", P("Hider")).gameObject);
+            "prefabTile", S(P("TileBackground", "TileBackground").GetComponent<TileBackground>(), "prefabBackgroundHiderWater", P("Hider")).gameObject,
+            "groundWater", ScriptableObject.CreateInstance<UnityEngine.Tilemaps.Tile>(), "groundWater2", ScriptableObject.CreateInstance<UnityEngine.Tilemaps.Tile>());
+        S(C<LightManager>(Prefab("prefabLightManager")), "prefabSunray", P("Sunray", "SpriteRenderer", "LightSunray"), "prefabParticles", P("Particles"), "countSunray", 3, "sunrayMinDistance", 1f);
+        for (int i = 0; i < items.Length; i++)
+        {
+            Resources.Register("Items/" + i, items[i]);
+        }
         setup.SetActive(true);
+        foreach (string path in items.Select((_, i) => "Items/" + i).Append("Levels/groupSets"))
+        {
+            Resources.Unregister(path);
+        }
         return gsm;
-    }
-
-    void IDisposable.Dispose()
-    {
-        Resources.Unregister("Levels/groupSets");
-        Dispose();
     }
 
     /// <summary>Presses an action of the player's controller for one frame, then lets a frame pass.</summary>
@@ -323,6 +332,30 @@ public class LevelRunTests : GameTest, IDisposable
             Tile.Position next = from[gsm.Player.Position];
             Tap(steps.First(s => gsm.Player.Position == next + s.Item2).Item1);
         }
+    }
+
+    /// <summary>Turns the empty tiles nearest the player into tiles of the given types, as the game's ReplaceTile does.</summary>
+    internal static Tile[] Place(GameSetupManager gsm, params TileType[] types)
+    {
+        var seen = new List<Tile.Position> { gsm.Player.Position };
+        for (int i = 0; i < seen.Count; i++)
+        {
+            foreach (Tile.Position d in new[] { new Tile.Position(1, 0), new Tile.Position(-1, 0), new Tile.Position(0, 1), new Tile.Position(0, -1) })
+            {
+                if (gsm.LevelManager.GetGroundObject(seen[i] + d) != null && !seen.Any(p => p == seen[i] + d))
+                {
+                    seen.Add(seen[i] + d);
+                }
+            }
+        }
+        Tile[] empty = seen.Select(p => gsm.LevelManager.GetGroundObject(p).GetComponent<Ground>().Tile).Where(t => t.TileType == TileType.Empty).ToArray();
+        return types.Select((t, i) => empty[i].ReplaceTile(t, false)).ToArray();
+    }
+
+    /// <summary>The prefab of a tile type's tile, to set its fields as the inspector would.</summary>
+    internal static T TilePrefab<T>(GameSetupManager gsm, TileType type) where T : Tile
+    {
+        return gsm.BlueprintManager.GetPrefabForType(type).GetComponent<T>();
     }
 
     internal static Tile FindTile(GameSetupManager gsm, TileType type)
@@ -371,5 +404,21 @@ public class LevelRunTests : GameTest, IDisposable
         Walk(gsm, FindTile(gsm, TileType.Exit).GroundPosition);
         Tap("Activate");
         Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "EndScreenResult", 20));
+    }
+
+    [Fact]
+    public void DebugDataReplaysItsAreaAndAnAreasLastLevelLeadsToTheNextArea()
+    {
+        new GameObject("GameSaveManager").AddComponent<GameSaveManager>().SetDebugData(1, 0);
+        GameSetupManager gsm = BuildScene(Group, 1, null, 3);
+        Assert.Equal((1, 0, true), (gsm.AreaIndex, gsm.LevelIndex, gsm.IsLastLevelInArea));
+        Assert.False(gsm.GameSaveManager.IsDebug());
+        Engine.RunUntil(() => !GameManager.GameOver, 20);
+        gsm.Player.AddResourceStone(2);
+        Walk(gsm, FindTile(gsm, TileType.Exit).GroundPosition);
+        Tap("Activate");
+        Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "NextArea", 20));
+        GameSaveManager.GameSave save = new GameObject().AddComponent<GameSaveManager>().LoadProgress();
+        Assert.Equal((1, 0, 0, 2, false), (save.LastAreaIndex, save.LastLevelIndex, save.LastAreaMaxLevelIndex, save.Stone, save.IsSuppressed));
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using GameAnalyticsSDK;
 using SimpleMenu;
@@ -155,7 +156,7 @@ public class MenuTests : SceneTest
         var managerObject = new GameObject("MenuManager");
         var manager = Add<MenuManager>(managerObject, "CurrentMenu", main);
         var actions = Add<MainMenuActions>(managerObject, "fadeManager", Fade(0.5f));
-        var opened = new System.Collections.Generic.List<string>();
+        var opened = new List<string>();
         manager.MenuChanged += opened.Add;
         Engine.Frame(0.1f);
         Assert.True(main.IsOpen && main.gameObject.activeSelf && main.GetComponent<CanvasGroup>().interactable);
@@ -201,7 +202,8 @@ public class MenuTests : SceneTest
     public void OptionsStoreVolumeAutoWalkResolutionAndFullScreenAndResetClearsProgress()
     {
         Ui<EventSystem>("EventSystem");
-        Screen.resolutions = new[] { new Resolution { width = 1280, height = 720, refreshRate = 60 }, new Resolution { width = 1920, height = 1080, refreshRate = 60 }, new Resolution { width = 1920, height = 1080, refreshRate = 144 } };
+        Resolution Mode(int width, int height, int hertz) => new Resolution { width = width, height = height, refreshRate = hertz };
+        Screen.resolutions = new[] { Mode(1280, 720, 60), Mode(1920, 1080, 60), Mode(1920, 1080, 144) };
         PlayerPrefs.SetFloat(AudioManager.PREFS_VOLUME_AUDIO, 0.5f);
         var audio = new GameObject("AudioManager");
         audio.AddComponent<AudioSource>();
@@ -209,8 +211,8 @@ public class MenuTests : SceneTest
         var sounds = Add<AudioContainer>(audio, "SoundEffects", new[] { new AudioContainer.SoundEffect { SoundType = SoundType.Test } });
         Add<AudioManager>(audio, "AudioPlayer", Add<AudioPlayer>(audio, "audioContainer", sounds), "MusicPlayer", Add<MusicPlayer>(audio));
 
-        var trinkets = Add<TrinketList>(Prefab("Trinkets"), "trinketPrefabs", new System.Collections.Generic.List<TrinketMeta> { TrinketPrefab("lamp") });
-        var characters = Add<CharacterList>(Prefab("Characters"), "characterPrefabs", new System.Collections.Generic.List<CharacterMeta> { CharacterPrefab("hero") });
+        var trinkets = Add<TrinketList>(Prefab("Trinkets"), "trinketPrefabs", new List<TrinketMeta> { TrinketPrefab("lamp") });
+        var characters = Add<CharacterList>(Prefab("Characters"), "characterPrefabs", new List<CharacterMeta> { CharacterPrefab("hero") });
         MenuCanvasOptions MakeOptions()
         {
             var options = Add<MenuCanvasOptions>(new GameObject("Options"), "buttonResetNo", new GameObject("No"), "textValueAudio", Text(), "textValueMusic", Text(),

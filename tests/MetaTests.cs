@@ -43,15 +43,16 @@ public class MetaTests : SceneTest
         Assert.Equal((int)Status.Unlocked, MetaManager.GetCharacterStatus("ann"));
         Engine.Frame(0.1f);
         var icons = container.CurrentCharacterIcons;
+        void Click(int i) => icons[i].GetComponent<CharacterIconClick>().ButtonClicked();
         Assert.Equal(new[] { Status.Unlocked, Status.Hidden, Status.Discovered }, container.CurrentCharacters.Select(c => c.Status));
         Assert.Same(completed, icons[0].GetComponent<Image>().sprite);
         Assert.False(icons[1].transform.Find("Image").GetComponent<Image>().enabled);
 
-        icons[0].GetComponent<CharacterIconClick>().ButtonClicked();
+        Click(0);
         Assert.Equal("ann", CharacterMenuManager.SelectedCharacter.UniqueID);
-        icons[1].GetComponent<CharacterIconClick>().ButtonClicked();
+        Click(1);
         Assert.Equal("???|Freed from a cage", name.text + "|" + description.text);
-        icons[2].GetComponent<CharacterIconClick>().ButtonClicked();
+        Click(2);
         Assert.Equal("Name cat", name.text);
         Assert.Equal("ann", CharacterMenuManager.SelectedCharacter.UniqueID);
         Assert.True(Marked<CharacterIconClick>(icons[0]));
@@ -59,7 +60,7 @@ public class MetaTests : SceneTest
         menu.ButtonUnlock();
         Assert.Equal((int)Status.Unlocked, MetaManager.GetCharacterStatus("cat"));
         Assert.Equal(Color.white, icons[2].transform.Find("Image").GetComponent<Image>().color);
-        icons[2].GetComponent<CharacterIconClick>().ButtonClicked();
+        Click(2);
         Assert.Equal("cat", CharacterMenuManager.SelectedCharacter.UniqueID);
         Assert.Equal(new[] { false, false, true }, icons.Select(Marked<CharacterIconClick>));
 
@@ -86,20 +87,21 @@ public class MetaTests : SceneTest
             "menuMetaCurrency", Add<MenuMetaCurrency>(new GameObject("Currency"), "text", shown));
         Engine.Frame(0.1f);
         var icons = container.CurrentTrinketIcons;
+        void Click(int i) => icons[i].GetComponent<TrinketIconClick>().ButtonClicked();
         Assert.Equal("50", shown.text);
 
-        icons[1].GetComponent<TrinketIconClick>().ButtonClicked();
+        Click(1);
         Assert.True(unlock.gameObject.activeSelf);
         Assert.False(unlock.interactable);
         Assert.Equal(Color.red, cost.color);
         menu.ButtonUnlock();
         Assert.Equal(50, MetaCurrencyManager.GetSavedCurrency());
         Assert.Equal((int)TrinketStatus.Discovered, MetaManager.GetTrinketStatus("dear"));
-        icons[2].GetComponent<TrinketIconClick>().ButtonClicked();
+        Click(2);
         Assert.Equal("???", name.text);
         Assert.False(unlock.gameObject.activeSelf);
 
-        icons[0].GetComponent<TrinketIconClick>().ButtonClicked();
+        Click(0);
         Assert.True(unlock.interactable);
         menu.ButtonUnlock();
         Assert.Equal(20, MetaCurrencyManager.GetSavedCurrency());

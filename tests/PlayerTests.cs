@@ -69,22 +69,20 @@ internal class LevelRig
 
     internal Ground GroundAt(int x, int y) => Level.GetGroundFromIndex(x, y);
 
-    internal int Discovered() => Factory().LevelGround.Count(g => g.Discovered);
-
-    LevelFactory Factory() => Gsm.LevelFactory;
+    internal int Discovered() => Gsm.LevelFactory.LevelGround.Count(g => g.Discovered);
 
     /// <summary>Presses an action for one frame and releases it again.</summary>
     internal void Tap(string action)
     {
         Input.PressButton(action);
-        Engine.Frame(0.1f);
+        Engine.Frame(0.25f);
         Input.ReleaseButton(action);
-        Engine.Frame(0.1f);
+        Engine.Frame(0.25f);
     }
 
     /// <summary>
-    /// Rows top to bottom: '.' empty, 'P' player start, 'T' tree, 'R' tower, ' ' void. configure
-    /// runs before any Setup, to change packages and prefabs.
+    /// Rows top to bottom: '.' empty, 'P' player start, 'T' tree, ' ' void; a tower prefab is there
+    /// for ReplaceTile. configure runs before any Setup, to change packages and prefabs.
     /// </summary>
     internal static LevelRig Build(string[] rows, Action<LevelRig> configure = null)
     {
@@ -106,7 +104,7 @@ internal class LevelRig
         var theme = Make<ThemeSettings>();
         var loop = Make<LoopPackageBlueprintContainer>();
         loop.LoopPackageBlueprint.Theme = theme;
-        loop.LoopPackageBlueprint.AreaNumber = 7;
+        loop.LoopPackageBlueprint.AreaNumber = 7; // past the areas with a theme, so GameManager.Start plays none
         var container = Make<GamePackageContainer>();
         GamePackage package = rig.Package = container.GamePackage;
         Set(package.SessionPackage, "currentLoop", loop);
@@ -239,7 +237,7 @@ internal class LevelRig
             {
                 char c = rows[rows.Length - 1 - y][x];
                 var type = c == 'P' ? BlueprintManager.TileType.PlayerStart : c == 'T' ? BlueprintManager.TileType.Tree
-                    : c == 'R' ? BlueprintManager.TileType.Tower : c == '.' ? BlueprintManager.TileType.Empty : BlueprintManager.TileType.Void;
+                    : c == '.' ? BlueprintManager.TileType.Empty : BlueprintManager.TileType.Void;
                 model.Tiles.Add(new TileModel { X = x, Y = y, Type = type });
             }
         }
@@ -322,5 +320,43 @@ public class PlayerTests : GameTest
         // A step off the level is ignored.
         for (int i = 0; i < 4; i++) rig.Tap("Left");
         Assert.Equal(new Tile.Position(0, 2), rig.Player.Position);
+    }
+
+    [Fact]
+    public void WithAutoWalkOffAHeldDirectionStepsOncePerPress()
+    {
+        PlayerPrefs.SetInt("autowalk_enabled", 0);
+        LevelRig rig = LevelRig.Build(Field);
+        Engine.Frame(0.25f);
+        rig.Input.PressButton("Right");
+        for (int i = 0; i < 7; i++) Engine.Frame(0.25f);
+        rig.Input.ReleaseButton("Right");
+        Assert.Equal(new Tile.Position(1, 2), rig.Player.Position);
+        rig.Tap("Right");
+        Assert.Equal(new Tile.Position(2, 2), rig.Player.Position);
+    }
+
+    [Fact]
+    public void DiscoveringGroundShowsWhatStandsOnItAndClearsItsMark()
+    {
+        LevelRig rig = LevelRig.Build(new[] { "......", "P....." });
+        int allDiscovered = 0;
+        LevelManager.DiscoveredAllGroundEvent += () => allDiscovered++;
+        Engine.Frame(0.25f);
+        GameObject mark = rig.GroundAt(2, 1).Mark;
+        Assert.NotNull(mark);
+        Enemy enemy = rig.Enemies.SpawnEnemy(new Tile.Position(2, 1)).GetComponent<Enemy>();
+        Assert.Equal(0f, enemy.GetComponent<SpriteRenderer>().material.color.a);
+
+        rig.Tap("Right");
+        Assert.True(rig.GroundAt(2, 1).Discovered);
+        Assert.Equal(1f, enemy.GetComponent<SpriteRenderer>().material.color.a);
+        Assert.Null(rig.GroundAt(2, 1).Mark);
+        Assert.True(mark == null);
+        Assert.Equal(0, allDiscovered);
+
+        for (int i = 0; i < 3; i++) rig.Tap("Right");
+        Assert.Equal(rig.Gsm.LevelFactory.LevelGround.Count, rig.Discovered());
+        Assert.Equal(1, allDiscovered);
     }
 }

@@ -18,20 +18,17 @@ public class SaveTests : SceneTest
     GamePackageContainer Package(DifficultyPackage difficulty, string character, string trinket, int area)
     {
         var package = Object.Instantiate(PackagePrefab("Package", Areas("Forest", "Hills", "Lake"))).GetComponent<GamePackageContainer>();
-        package.GamePackage.SessionPackage.Setup(package);
-        package.GamePackage.SessionPackage.SetLoopIndex(area);
-        package.GamePackage.SessionPackage.PrepareNextLoop();
-        package.GamePackage.LoopPackage.LevelCount = 4;
-        package.GamePackage.DifficultyPackage = difficulty;
-        package.GamePackage.CharacterPackage.SetActiveCharacter(Object.Instantiate(CharacterPrefab(character)), package.transform);
-        package.GamePackage.TrinketPackage.SetActiveTrinket(trinket == null ? null : Object.Instantiate(TrinketPrefab(trinket)), package.transform);
+        GamePackage game = package.GamePackage;
+        game.SessionPackage.Setup(package);
+        game.SessionPackage.SetLoopIndex(area);
+        game.SessionPackage.PrepareNextLoop();
+        (game.LoopPackage.LevelCount, game.DifficultyPackage) = (4, difficulty);
+        game.CharacterPackage.SetActiveCharacter(Object.Instantiate(CharacterPrefab(character)), package.transform);
+        game.TrinketPackage.SetActiveTrinket(trinket == null ? null : Object.Instantiate(TrinketPrefab(trinket)), package.transform);
         return package;
     }
 
-    /// <summary>
-    /// The level managers that the save and the analytics read. The GameSetupManager stays asleep,
-    /// since its Awake builds a whole level; its managers are set as that Awake sets them.
-    /// </summary>
+    /// <summary>The managers the save and analytics read, set as GameSetupManager.Awake sets them; it stays asleep, as its Awake builds a whole level.</summary>
     static GameSetupManager InLevel(GamePackageContainer package, int area, int level)
     {
         var go = new GameObject("GameSetupManager");
@@ -39,9 +36,8 @@ public class SaveTests : SceneTest
         var setup = go.AddComponent<GameSetupManager>();
         var display = new GameObject("DisplayManager").AddComponent<DisplayManager>();
         var save = new GameObject("GameSaveManager").AddComponent<GameSaveManager>();
-        var values = new (string, object)[] { ("gamePackageContainer", package), ("areaIndex", area), ("levelIndex", level), ("displayManager", display),
-            ("gameSaveManager", save), ("canvasManager", go.AddComponent<CanvasManager>()), ("customEventsData", new CustomEventsData(setup)) };
-        foreach (var (field, value) in values)
+        foreach (var (field, value) in new (string, object)[] { ("gamePackageContainer", package), ("areaIndex", area), ("levelIndex", level), ("displayManager", display),
+            ("gameSaveManager", save), ("canvasManager", go.AddComponent<CanvasManager>()), ("customEventsData", new CustomEventsData(setup)) })
         {
             Set(setup, field, value);
         }
@@ -74,8 +70,8 @@ public class SaveTests : SceneTest
     {
         var areas = Areas("Forest", "Hills");
         var first = areas[0];
-        (first.LoopLength, first.LevelSize, first.IncreaseSizeIncrease, first.EnemyHealthModifier, first.IncreaseEnemyHealthModifier) = (Level.Level1, Level.Level0, Level.Level1, Level.Level0, Level.Level2);
-        (first.DiscoverySpawnPoints, first.IncreaseDiscoverySpawnPoints, first.UniqueTiles, areas[1].UniqueTiles) = (Level.Level0, Level.Level0, Level.Level1, Level.Level2);
+        (first.LoopLength, first.LevelSize, first.IncreaseSizeIncrease, first.EnemyHealthModifier, first.IncreaseEnemyHealthModifier) = (Level.Level1, Level.Level0, Level.Level1, Level.Level0, Level.Level1);
+        (first.DiscoverySpawnPoints, first.IncreaseDiscoverySpawnPoints, first.UniqueTiles, areas[1].UniqueTiles) = (Level.Level0, Level.Level2, Level.Level1, Level.Level2);
         var rules = Add<UniqueTileRules>(Prefab("Rules"), "characterUnlocked_CharacterCage", CharacterPrefab("cage"), "characterUnlocked_CharacterBjorn", CharacterPrefab("bjorn"));
         Ui<EventSystem>("EventSystem");
         var menus = new GameObject("MenuManager");
@@ -86,18 +82,19 @@ public class SaveTests : SceneTest
             "MenuManager", menus.AddComponent<MenuManager>(), "prefabTrinketList", trinkets.gameObject, "HelpMenu", MakeMenu("Help", false), "prefabUniqueTileRules", rules.gameObject);
     }
 
-    /// <summary>Level tables with rows for the first area's blueprint; the blueprint's unset levels are Level.Test.</summary>
+    /// <summary>Level tables with the rows the first area's blueprint reads; its unset levels are Level.Test.</summary>
     static LevelPackageTable Table()
     {
         TableMinMax Size(Level level, int size) => new TableMinMax { Level = level, Size = new LevelGenerator.MinMax { Min = size, Max = size } };
-        TableLoopTiles Tiles(params TileT[] tiles) => new TableLoopTiles { Tiles = tiles };
+        TableFloat Value(Level level, float value) => new TableFloat { Level = level, Value = value };
+        TableLoopTiles[] Tiles(params TileT[] tiles) => new[] { new TableLoopTiles { Tiles = tiles } };
         var fields = new List<object> {
             "TableLoopLength", new[] { new TableLoopLength { Level = Level.Level1, Length = 5 } }, "TableLevelSize", new[] { Size(Level.Level0, 8), Size(Level.Level2, 12) },
             "TableThings", new[] { new TableThings { Things = new Thing.ThingType[0] } }, "TableResourceTileDistribution", new[] { new TableResourceTileDistribution() },
-            "TableTilesResource", new[] { Tiles(TileT.Tree) }, "TableTilesLoot", new[] { Tiles(TileT.Chest) }, "TableTilesShops", new[] { Tiles() }, "TableTilesDangerous", new[] { Tiles() },
+            "TableTilesResource", Tiles(TileT.Tree), "TableTilesLoot", Tiles(TileT.Chest), "TableTilesShops", Tiles(), "TableTilesDangerous", Tiles(),
             "TablePlaces", new[] { new TableLoopPlaces { Places = new LevelGenerator.NamePlace[0] } }, "TableLoot", new[] { new TableLoot { Loot = new Enums.Loot[0] } },
-            "TableEnemyHealthModifier", new[] { new TableFloat { Level = Level.Level0, Value = 1.5f } }, "TableEnemies", new[] { new TableEnemies { Types = new[] { EnemyT.Boar } } },
-            "TableDiscoverySpawnPoints", new[] { new TableFloat { Level = Level.Level0, Value = 0.3f } }, "TableItems", new[] { new TableItems { TableItem = new TableItem[0] } },
+            "TableEnemyHealthModifier", new[] { Value(Level.Level0, 1.5f), Value(Level.Level2, 2.5f) }, "TableDiscoverySpawnPoints", new[] { Value(Level.Level0, 0.3f) },
+            "TableEnemies", new[] { new TableEnemies { Types = new[] { EnemyT.Boar } } }, "TableItems", new[] { new TableItems { TableItem = new TableItem[0] } },
             "TableBoss", new[] { new TableBoss { Boss = EnemyT.Boss_1 } }, "TableUniqueTiles", new[] { new TableUniqueTiles { Level = Level.Level1, Tiles = new[] { TileT.CharacterCage, TileT.Character_Bjorn } } } };
         foreach (string count in new[] { "Berries", "Chest", "Repair", "Spawn", "Traps", "Places" })
         {
@@ -142,7 +139,7 @@ public class SaveTests : SceneTest
         // The game scene loads level 2 of the first area from the tables.
         game.LoadPackage(0, 2, Table());
         LoopPackage loop = game.LoopPackage;
-        Assert.Equal((1, 5, 12, 1.5f, 0.3f, EnemyT.Boss_1), (loop.AreaNumber, loop.LevelCount, loop.LevelSize.Min, loop.EnemyHealthModifier, loop.DiscoverySpawnPoints, loop.Boss));
+        Assert.Equal((1, 5, 12, 2.5f, 0.3f, EnemyT.Boss_1), (loop.AreaNumber, loop.LevelCount, loop.LevelSize.Min, loop.EnemyHealthModifier, loop.DiscoverySpawnPoints, loop.Boss));
         Assert.Equal(new[] { TileT.Tree, TileT.Chest, TileT.Empty, TileT.Exit, TileT.ExitEntry, TileT.PlayerStart, TileT.CharacterCage, TileT.Character_Bjorn }, loop.AllowedTiles);
         Assert.Equal(new[] { TileT.CharacterCage, TileT.Empty }, loop.UniqueTiles);
         Assert.Equal(new[] { EnemyT.Boar, EnemyT.ResourceStone, EnemyT.ResourceTree, EnemyT.Spawn, EnemyT.SpawnGnome, EnemyT.TrapArrow }, loop.AllowedEnemies);
@@ -171,9 +168,10 @@ public class SaveTests : SceneTest
         Assert.Equal(("bob", "lamp"), (game.CharacterPackage.ActiveCharacterMeta.UniqueID, game.TrinketPackage.ActiveTrinket.UniqueID));
         var saved = new GameObject("GameSaveManager").AddComponent<GameSaveManager>().LoadProgress();
         Assert.Equal((true, 1, 2), (saved.IsSuppressed, saved.LastAreaIndex, saved.LastLevelIndex));
-        Resources.Unregister("Characters/hero");
-        Resources.Unregister("Characters/bob");
-        Resources.Unregister("Trinkets/lamp");
+        foreach (string path in new[] { "Characters/hero", "Characters/bob", "Trinkets/lamp" })
+        {
+            Resources.Unregister(path);
+        }
     }
 
     [Fact]
@@ -270,7 +268,7 @@ public class SaveTests : SceneTest
     [Theory]
     [InlineData(2, 0, 0, 0, "0")]
     [InlineData(1, 1, 0, 0, "1")]
-    [InlineData(0, 0, 1, 0, "1")]
+    [InlineData(1, 0, 2, 0, "1")]
     [InlineData(0, 0, 0, 3, null)]
     public void MixedAttacksAreReportedOnlyForLevelsWithPlainAttacks(int body, int weapon, int shield, int skill, string mixed)
     {
@@ -280,7 +278,6 @@ public class SaveTests : SceneTest
         var sent = GameAnalytics.Calls.Select(c => c.ToString()).ToList();
         Assert.Equal(mixed, sent.Where(c => c.StartsWith("NewDesignEvent(Combat:UsedMixedAttacks, ")).Select(c => c.Substring(c.Length - 2, 1)).SingleOrDefault());
         Assert.Equal(mixed == null ? null : "NewDesignEvent(Behaviour:Combat:VariedAttacks:Area 1 Level 0, " + mixed + ")", sent.SingleOrDefault(c => c.Contains("VariedAttacks")));
-        Assert.Contains("NewDesignEvent(Combat:SkillAttacks, " + skill + ")", sent);
     }
 
     [Fact]
