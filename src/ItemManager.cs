@@ -82,7 +82,7 @@ public class ItemManager : MonoBehaviour
 
         if (loopPackage.AllowAllThings) //add all the exlcuding type none
         {
-            // Amount marks the end of the enum, so every value below it except None goes into the
+            // Count marks the end of the enum, so every value below it except None goes into the
             // pool.
             for (int i = 0; i < (int)Thing.ThingType.Count; i++)
             {

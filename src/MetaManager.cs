@@ -40,7 +40,7 @@ public class MetaManager : MonoBehaviour
 
     /// <summary>
     /// Returns 0 when nothing has been stored yet; SetMinimumDiscovered compares this value against
-    /// NotDiscovered.
+    /// Hidden.
     /// </summary>
     public static int GetTrinketStatus(string uniqueID)
     {
@@ -137,7 +137,7 @@ public class MetaManager : MonoBehaviour
 
 
     /// <summary>
-    /// Only raises NotDiscovered to Discovered, so a trinket with any other stored status is left
+    /// Only raises Hidden to Discovered, so a trinket with any other stored status is left
     /// unchanged.
     /// </summary>
     public static void SetMinimumDiscovered(TrinketMeta trinket)

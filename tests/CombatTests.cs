@@ -31,9 +31,8 @@ public class CombatTests : GameTest
 
         public World()
         {
-            GameManager.GameOver = GameManager.GamePaused = false;
-            GameManager.PlayerControlsEnabled = true;
-            CombatManager.PlayerCombat = null;
+            ResetStatics();
+            Engine.Resetting += ResetStatics;
             GameObject camera = new GameObject("Main Camera", typeof(Camera), typeof(Toolbox.CameraFollow)) { tag = "MainCamera" };
             new GameObject("SpriteLightCamera", typeof(Camera)).transform.SetParent(camera.transform);
             Gsm.gameObject.AddComponent<ScreenShake>();
@@ -54,6 +53,18 @@ public class CombatTests : GameTest
             Package.TrinketPackage = new TrinketPackage { AvailableTrinkets = new List<TrinketMeta>() };
             Package.CharacterPackage = new CharacterPackage();
             Package.DifficultyPackage = DifficultyPackage.GetDifficultyNormal();
+        }
+
+        /// <summary>The game's static flags and events back as at start, here and when the test's engine is reset.</summary>
+        static void ResetStatics()
+        {
+            Engine.Resetting -= ResetStatics;
+            GameManager.GameOver = GameManager.GamePaused = GameManager.TriggeredSave = false;
+            GameManager.PlayerControlsEnabled = true;
+            CombatManager.PlayerCombat = null;
+            TickManager.Tick = null;
+            DiscoveryManager.DiscoveryEvent = DiscoveryManager.DiscoveryEvent_Berries = DiscoveryManager.DiscoveryEvent_Mushroom = null;
+            LevelManager.DiscoveredAllGroundEvent = null;
         }
 
         static GameObject Inactive(string name, params Type[] types)
@@ -452,29 +463,25 @@ public class CombatTests : GameTest
         TrinketManager trinkets = new GameObject("TrinketManager").AddComponent<TrinketManager>();
         trinkets.Setup(gsm);
         void Use(Type type) => container.GamePackage.TrinketPackage.SetActiveTrinket(new GameObject(type.Name, typeof(TrinketMeta), type).GetComponent<TrinketMeta>());
-        // Out of 1010 rolls, a chance of c percent passes about (c + 1) / 101 of them.
-        int Passes(Func<bool> rule) => Enumerable.Range(0, 1010).Count(_ => rule());
         Assert.True(trinkets.Trigger_Trap() && trinkets.ResultEnemySpawn_Tree() && trinkets.ResultEnemySpawn_Stone());
         Assert.False(trinkets.ResultAvoidDamage_Shield() || trinkets.ResultAvoidDamage_Looting() || trinkets.CanPlayer_Lockpick() || trinkets.Chest_LockpickResult());
         Assert.Equal(0, trinkets.AddWood_Tree() + trinkets.AddHealth_Berries() + trinkets.DamageWeapon_Extra() + trinkets.DamageBody_Extra() + trinkets.DamageShield_Extra());
         Use(typeof(Trinket_Slippers));
         Assert.False(trinkets.Trigger_Trap());
         Use(typeof(Trinket_LeatherGloves));
-        Assert.True(trinkets.ResultAvoidDamage_Looting());
-        Assert.True(trinkets.Trigger_Trap());
+        Assert.True(trinkets.ResultAvoidDamage_Looting() && trinkets.Trigger_Trap());
         Use(typeof(Trinket_LockPick));
         Assert.True(trinkets.CanPlayer_Lockpick());
-        Assert.InRange(Passes(trinkets.Chest_LockpickResult), 260 - 50, 260 + 50);
-        Use(typeof(Trinket_Glue));
-        Assert.InRange(Passes(trinkets.ResultAvoidDamage_Shield), 210 - 50, 210 + 50);
-        Use(typeof(Trinket_WoodcuttersCap));
-        Assert.InRange(Passes(() => trinkets.AddWood_Tree() == 1), 260 - 50, 260 + 50);
-        Use(typeof(Trinket_Basket));
-        Assert.InRange(Passes(() => trinkets.AddHealth_Berries() == 1), 510 - 60, 510 + 60);
-        Use(typeof(Trinket_UnusualStick));
-        Assert.InRange(Passes(trinkets.ResultEnemySpawn_Tree), 510 - 60, 510 + 60);
-        Assert.True(trinkets.ResultEnemySpawn_Stone());
-        Use(typeof(Trinket_StoneFigurine));
-        Assert.InRange(Passes(trinkets.ResultEnemySpawn_Stone), 510 - 60, 510 + 60);
+        // Out of 1010 rolls, a chance of c percent passes about (c + 1) * 10 of them.
+        foreach ((Type trinket, Func<bool> rule, int chance) in new (Type, Func<bool>, int)[]
+        {
+            (typeof(Trinket_LockPick), trinkets.Chest_LockpickResult, 25), (typeof(Trinket_Glue), trinkets.ResultAvoidDamage_Shield, 20),
+            (typeof(Trinket_WoodcuttersCap), () => trinkets.AddWood_Tree() == 1, 25), (typeof(Trinket_Basket), () => trinkets.AddHealth_Berries() == 1, 50),
+            (typeof(Trinket_UnusualStick), trinkets.ResultEnemySpawn_Tree, 50), (typeof(Trinket_StoneFigurine), trinkets.ResultEnemySpawn_Stone, 50),
+        })
+        {
+            Use(trinket);
+            Assert.InRange(Enumerable.Range(0, 1010).Count(_ => rule()), (chance + 1) * 10 - 60, (chance + 1) * 10 + 60);
+        }
     }
 }

@@ -144,4 +144,23 @@ public class EnemyTests : GameTest
         CombatTests.Run(1f);
         Assert.Equal(health, w.Player.Health);
     }
+
+    [Fact]
+    public void AFairyDriftsWithinItsRangeAndSortsByHeight()
+    {
+        GameObject fairy = new GameObject("Fairy");
+        Transform x = new GameObject("AnchorX").transform, y = new GameObject("AnchorY").transform;
+        x.SetParent(fairy.transform);
+        y.SetParent(x);
+        fairy.transform.position = new Vector3(0, 1.5f, 0);
+        SpriteRenderer body = new GameObject("Body").AddComponent<SpriteRenderer>();
+        Fairy component = Set(fairy.AddComponent<Fairy>(), "rendererBody", body);
+        Set(component, "rendererLightNarrow", new GameObject("Narrow").AddComponent<SpriteRenderer>());
+        Set(component, "rendererLightWide", new GameObject("Wide").AddComponent<SpriteRenderer>());
+        float[] xs = Enumerable.Range(0, 30).Select(_ => { CombatTests.Run(0.2f); return x.localPosition.x; }).ToArray();
+        Assert.All(xs, v => Assert.InRange(v, -5f, 5f));
+        Assert.True(xs.Distinct().Count() > 10);
+        Assert.Equal(1f, x.localPosition.y, 3);
+        Assert.Equal(1000 - 150, body.sortingOrder);
+    }
 }

@@ -16,13 +16,12 @@ public class LevelRunTests : GameTest
     static Transform prefabs;
     static readonly Type[] types = typeof(Tile).Assembly.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes()).ToArray();
 
-    /// <summary>A game or stand-in type by full name, else by short name.</summary>
     static Type T(string name)
     {
         return types.FirstOrDefault(t => t.FullName == name) ?? types.FirstOrDefault(t => t.Name == name);
     }
 
-    /// <summary>A prefab: kept under an inactive holder, so it never wakes or updates itself.</summary>
+    /// <summary>A prefab: kept under an inactive holder (as an asset), so it never wakes or updates.</summary>
     internal static GameObject P(string name, params string[] components)
     {
         if (prefabs == null)
@@ -31,25 +30,27 @@ public class LevelRunTests : GameTest
             prefabs.gameObject.SetActive(false);
             UnityEngine.Object.DontDestroyOnLoad(prefabs.gameObject);
         }
-        var go = new GameObject(name);
-        go.transform.SetParent(prefabs);
-        foreach (string c in components)
-        {
-            Fill(go.AddComponent(T(c)));
-        }
-        return go;
+        return O(name, prefabs, components);
     }
 
-    /// <summary>A scene object under parent (a path below it), with components whose empty references get children.</summary>
+    /// <summary>A prefab holding component C, its fields set from name and value pairs.</summary>
+    internal static C P<C>(params object[] fields) where C : Component
+    {
+        return S(P(typeof(C).Name, typeof(C).FullName).GetComponent<C>(), fields);
+    }
+
+    /// <summary>A new object at a path below parent, with components whose empty serialized references get their own part.</summary>
     internal static GameObject O(string path, Transform parent, params string[] components)
     {
         GameObject go = null;
-        foreach (string part in path.Split('/'))
+        string[] parts = path.Split('/');
+        for (int i = 0; i < parts.Length; i++)
         {
-            Transform t = parent?.Find(part);
-            go = t != null ? t.gameObject : new GameObject(part);
-            if (t == null && parent != null)
+            string part = parts[i];
+            go = i == parts.Length - 1 ? null : parent?.Find(part)?.gameObject;
+            if (go == null)
             {
+                go = new GameObject(part);
                 if (parent is RectTransform)
                 {
                     go.AddComponent<RectTransform>();
@@ -58,75 +59,56 @@ public class LevelRunTests : GameTest
             }
             parent = go.transform;
         }
-        foreach (string c in components)
+        foreach (Component c in components.Select(c => go.AddComponent(T(c))))
         {
-            Fill(go.AddComponent(T(c)));
+            for (Type t = c.GetType(); t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(f => !f.Name.StartsWith("prefab")
+                    && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && (f.FieldType == typeof(GameObject) || f.FieldType.IsSubclassOf(typeof(Component)) && f.FieldType.Assembly != t.Assembly)))
+                {
+                    Component own = f.FieldType == typeof(GameObject) ? null : c.GetComponent(f.FieldType);
+                    if (f.GetValue(c) as UnityEngine.Object == null)
+                    {
+                        GameObject child = own != null ? null : O(f.Name, c.transform);
+                        f.SetValue(c, own ?? (f.FieldType == typeof(GameObject) ? child : (object)(child.GetComponent(f.FieldType) ?? child.AddComponent(f.FieldType))));
+                    }
+                }
+            }
         }
         return go;
     }
 
-    /// <summary>As the scene would: each empty serialized reference to a part (not a prefab) points at a child made for it.</summary>
-    static void Fill(Component c)
-    {
-        for (Type t = c.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
-        {
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                bool part = !f.Name.StartsWith("prefab") && (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType.Assembly != typeof(Tile).Assembly);
-                if (part && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && f.GetValue(c) as UnityEngine.Object == null)
-                {
-                    Component own = f.FieldType == typeof(GameObject) ? null : c.GetComponent(f.FieldType);
-                    GameObject child = own != null ? null : O(f.Name, c.transform);
-                    f.SetValue(c, own != null ? own : f.FieldType == typeof(GameObject) ? child : (object)(child.GetComponent(f.FieldType) ?? child.AddComponent(f.FieldType)));
-                }
-            }
-        }
-    }
-
-    /// <summary>Several objects at once: "Name:Comp,Comp" entries, a {a,b} group expands to one entry each.</summary>
+    /// <summary>Objects below parent from "Path:Comp,Comp" entries; a {a,b} in a path makes one entry of each.</summary>
     static void UI(Transform parent, string spec)
     {
-        foreach (string line in spec.Split(';').Select(s => s.Trim()).Where(s => s.Length > 0))
+        foreach (string[] entry in spec.Split(';').Select(e => e.Trim().Split(':')))
         {
-            string[] parts = line.Split(':');
-            int open = parts[0].IndexOf('{');
-            IEnumerable<string> names = open < 0 ? new[] { parts[0] }
-                : parts[0].Substring(open + 1, parts[0].IndexOf('}') - open - 1).Split(',').Select(n => parts[0].Substring(0, open) + n + parts[0].Substring(parts[0].IndexOf('}') + 1));
-            foreach (string name in names)
+            int open = entry[0].IndexOf('{'), close = entry[0].IndexOf('}');
+            foreach (string name in open < 0 ? new[] { entry[0] } : entry[0].Substring(open + 1, close - open - 1).Split(',').Select(n => entry[0].Substring(0, open) + n + entry[0].Substring(close + 1)))
             {
-                O(name, parent, parts.Length > 1 ? parts[1].Split(',') : new string[0]);
+                O(name, parent, entry.Length > 1 ? entry[1].Split(',') : new string[0]);
             }
         }
     }
 
-    /// <summary>Sets serialized fields as the inspector would: pairs of name and value.</summary>
-    internal static T S<T>(T target, params object[] pairs)
+    /// <summary>Sets serialized fields as the inspector would, from name and value pairs.</summary>
+    internal static T S<T>(T target, params object[] fields)
     {
-        for (int i = 0; i < pairs.Length; i += 2)
+        for (int i = 0; i < fields.Length; i += 2)
         {
-            Set(target, (string)pairs[i], pairs[i + 1]);
+            Set(target, (string)fields[i], fields[i + 1]);
         }
         return target;
     }
 
     static T C<T>(GameObject go) where T : Component { return go.GetComponent<T>(); }
 
-    /// <summary>A tile prefab of a tile class, with its icon (and the exit's lock).</summary>
-    static GameObject NewTilePrefab(string type)
-    {
-        GameObject go = P(type, type);
-        O("Icon", go.transform, "SpriteRenderer");
-        O("Lock", go.transform, "SpriteRenderer");
-        O("IconChest", go.transform, "SpriteRenderer");
-        return go;
-    }
-
     /// <summary>
     /// The game scene as its file and prefabs would hold it: camera, canvas, grid, audio and a
-    /// GameSetupManager with every manager prefab. The level is generated from one group of nodes
-    /// (each "x,y"); each tile type's prefab holds the tile class named after it. The run has
-    /// loops areas of levelCount levels and the given items (the first one drops from item
-    /// tiles). Awake builds the level.
+    /// GameSetupManager with every manager prefab, each tile type's prefab holding the tile class
+    /// named after it. The level is generated from one group of nodes ("x,y" each). The run has
+    /// loops areas of levelCount levels, and the given items (the first drops from item tiles).
+    /// Awake builds the level.
     /// </summary>
     internal static GameSetupManager BuildScene(string groupNodes, int levelCount = 2, GameObject[] items = null, int loops = 1, params GameObject[] startItems)
     {
@@ -134,31 +116,26 @@ public class LevelRunTests : GameTest
         GameObject camera = O("Main Camera", null, "Camera", "Toolbox.CameraFollow", "Prime31.SpriteLightKitImageEffect");
         camera.tag = "MainCamera";
         O("SpriteLightCamera", camera.transform, "Camera", "Prime31.SpriteLightKit");
-        O("EventSystem", null, "UnityEngine.EventSystems.EventSystem");
-        O("Grid", null, "UnityEngine.Grid", "UnityEngine.Tilemaps.GridInformation");
-        O("Tilemap Ground", null, "UnityEngine.Tilemaps.Tilemap");
-        O("Tilemap Details", null, "UnityEngine.Tilemaps.Tilemap");
+        UI(null, "EventSystem:UnityEngine.EventSystems.EventSystem; Grid:UnityEngine.Grid,GridInformation; Tilemap {Ground,Details}:Tilemap");
 
         GameObject audio = new GameObject("AudioManager");
         audio.SetActive(false);
-        var container = audio.AddComponent<AudioContainer>();
-        container.SoundEffects = Enum.GetValues(typeof(SoundType)).Cast<SoundType>().Select(s => new AudioContainer.SoundEffect { SoundType = s }).ToArray();
-        container.MusicTracks = Enum.GetValues(typeof(MusicType)).Cast<MusicType>().Select(m => new AudioContainer.MusicTrack { MusicType = m, Audio = new AudioClip { length = 60f } }).ToArray();
+        var sounds = audio.AddComponent<AudioContainer>();
+        sounds.SoundEffects = Enum.GetValues(typeof(SoundType)).Cast<SoundType>().Select(s => new AudioContainer.SoundEffect { SoundType = s }).ToArray();
+        sounds.MusicTracks = Enum.GetValues(typeof(MusicType)).Cast<MusicType>().Select(m => new AudioContainer.MusicTrack { MusicType = m, Audio = new AudioClip { length = 60f } }).ToArray();
         audio.AddComponent<AudioSource>();
         audio.AddComponent<AudioSource>();
-        var audioManager = audio.AddComponent<AudioManager>();
-        S(audioManager, "AudioPlayer", S(audio.AddComponent<AudioPlayer>(), "audioContainer", container), "MusicPlayer", audio.AddComponent<MusicPlayer>());
-        C<MusicPlayer>(audio).audioContainer = container;
+        S(audio.AddComponent<AudioManager>(), "AudioPlayer", S(audio.AddComponent<AudioPlayer>(), "audioContainer", sounds), "MusicPlayer", S(audio.AddComponent<MusicPlayer>(), "audioContainer", sounds));
         audio.SetActive(true);
 
-        var canvas = O("Canvas", null, "RectTransform", "Canvas", "UnityEngine.UI.CanvasScaler").transform;
+        var canvas = O("Canvas", null, "RectTransform", "Canvas", "CanvasScaler").transform;
         canvas.gameObject.tag = "MainCanvas";
         UI(canvas, @"CanvasTileHUD; CanvasHUD:CanvasGroup; CanvasGameOver:CanvasGroup; CanvasCombat; CanvasExit/Content/ButtonNo:Button; CanvasBoss:CanvasGroup;
             CanvasEnding; CanvasError; CanvasIntroduction{Controls,Combat,Craft}:CanvasGroup,CanvasIntroduction;
             Resource{Wood,Stone,Copper,Iron,Leather,Tin,Coal,Steel,Bronze,Key}:CanvasGroup,ResourceHUD;
             Health_Equipped_{Body,Weapon,Shield,Special}:HealthBarPlayer; Health_Equipped_Special/Icon:Image; Health_Equipped_Special/Name:TextMeshProUGUI;
             Health_Equipped_Health:HealthBar; Health_Equipped_Health/HealthValue:TextMeshProUGUI; Pickaxe Group:PickaxeUI;
-            HUDBottom; ResourceAnchorStart; ResourceAnchorEnd; Protection{Body,Weapon,Shield}; ProtectionIcon{Body,Weapon,Shield}:Image;
+            HUDBottom; ResourceAnchor{Start,End}; Protection{Body,Weapon,Shield}; ProtectionIcon{Body,Weapon,Shield}:Image;
             EnemyName:TextMeshProUGUI; EnemyInfo; ContentGameOver; AnchorGameOver{Start,End};
             HealthbarEnemy:HealthBar; {EnemyHealthValue,EnemyDamageValue,BossDamageValue,CombatMarkerText}:TextMeshProUGUI; {EnemyIconDamage,BossIconDamage}:Image;
             ShieldAnchor{Weapon,Armor,Shield}; CombatMarker:CanvasGroup; MarkerPosition{Body,Weapon,Shield,Special};
@@ -173,41 +150,39 @@ public class LevelRunTests : GameTest
         }
 
         // Prefabs of the tiles, the ground and what the managers instantiate.
-        var blueprint = P("BlueprintManager", "BlueprintManager");
+        var blueprint = P<BlueprintManager>();
         var classes = new Dictionary<TileType, string> { { TileType.HiddenChest, "TileChest" }, { TileType.Repair, "TileThing" }, { TileType.WeaponSmith, "TileRepairStation" }, { TileType.TreeStump, "TileSpawn" } };
-        C<BlueprintManager>(blueprint).NormalTiles = Enum.GetValues(typeof(TileType)).Cast<TileType>().Where(t => classes.ContainsKey(t) || T("Tile" + t) != null)
-            .Select(t => new BlueprintManager.TilePrefabNormal { Type = t, Prefab = NewTilePrefab(classes.TryGetValue(t, out string c) ? c : "Tile" + t) }).ToArray();
-        GameObject TilePrefabOf(TileType type) { return C<BlueprintManager>(blueprint).NormalTiles.First(n => n.Type == type).Prefab; }
-        Set(C<TileChest>(TilePrefabOf(TileType.HiddenChest)), "isHidden", true);
-        S(C<TileExit>(TilePrefabOf(TileType.Exit)), "spritesHorizontal", new[] { new Sprite() }, "spritesVertical", new[] { new Sprite() });
-        GameObject ground = P("Ground", "Ground");
+        blueprint.NormalTiles = Enum.GetValues(typeof(TileType)).Cast<TileType>().Where(t => classes.ContainsKey(t) || T("Tile" + t) != null).Select(t =>
+        {
+            GameObject tile = P(t.ToString(), classes.TryGetValue(t, out string c) ? c : "Tile" + t);
+            UI(tile.transform, "{Icon,Lock,IconChest}:SpriteRenderer");
+            return new BlueprintManager.TilePrefabNormal { Type = t, Prefab = tile };
+        }).ToArray();
+        GameObject Of(TileType t) { return blueprint.NormalTiles.First(n => n.Type == t).Prefab; }
+        Set(Of(TileType.HiddenChest).GetComponent<TileChest>(), "isHidden", true);
+        S(Of(TileType.Exit).GetComponent<TileExit>(), "spritesHorizontal", new[] { new Sprite() }, "spritesVertical", new[] { new Sprite() });
+        GameObject ground = P<Ground>("prefabBackgroundHider", P("BackgroundHider")).gameObject;
         O("Sprite", ground.transform, "SpriteRenderer");
-        Set(C<Ground>(ground), "prefabBackgroundHider", P("BackgroundHider"));
-        GameObject popup = P("SimpleMessage", "Popup");
+        GameObject popup = P("Popup", "Popup");
         S(C<Popup>(popup), "front", O("front", popup.transform, "PopupFront").GetComponent<PopupFront>(), "frame", O("frame", popup.transform, "PopupFrame").GetComponent<PopupFrame>());
         O("frame/Background", popup.transform, "SpriteRenderer");
         GameObject text = P("Text", "RectTransform", "TextMeshProUGUI", "TextPlayerGather", "TextPlayerFeedback", "TextPlayerTrinket");
         GameObject icon = P("BackgroundIcon");
-        O("Icon", icon.transform, "SpriteRenderer", "Wind");
-        O("IconSecondary", icon.transform, "SpriteRenderer");
-        O("BackgroundIconSmall", icon.transform, "SpriteRenderer", "DistanceDarkness");
+        UI(icon.transform, "Icon:SpriteRenderer,Wind; IconSecondary:SpriteRenderer; BackgroundIconSmall:SpriteRenderer,DistanceDarkness");
         S(icon.AddComponent<BackgroundIcon>(), "prefabBackgroundIconCollider", P("IconCollider", "BoxCollider2D", "BackgroundColoring", "BackgroundIconCollider"));
-        Set(C<DistanceDarkness>(icon.transform.Find("BackgroundIconSmall").gameObject), "backgroundIconObject", C<BackgroundIcon>(icon));
+        Set(icon.GetComponentInChildren<DistanceDarkness>(true), "backgroundIconObject", C<BackgroundIcon>(icon));
         S(icon.AddComponent<IconPickerBig>(), "child1", icon.transform.Find("Icon").gameObject, "Styles", new[] { new IconPickerBig.Style { Chance = 1, Sprite = new Sprite(), SpriteFaded = new Sprite(), IsBig = true } });
 
-        // The run's package: one loop whose blueprint reads level 0 of every table.
-        var theme = C<ThemeSettings>(P("Theme", "ThemeSettings"));
-        theme.BackgroundMainObject = icon;
-        theme.BackgroundTileLight = ScriptableObject.CreateInstance<RuleTile>();
-        theme.BackgroundTileDark = ScriptableObject.CreateInstance<RuleTile>();
-        theme.BackgroundTileShadow = ScriptableObject.CreateInstance<RuleTile>();
-        theme.Effects.Add(ThemeSettings.ThemeEffects.GodRay);
-        var loop = P("Loop", "LoopPackageBlueprintContainer");
-        C<LoopPackageBlueprintContainer>(loop).LoopPackageBlueprint.Theme = theme;
-        var package = P("GamePackageContainer", "GamePackageContainer");
+        // The run's package: loops alike, whose blueprint reads level 0 of every table.
+        var theme = P<ThemeSettings>();
+        (theme.BackgroundMainObject, theme.BackgroundTileLight, theme.BackgroundTileDark, theme.BackgroundTileShadow) = (icon, ScriptableObject.CreateInstance<RuleTile>(), ScriptableObject.CreateInstance<RuleTile>(), ScriptableObject.CreateInstance<RuleTile>());
+        theme.Effects.AddRange(new[] { ThemeSettings.ThemeEffects.GodRay, ThemeSettings.ThemeEffects.Fairies });
+        var loop = P<LoopPackageBlueprintContainer>();
+        loop.LoopPackageBlueprint.Theme = theme;
+        var package = P<GamePackageContainer>();
         package.tag = "GamePackageContainer";
-        Set(C<GamePackageContainer>(package).GamePackage.SessionPackage, "prefabLoops", Enumerable.Repeat(loop, loops).ToArray());
-        var table = P("LevelPackageTable", "LevelPackageTable");
+        Set(package.GamePackage.SessionPackage, "prefabLoops", Enumerable.Repeat(loop.gameObject, loops).ToArray());
+        var table = P<LevelPackageTable>();
         foreach (FieldInfo f in typeof(LevelPackageTable).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType.IsArray))
         {
             Array row = Array.CreateInstance(f.FieldType.GetElementType(), 1);
@@ -216,9 +191,9 @@ public class LevelRunTests : GameTest
             {
                 a.SetValue(row.GetValue(0), Array.CreateInstance(a.FieldType.GetElementType(), 0));
             }
-            f.SetValue(C<LevelPackageTable>(table), row);
+            f.SetValue(table, row);
         }
-        R Row<R>(string name) { return ((R[])Get(C<LevelPackageTable>(table), name))[0]; }
+        R Row<R>(string name) { return ((R[])Get(table, name))[0]; }
         Row<TableLoopLength>("TableLoopLength").Length = levelCount;
         Row<TableMinMax>("TableLevelSize").Size = new MinMax { Min = 1, Max = 1 };
         Row<TableBoss>("TableBoss").Boss = EnemyManager.EnemyType.None;
@@ -228,65 +203,56 @@ public class LevelRunTests : GameTest
         {
             Row<TableMinMax>("TableCount" + name).Size = new MinMax();
         }
-        var character = P("Character", "CharacterMeta");
-        S(C<CharacterMeta>(character), "prefabSkill", C<Skill_Base>(P("Skill", "Skill_Base")), "uniqueID", "hero",
+        var character = P<CharacterMeta>("prefabSkill", P<Skill_Base>(), "uniqueID", "hero",
             "playerSprites", Enum.GetValues(typeof(Player.EnumPose)).Cast<Player.EnumPose>().Select(p => new Player.PoseSprite { Name = p }).ToArray());
 
-        // The level generator: one group, no places, no resources unless a test adds them.
-        Resources.Register("Levels/groupSets", new TextAsset("<GroupContainer><Groups><GroupModel><ID>0</ID><Nodes>"
+        // The level generator, with its group data.
+        Resources.Register("Levels/groupSets", new TextAsset("<GroupContainer><Groups><GroupModel><Nodes>"
             + string.Concat(groupNodes.Split(' ').Select(n => "<NodeModel><Position><x>" + n.Split(',')[0] + "</x><y>" + n.Split(',')[1] + "</y></Position></NodeModel>"))
             + "</Nodes></GroupModel></Groups></GroupContainer>"));
-        var generator = P("LevelGenerator", "LevelGenerator.Generator", "LevelGenerator.ScenarioGenerator", "LevelGenerator.ScenarioManager", "LevelGenerator.GroupManager",
-            "LevelGenerator.PlaceManager", "LevelGenerator.TileManager", "LevelGenerator.LevelExporter");
-        S(generator.GetComponent<Generator>(), "tileManager", C<TileManager>(generator), "levelExporter", C<LevelExporter>(generator), "scenarioManager", C<ScenarioManager>(generator),
+        GameObject generator = P("LevelGenerator", "LevelGenerator.Generator", "ScenarioGenerator", "ScenarioManager", "GroupManager", "PlaceManager", "LevelGenerator.TileManager", "LevelExporter");
+        S(C<Generator>(generator), "tileManager", C<TileManager>(generator), "levelExporter", C<LevelExporter>(generator), "scenarioManager", C<ScenarioManager>(generator),
             "scenarioGenerator", C<ScenarioGenerator>(generator), "placeManager", C<PlaceManager>(generator));
         S(C<ScenarioManager>(generator), "groupManager", C<GroupManager>(generator), "placeManager", C<PlaceManager>(generator));
-        S(C<TileManager>(generator), "prefabBlueprintManager", blueprint, "placeManager", C<PlaceManager>(generator), "resourceStates", new List<ResourceState> { new ResourceState() },
-            "prefabGroupGenerator", S(P("GroupGenerator", "GroupGenerator.GroupGenerator").GetComponent<GroupGenerator.GroupGenerator>(), "maxGroupSize", 20).gameObject);
+        S(C<TileManager>(generator), "prefabBlueprintManager", blueprint.gameObject, "placeManager", C<PlaceManager>(generator), "resourceStates", new List<ResourceState> { new ResourceState() },
+            "prefabGroupGenerator", P<GroupGenerator.GroupGenerator>("maxGroupSize", 20).gameObject);
 
         // The managers: each prefab holds the component its field is named after.
         var setup = new GameObject("GameSetupManager");
         setup.SetActive(false);
         var gsm = setup.AddComponent<GameSetupManager>();
         setup.AddComponent<ScreenShake>();
-        foreach (FieldInfo f in typeof(GameSetupManager).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.Name.StartsWith("prefab") && f.Name != "prefabLevelGenerator"))
+        foreach (FieldInfo f in typeof(GameSetupManager).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.Name.StartsWith("prefab") && T(f.Name.Substring(6)) != null))
         {
-            string name = f.Name.Substring(6);
-            Type type = T(name);
-            if (type != null && f.GetValue(gsm) == null)
-            {
-                f.SetValue(gsm, P(name, name));
-            }
+            f.SetValue(gsm, P(f.Name.Substring(6), f.Name.Substring(6)));
         }
-        S(gsm, "prefabLevelGenerator", generator, "prefabBlueprintManager", blueprint, "prefabLevelPackageTable", table, "prefabDebugGamePackageContainer", package,
-            "prefabDebugCharacter", character, "prefabTrinketListDebug", P("TrinketList", "TrinketList"));
-        GameObject Prefab(string field) { return (GameObject)Get(gsm, field); }
-        S(C<LevelFactory>(Prefab("prefabLevelFactory")), "tileSizePixels", new Vector2(16, 16), "prefabGround", ground);
-        S(C<Player>(Prefab("prefabPlayer")), "maxHealth", 10, "startItems", startItems);
+        S(gsm, "prefabLevelGenerator", generator, "prefabBlueprintManager", blueprint.gameObject, "prefabLevelPackageTable", table.gameObject, "prefabDebugGamePackageContainer", package.gameObject,
+            "prefabDebugCharacter", character.gameObject, "prefabTrinketListDebug", P("TrinketList", "TrinketList"));
+        M M<M>() where M : Component { return ((GameObject)Get(gsm, "prefab" + typeof(M).Name)).GetComponent<M>(); }
+        S(M<LevelFactory>(), "tileSizePixels", new Vector2(16, 16), "prefabGround", ground);
         Type visuals = typeof(Player).GetNestedType("PlayerVisuals", BindingFlags.NonPublic);
         Array slots = Array.CreateInstance(visuals, 3);
         foreach (ItemType slot in new[] { ItemType.Body, ItemType.Weapon, ItemType.Shield })
         {
             slots.SetValue(S(Activator.CreateInstance(visuals), "Type", slot, "PoseAnchors", new List<Player.PoseAnchor>(),
-                "SpriteRenderer", O(slot.ToString(), Prefab("prefabPlayer").transform, "SpriteRenderer").GetComponent<SpriteRenderer>()), (int)slot);
+                "SpriteRenderer", O(slot.ToString(), M<Player>().transform, "SpriteRenderer").GetComponent<SpriteRenderer>()), (int)slot);
         }
-        Set(C<Player>(Prefab("prefabPlayer")), "playerVisualsInspector", slots);
-        Prefab("prefabCombatManager").AddComponent<CombatSelectionMarkerHandler>();
-        S(C<CanvasManager>(Prefab("prefabCanvasManager")), "prefabTextPlayerGather", text, "prefabTextPlayerCombat", text, "prefabTextPlayerDamage", text,
-            "prefabTextPlayerFeedback", text, "prefabTextPlayerTrinket", text, "canvasManagerCraft", Prefab("prefabCanvasManager").AddComponent<CanvasManagerCraft>());
+        S(M<Player>(), "maxHealth", 10, "startItems", startItems, "playerVisualsInspector", slots);
+        M<CombatManager>().gameObject.AddComponent<CombatSelectionMarkerHandler>();
+        S(M<CanvasManager>(), "prefabTextPlayerGather", text, "prefabTextPlayerCombat", text, "prefabTextPlayerDamage", text,
+            "prefabTextPlayerFeedback", text, "prefabTextPlayerTrinket", text, "canvasManagerCraft", M<CanvasManager>().gameObject.AddComponent<CanvasManagerCraft>());
         foreach (string f in new[] { "SimpleMessage", "SimpleTrade", "SimpleTradeTwoIcons", "SimpleMessageTwoTexts", "SimpleTradeCost", "BuyTrinket", "EquipItem" })
         {
-            Set(C<PopupManager>(Prefab("prefabPopupManager")), "prefab" + f, popup);
+            Set(M<PopupManager>(), "prefab" + f, popup);
         }
-        S(C<FadeManager>(Prefab("prefabFadeManager")), "prefabFadeCanvas", P("FadeCanvas", "RectTransform", "CanvasGroup"), "fadeTime", 0.5f);
-        S(C<TickManager>(Prefab("prefabTickManager")), "tickSpeed", 1f);
-        S(C<DiscoveryManager>(Prefab("prefabDiscoveryManager")), "prefabQuestionMark", P("Mark", "SpriteRenderer", "Mark"));
-        S(C<MushroomManager>(Prefab("prefabMushroomManager")), "prefabMushroom", P("Mushroom", "Mushroom"));
-        S(C<CraftingManager>(Prefab("prefabCraftingManager")), "prefabSaveStateCraft", P("SaveStateCraft", "SaveStateCraft"));
-        S(C<BackgroundManager>(Prefab("prefabBackgroundManager")), "frameTilesHorizontal", 3, "frameTilesVertical", 2,
-            "prefabTile", S(P("TileBackground", "TileBackground").GetComponent<TileBackground>(), "prefabBackgroundHiderWater", P("Hider")).gameObject,
+        S(M<FadeManager>(), "prefabFadeCanvas", P("FadeCanvas", "RectTransform", "CanvasGroup"), "fadeTime", 0.5f);
+        S(M<TickManager>(), "tickSpeed", 1f);
+        S(M<DiscoveryManager>(), "prefabQuestionMark", P("Mark", "SpriteRenderer", "Mark"));
+        S(M<MushroomManager>(), "prefabMushroom", P("Mushroom", "Mushroom"));
+        S(M<CraftingManager>(), "prefabSaveStateCraft", P("SaveStateCraft", "SaveStateCraft"));
+        S(M<BackgroundManager>(), "frameTilesHorizontal", 3, "frameTilesVertical", 2, "prefabTile", P<TileBackground>("prefabBackgroundHiderWater", P("Hider")).gameObject,
             "groundWater", ScriptableObject.CreateInstance<UnityEngine.Tilemaps.Tile>(), "groundWater2", ScriptableObject.CreateInstance<UnityEngine.Tilemaps.Tile>());
-        S(C<LightManager>(Prefab("prefabLightManager")), "prefabSunray", P("Sunray", "SpriteRenderer", "LightSunray"), "prefabParticles", P("Particles"), "countSunray", 3, "sunrayMinDistance", 1f);
+        S(M<LightManager>(), "prefabSunray", P("Sunray", "SpriteRenderer", "LightSunray"), "prefabParticles", P("Particles"), "countSunray", 3, "sunrayMinDistance", 1f);
         for (int i = 0; i < items.Length; i++)
         {
             Resources.Register("Items/" + i, items[i]);
@@ -309,53 +275,46 @@ public class LevelRunTests : GameTest
         Engine.Frame(0.1f);
     }
 
-    /// <summary>Walks the player over the level's ground to a tile, one direction key at a time.</summary>
-    internal static void Walk(GameSetupManager gsm, Tile.Position to)
+    static readonly (string, Tile.Position)[] steps = { ("Left", new Tile.Position(-1, 0)), ("Right", new Tile.Position(1, 0)), ("Down", new Tile.Position(0, -1)), ("Up", new Tile.Position(0, 1)) };
+
+    /// <summary>The ground reachable from start, nearest first, each with the position it is reached from.</summary>
+    static Dictionary<Tile.Position, Tile.Position> Reach(GameSetupManager gsm, Tile.Position start)
     {
-        var from = new Dictionary<Tile.Position, Tile.Position>();
-        var queue = new Queue<Tile.Position>(new[] { to });
-        var steps = new[] { ("Left", new Tile.Position(1, 0)), ("Right", new Tile.Position(-1, 0)), ("Down", new Tile.Position(0, 1)), ("Up", new Tile.Position(0, -1)) };
+        var from = new Dictionary<Tile.Position, Tile.Position> { [start] = start };
+        var queue = new Queue<Tile.Position>(from.Keys);
         while (queue.Count > 0)
         {
             Tile.Position p = queue.Dequeue();
-            foreach (var (_, d) in steps)
+            foreach (Tile.Position next in steps.Select(s => p + s.Item2).Where(n => gsm.LevelManager.GetGroundObject(n) != null && !from.ContainsKey(n)))
             {
-                if (gsm.LevelManager.GetGroundObject(p + d) != null && !from.ContainsKey(p + d) && !(p + d == to))
-                {
-                    from[p + d] = p;
-                    queue.Enqueue(p + d);
-                }
+                from[next] = p;
+                queue.Enqueue(next);
             }
         }
+        return from;
+    }
+
+    /// <summary>Walks the player over the level's ground to a tile, one direction key at a time.</summary>
+    internal static void Walk(GameSetupManager gsm, Tile.Position to)
+    {
+        Dictionary<Tile.Position, Tile.Position> from = Reach(gsm, to);
         while (!(gsm.Player.Position == to))
         {
-            Tile.Position next = from[gsm.Player.Position];
-            Tap(steps.First(s => gsm.Player.Position == next + s.Item2).Item1);
+            Tap(steps.First(s => from[gsm.Player.Position] == gsm.Player.Position + s.Item2).Item1);
         }
     }
 
     /// <summary>Turns the empty tiles nearest the player into tiles of the given types, as the game's ReplaceTile does.</summary>
     internal static Tile[] Place(GameSetupManager gsm, params TileType[] types)
     {
-        var seen = new List<Tile.Position> { gsm.Player.Position };
-        for (int i = 0; i < seen.Count; i++)
-        {
-            foreach (Tile.Position d in new[] { new Tile.Position(1, 0), new Tile.Position(-1, 0), new Tile.Position(0, 1), new Tile.Position(0, -1) })
-            {
-                if (gsm.LevelManager.GetGroundObject(seen[i] + d) != null && !seen.Any(p => p == seen[i] + d))
-                {
-                    seen.Add(seen[i] + d);
-                }
-            }
-        }
-        Tile[] empty = seen.Select(p => gsm.LevelManager.GetGroundObject(p).GetComponent<Ground>().Tile).Where(t => t.TileType == TileType.Empty).ToArray();
+        Tile[] empty = Reach(gsm, gsm.Player.Position).Keys.Select(p => gsm.LevelManager.GetGroundObject(p).GetComponent<Ground>().Tile).Where(t => t.TileType == TileType.Empty).ToArray();
         return types.Select((t, i) => empty[i].ReplaceTile(t, false)).ToArray();
     }
 
-    /// <summary>The prefab of a tile type's tile, to set its fields as the inspector would.</summary>
-    internal static T TilePrefab<T>(GameSetupManager gsm, TileType type) where T : Tile
+    /// <summary>Sets fields of a tile type's prefab as the inspector would, before its tiles are made.</summary>
+    internal static void Configure(GameSetupManager gsm, TileType type, params object[] fields)
     {
-        return gsm.BlueprintManager.GetPrefabForType(type).GetComponent<T>();
+        S(gsm.BlueprintManager.GetPrefabForType(type).GetComponent<Tile>(), fields);
     }
 
     internal static Tile FindTile(GameSetupManager gsm, TileType type)

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Tilemaps;
 using Xunit;
@@ -43,15 +42,16 @@ public class SurroundingsTests : GameTest
         Assert.NotNull(near.transform.Find("Icon").GetComponent<SpriteRenderer>().sprite);
         Assert.Equal(Get(near.GetComponentInChildren<BackgroundColoring>(), "colorDark").ToString(), near.transform.Find("Icon").GetComponent<SpriteRenderer>().material.color.ToString());
 
-        // God rays are scattered over the background.
+        // God rays are scattered over the background; the theme's fairies need a prefab the light manager lacks.
         Transform[] rays = GameObject.Find("Lights").GetComponentsInChildren<LightSunray>().Select(r => r.transform).ToArray();
         Assert.Equal(3, rays.Length);
         Assert.All(rays, r => Assert.InRange(r.position.x, gsm.BackgroundManager.PositionMin.x, gsm.BackgroundManager.PositionMax.x));
+        Assert.Empty(Object.FindObjectsOfType<Fairy>());
 
         // A bird settles on a tree that hides a resource enemy, and blinks.
         GameObject bird = P("Bird", "SpriteRenderer", "Bird");
         S(bird.GetComponent<Bird>(), "sprite", bird.GetComponent<SpriteRenderer>(), "displaceTree", new Vector2(0.25f, 0.5f), "spriteIdle", new Sprite(), "spriteIdleBlink", new Sprite());
-        S(TilePrefab<TileTree>(gsm, TileType.Tree), "prefabBird", bird);
+        Configure(gsm, TileType.Tree, "prefabBird", bird);
         Tile tree = Place(gsm, TileType.Tree)[0];
         gsm.EnemyManager.CreateResourceEnemyTokenOnTile(Enums.Resource.Wood, player);
         Bird perched = tree.GetComponentInChildren<Bird>();
@@ -62,12 +62,7 @@ public class SurroundingsTests : GameTest
         // The camera starts on the player and follows it; a hurt shakes it and brings it back.
         Transform camera = Camera.main.transform;
         Walk(gsm, FindTile(gsm, TileType.Exit).GroundPosition);
-        MethodInfo fixedUpdate = typeof(Toolbox.CameraFollow).GetMethod("FixedUpdate", BindingFlags.Instance | BindingFlags.NonPublic);
-        for (int i = 0; i < 20; i++)
-        {
-            Engine.Frame(0.1f);
-            fixedUpdate.Invoke(camera.GetComponent<Toolbox.CameraFollow>(), null);
-        }
+        Engine.RunUntil(() => false, 20);
         Assert.InRange(camera.position.x - player.transform.position.x, -1f, 1f);
         Assert.InRange(camera.position.y - player.transform.position.y, -1f, 1f);
         Vector3 still = camera.position;

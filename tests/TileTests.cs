@@ -35,11 +35,11 @@ public class TileTests : GameTest
     {
         GameSetupManager gsm = Level();
         Player player = gsm.Player;
-        S(gsm.PickaxeManager, "prefabPickaxeStone", S(P("Stone Pickaxe", "Pickaxe").GetComponent<Pickaxe>(), "pickaxeTier", Pickaxe.PickaxeTier.Stone, "maxHealth", 2).gameObject);
-        S(TilePrefab<TileTree>(gsm, TileType.Tree), "resource", Enums.Resource.Wood, "maxCharges", 2, "yield", 3);
-        S(TilePrefab<TileMine>(gsm, TileType.Mine), "costWood", 3, "availableLoot", Loot(Enums.Loot.PickaxeStone, 1));
-        S(TilePrefab<TileStone>(gsm, TileType.Stone), "resource", Enums.Resource.Stone, "maxCharges", 1, "minimumTierRequired", Pickaxe.PickaxeTier.Stone, "lootTier1", Loot(Enums.Loot.Copper, 2));
-        S(TilePrefab<TileBerries>(gsm, TileType.Berries), "startCharges", 1, "maxCharges", 1);
+        S(gsm.PickaxeManager, "prefabPickaxeStone", P<Pickaxe>("pickaxeTier", Pickaxe.PickaxeTier.Stone, "maxHealth", 2).gameObject);
+        Configure(gsm, TileType.Tree, "resource", Enums.Resource.Wood, "maxCharges", 2, "yield", 3);
+        Configure(gsm, TileType.Mine, "costWood", 3, "availableLoot", Loot(Enums.Loot.PickaxeStone, 1));
+        Configure(gsm, TileType.Stone, "resource", Enums.Resource.Stone, "maxCharges", 1, "minimumTierRequired", Pickaxe.PickaxeTier.Stone, "lootTier1", Loot(Enums.Loot.Copper, 2));
+        Configure(gsm, TileType.Berries, "startCharges", 1, "maxCharges", 1);
         Tile[] tiles = Place(gsm, TileType.Tree, TileType.Stone, TileType.Mine, TileType.Berries);
 
         // Two charges of three wood each; the third chop finds the tree spent.
@@ -66,7 +66,7 @@ public class TileTests : GameTest
 
     static GameObject Item(ItemType type, ItemConstructor.Tier tier)
     {
-        return S(P(type + " " + tier, "Item").GetComponent<Item>(), "type", type, "uniqueID", type + " " + tier, "itemTier", tier, "maxHealth", 4, "maxDamage", 2,
+        return P<Item>("type", type, "uniqueID", type + " " + tier, "itemTier", tier, "maxHealth", 4, "maxDamage", 2,
             "dropChance", new DropChance { Chance = 1 }, "costRepairPerDamage", new Cost { Wood = 2 }).gameObject;
     }
 
@@ -75,14 +75,14 @@ public class TileTests : GameTest
     {
         GameSetupManager gsm = Level();
         Player player = gsm.Player;
-        var trinket = S(P("Lucky Stick", "TrinketMeta").GetComponent<TrinketMeta>(), "uniqueID", "stick", "trinketName", "Lucky Stick");
+        var trinket = P<TrinketMeta>("uniqueID", "stick", "trinketName", "Lucky Stick");
         gsm.GamePackage.GamePackage.TrinketPackage.AvailableTrinkets.Add(trinket);
-        S(TilePrefab<TileCrystalShop>(gsm, TileType.CrystalShop), "cost", 4);
-        S(TilePrefab<TileTrinketShop>(gsm, TileType.TrinketShop), "cost", 3);
-        S(TilePrefab<TileGamble>(gsm, TileType.Gamble), "initialCostWood", 1, "additionalCostWood", 1, "availableLoot", Loot(Enums.Loot.Key, 1));
-        S(TilePrefab<TileFurnaceBronze>(gsm, TileType.FurnaceBronze), "costCopper", 2, "costTin", 1, "yieldBronze", 1);
-        S(TilePrefab<TileFurnaceSteel>(gsm, TileType.FurnaceSteel), "costIron", 2, "costCoal", 1, "yieldSteel", 1);
-        S(TilePrefab<TileRockBreaker>(gsm, TileType.RockBreaker), "costStone", 1, "availableLoot", Loot(Enums.Loot.Leather, 2));
+        Configure(gsm, TileType.CrystalShop, "cost", 4);
+        Configure(gsm, TileType.TrinketShop, "cost", 3);
+        Configure(gsm, TileType.Gamble, "initialCostWood", 1, "additionalCostWood", 1, "availableLoot", Loot(Enums.Loot.Key, 1));
+        Configure(gsm, TileType.FurnaceBronze, "costCopper", 2, "costTin", 1, "yieldBronze", 1);
+        Configure(gsm, TileType.FurnaceSteel, "costIron", 2, "costCoal", 1, "yieldSteel", 1);
+        Configure(gsm, TileType.RockBreaker, "costStone", 1, "availableLoot", Loot(Enums.Loot.Leather, 2));
         Tile[] tiles = Place(gsm, TileType.CrystalShop, TileType.TrinketShop, TileType.Gamble, TileType.FurnaceBronze, TileType.FurnaceSteel, TileType.RockBreaker);
         player.AddResourceWood(10);
         player.AddResourceCopper(2);
@@ -119,11 +119,11 @@ public class TileTests : GameTest
         GameObject[] items = { Item(ItemType.Weapon, ItemConstructor.Tier.Tier0), Item(ItemType.Weapon, ItemConstructor.Tier.Tier1), Item(ItemType.Shield, ItemConstructor.Tier.Tier1) };
         GameSetupManager gsm = Level(items, Item(ItemType.Shield, ItemConstructor.Tier.Tier0));
         Player player = gsm.Player;
-        S(TilePrefab<TileWeaponShop>(gsm, TileType.WeaponShop), "costStoneRare", 2);
-        S(TilePrefab<TileShieldShop>(gsm, TileType.ShieldShop), "costWood", 3);
-        S(TilePrefab<TileRepairStation>(gsm, TileType.WeaponSmith), "itemRepairType", ItemType.Weapon);
-        var bjorn = S(P("Bjorn", "CharacterMeta").GetComponent<CharacterMeta>(), "uniqueID", "bjorn");
-        S(TilePrefab<TileCharacter_Bjorn>(gsm, TileType.Character_Bjorn), "characterToUnlock", bjorn);
+        Configure(gsm, TileType.WeaponShop, "costStoneRare", 2);
+        Configure(gsm, TileType.ShieldShop, "costWood", 3);
+        Configure(gsm, TileType.WeaponSmith, "itemRepairType", ItemType.Weapon);
+        var bjorn = P<CharacterMeta>("uniqueID", "bjorn");
+        Configure(gsm, TileType.Character_Bjorn, "characterToUnlock", bjorn);
         Tile[] tiles = Place(gsm, TileType.WeaponShop, TileType.Item, TileType.ShieldShop, TileType.WeaponSmith, TileType.Character_Bjorn);
 
         // Without a weapon the weapon shop sells nothing; the item tile then gives the first weapon.
@@ -163,9 +163,9 @@ public class TileTests : GameTest
         S(gsm.ItemManager, "thingRegistry", new[] { new ItemManager.ThingIndex { Thing = key.GetComponent<Thing>() } });
         gsm.ItemManager.currentThingDropPool.Add(Thing.ThingType.Key);
         var used = new Sprite();
-        S(TilePrefab<TileHouse>(gsm, TileType.House), "availableLoot", Loot(Enums.Loot.Key, 2));
-        S(TilePrefab<TileCorpse>(gsm, TileType.Corpse), "availableLoot", Loot(Enums.Loot.Stone, 1), "spritePairs", new[] { new TileCorpse.SpritePair { Normal = new Sprite(), Used = used } });
-        S(TilePrefab<TileCharacterCage>(gsm, TileType.CharacterCage), "costKeys", 2, "characterToUnlock", S(P("Freja", "CharacterMeta").GetComponent<CharacterMeta>(), "uniqueID", "freja"));
+        Configure(gsm, TileType.House, "availableLoot", Loot(Enums.Loot.Key, 2));
+        Configure(gsm, TileType.Corpse, "availableLoot", Loot(Enums.Loot.Stone, 1), "spritePairs", new[] { new TileCorpse.SpritePair { Normal = new Sprite(), Used = used } });
+        Configure(gsm, TileType.CharacterCage, "costKeys", 2, "characterToUnlock", P<CharacterMeta>("uniqueID", "freja"));
         Tile[] tiles = Place(gsm, TileType.Chest, TileType.House, TileType.Corpse, TileType.CharacterCage, TileType.Repair);
 
         // A chest without a key stays shut; the house and the corpse are looted once each.
@@ -221,8 +221,8 @@ public class TileTests : GameTest
         Assert.Equal((0, 3), (cost.GetValue(Enums.Resource.Crystal), cost.GetValue(Enums.Resource.Stone)));
 
         // A found pickaxe of the same tier repairs the one held, a better one replaces it, and wear breaks it.
-        S(gsm.PickaxeManager, "prefabPickaxeStone", S(P("Stone", "Pickaxe").GetComponent<Pickaxe>(), "pickaxeTier", Pickaxe.PickaxeTier.Stone, "maxHealth", 2).gameObject,
-            "prefabPickaxeCopper", S(P("Copper", "Pickaxe").GetComponent<Pickaxe>(), "pickaxeTier", Pickaxe.PickaxeTier.Copper, "maxHealth", 3).gameObject);
+        S(gsm.PickaxeManager, "prefabPickaxeStone", P<Pickaxe>("pickaxeTier", Pickaxe.PickaxeTier.Stone, "maxHealth", 2).gameObject,
+            "prefabPickaxeCopper", P<Pickaxe>("pickaxeTier", Pickaxe.PickaxeTier.Copper, "maxHealth", 3).gameObject);
         player.EquipPickaxe(Pickaxe.PickaxeTier.Stone, true);
         Pickaxe stone = player.Pickaxe;
         player.DamagePickaxe();
@@ -244,8 +244,8 @@ public class TileTests : GameTest
 
         // Boss crystals need a good enough pickaxe and wear it; boss trees report their felling.
         player.EquipPickaxe(Pickaxe.PickaxeTier.Stone);
-        S(TilePrefab<TileBossCrystal>(gsm, TileType.BossCrystal), "maxCharges", 1, "minimumTierRequired", Pickaxe.PickaxeTier.Copper);
-        S(TilePrefab<TileBossTree>(gsm, TileType.BossTree), "maxCharges", 1);
+        Configure(gsm, TileType.BossCrystal, "maxCharges", 1, "minimumTierRequired", Pickaxe.PickaxeTier.Copper);
+        Configure(gsm, TileType.BossTree, "maxCharges", 1);
         Tile[] boss = Place(gsm, TileType.BossCrystal, TileType.BossTree);
         int felled = 0;
         ((TileBossCrystal)boss[0]).Destroyed_Event.AddListener(_ => felled++);

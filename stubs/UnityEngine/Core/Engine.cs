@@ -36,7 +36,7 @@ namespace UnityEngine
             public float Repeat;
         }
 
-        /// <summary>Runs one frame: Starts, Update, coroutines, Invokes, tweens, LateUpdate, destroys and a pending scene load.</summary>
+        /// <summary>Runs one frame: Starts, one FixedUpdate, Update, coroutines, Invokes, tweens, LateUpdate, destroys and a pending scene load.</summary>
         public static void Frame(float deltaTime)
         {
             Time.Advance(deltaTime);
@@ -51,6 +51,7 @@ namespace UnityEngine
                     }
                 }
             }
+            SendToStarted("FixedUpdate");
             SendToStarted("Update");
             RunCoroutines(false);
             RunInvokes();
