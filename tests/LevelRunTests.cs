@@ -103,6 +103,9 @@ public class LevelRunTests : GameTest
 
     static T C<T>(GameObject go) where T : Component { return go.GetComponent<T>(); }
 
+    /// <summary>Run by the next BuildScene just before the GameSetupManager wakes, to change the scene's prefabs as a test needs.</summary>
+    internal static Action<GameSetupManager> BeforeAwake;
+
     /// <summary>
     /// The game scene as its file and prefabs would hold it: camera, canvas, grid, audio and a
     /// GameSetupManager with every manager prefab, each tile type's prefab holding the tile class
@@ -257,6 +260,8 @@ public class LevelRunTests : GameTest
         {
             Resources.Register("Items/" + i, items[i]);
         }
+        BeforeAwake?.Invoke(gsm);
+        BeforeAwake = null;
         setup.SetActive(true);
         foreach (string path in items.Select((_, i) => "Items/" + i).Append("Levels/groupSets"))
         {

@@ -1,0 +1,158 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static LevelRunTests;
+using TileType = BlueprintManager.TileType;
+using EnemyType = EnemyManager.EnemyType;
+
+/// <summary>Job 18's final level, and job 12's spawn and exit entry tiles, in a level BuildScene builds.</summary>
+public class FinalLevelTests : GameTest
+{
+    const string Group = "0,0 1,0 2,0 3,0 4,0 0,1 1,1 2,1 3,1 4,1 0,2 1,2 2,2 3,2 4,2";
+
+    static T Prefab<T>(GameSetupManager gsm, string field) { return ((GameObject)Get(gsm, field)).GetComponent<T>(); }
+
+    /// <summary>
+    /// Before the scene wakes: the area's boss, full enemy health and the exit guard allowed, and
+    /// the enemy prefabs (guard included) known to the enemy manager, each of its own class.
+    /// </summary>
+    static void Prepare(EnemyType boss, params (EnemyType Type, string Class, int Health)[] enemies)
+    {
+        BeforeAwake += gsm =>
+        {
+            var table = Prefab<LevelPackageTable>(gsm, "prefabLevelPackageTable");
+            ((TableBoss[])Get(table, "TableBoss"))[0].Boss = boss;
+            ((TableFloat[])Get(table, "TableEnemyHealthModifier"))[0].Value = 1;
+            ((TableEnemies[])Get(table, "TableEnemies"))[0].Types = new[] { EnemyType.StaticBoss };
+            S(Prefab<EnemyManager>(gsm, "prefabEnemyManager"), "enemyContainer", enemies.Append((Type: EnemyType.StaticBoss, Class: "EnemyStatic", Health: 2)).Select(e => new EnemyManager.EnemyContainer
+            {
+                Type = e.Type, Prefab = S(P(e.Type.ToString(), e.Class).GetComponent<Enemy>(), "maxHealth", e.Health, "enemyName", e.Type.ToString()).gameObject,
+            }).ToArray());
+        };
+    }
+
+    [Fact]
+    public void TheNeckenDrownsThePlayerBesideTheRockAndTheEndingShows()
+    {
+        Prepare(EnemyType.Boss_Necken);
+        BeforeAwake += gsm =>
+        {
+            // The rock's tile, the player's "Sprite" and the boss canvas, as the game's prefabs and scene hold them.
+            var blueprint = Prefab<BlueprintManager>(gsm, "prefabBlueprintManager");
+            GameObject rock = P("NeckenRock", "TileNeckenWater");
+            O("Icon", rock.transform, "SpriteRenderer");
+            blueprint.NormalTiles = blueprint.NormalTiles.Append(new BlueprintManager.TilePrefabNormal { Type = TileType.NeckenRock, Prefab = rock }).ToArray();
+            ((GameObject)Get(gsm, "prefabPlayer")).transform.Find("sprite").name = "Sprite";
+            Transform canvas = GameObject.Find("CanvasBoss").transform;
+            CanvasBoss cinema = canvas.gameObject.AddComponent<CanvasBoss>();
+            foreach (string f in "panelTop panelBottom anchorCinemaTopStart anchorCinemaTopEnd anchorCinemaBottomStart anchorCinemaBottomEnd panelHealth anchorHealthStart anchorHealthEnd".Split(' '))
+            {
+                Set(cinema, f, O(f, canvas).GetComponent<RectTransform>());
+            }
+            Set(cinema, "objectBorders", O("Borders", canvas));
+            // The Necken figure with its outline and hand particles; the player's particles and floating figure.
+            GameObject figure = P("Necken", "SpriteRenderer", "NeckenStatic");
+            O("SpriteInvincibility", figure.transform, "SpriteRenderer");
+            NeckenStatic statue = S(figure.GetComponent<NeckenStatic>(), "spriteStanding", new Sprite { name = "stand" }, "spriteAttacking", new Sprite { name = "attack" });
+            foreach (string f in new[] { "particleLeftHand", "particleRightHand", "particleBack" })
+            {
+                ((GameObject)Get(statue, f)).AddComponent<ParticleSystemRenderer>();
+            }
+            GameObject particles = P("PlayerParticles");
+            O("ParticlesBack", particles.transform, "ParticleSystemRenderer");
+            O("ParticlesFront", particles.transform, "ParticleSystemRenderer");
+            S(Prefab<NeckenLevelManager>(gsm, "prefabNeckenLevelManager"), "prefabNeckenBoss", figure, "prefabPlayerWaterMask", P("WaterMask"),
+                "prefabParticlesPlayer", particles, "prefabPlayerFloating", P("Floating", "SpriteRenderer"));
+        };
+
+        // The last level of the Necken's area: the river holds the rock, the exit is locked, and
+        // neither a boss nor the exit's guard appears.
+        GameSetupManager gsm = BuildScene(Group, 1);
+        Engine.RunUntil(() => !GameManager.GameOver, 20);
+        NeckenLevelManager necken = gsm.NeckenLevelManager;
+        NeckenStatic statue = (NeckenStatic)Get(necken, "neckenStatic");
+        SpriteRenderer figure = statue.GetComponent<SpriteRenderer>();
+        Vector2Int rock = gsm.LevelFactory.NeckenRockGroundPosition, beside = gsm.LevelFactory.NeckenLeftGroundPosition;
+        Ground rockGround = gsm.LevelManager.GetGroundFromIndex(rock.x, rock.y);
+        Assert.Equal(TileType.NeckenRock, rockGround.Tile.TileType);
+        Assert.Equal(rock.x + 1, beside.x);
+        Assert.False(figure.enabled);
+        Assert.True((bool)Get(gsm.LevelFactory.LevelTileExit, "isLocked"));
+        Assert.False(gsm.BossManager.BossIsAlive);
+        Assert.Empty(FindTile(gsm, TileType.ExitEntry).Ground.Entities);
+
+        // Stepping beside the rock shows the Necken and starts its stages with the game paused:
+        // the cinema, then the Necken stands, turns to the player and casts.
+        Walk(gsm, new Tile.Position(beside.x, beside.y));
+        Assert.True(figure.enabled);
+        Assert.True(GameManager.GamePaused);
+        int Stage() { return (int)Get(necken, "eventIndex"); }
+        Assert.True(Engine.RunUntil(() => figure.sprite?.name == "stand", 40));
+        Assert.Equal(1, Stage());
+        Assert.True(GameObject.Find("CanvasBoss").activeSelf);
+        Assert.True(Engine.RunUntil(() => figure.sprite.name == "attack", 40));
+        Assert.Equal(3, Stage());
+        Assert.True(figure.flipX);
+        Assert.True(((GameObject)Get(statue, "particleMainObject")).activeSelf);
+
+        // The spell takes the player, who then walks into the water onto the rock and sinks.
+        Assert.True(Engine.RunUntil(() => gsm.Player.transform.Find("PlayerParticles(Clone)") != null, 30));
+        Assert.True(Engine.RunUntil(() => Stage() == 9, 60));
+        Assert.Equal(rockGround.Position, gsm.Player.Position);
+        float y = gsm.Player.transform.position.y;
+        Assert.True(Engine.RunUntil(() => GameObject.Find("CanvasEnding") != null, 60));
+        Assert.Equal(y - 0.75f, gsm.Player.transform.position.y, 3);
+
+        // The ending: the HUD gives way to the ending canvas, the player floats in the water.
+        Assert.Equal(10, Stage());
+        Assert.False(GameObject.Find("Canvas").transform.Find("CanvasHUD").gameObject.activeSelf);
+        Assert.NotNull(GameObject.Find("Floating(Clone)"));
+        Assert.True(GameManager.GamePaused);
+    }
+
+    [Fact]
+    public void TheSpawnTilePutsOutItsBuildingToBeatAndTheExitEntryItsGuard()
+    {
+        Prepare(EnemyType.None, (EnemyType.Spawn, "EnemySpawn", 3));
+        BeforeAwake += gsm =>
+        {
+            // What a combat turn flashes and moves on the canvas.
+            foreach (HealthBar bar in GameObject.Find("Canvas").GetComponentsInChildren<HealthBar>())
+            {
+                O("BackgroundImage", bar.BackgroundMain.transform, "Image");
+                bar.SubSection.AddComponent<UnityEngine.UI.Image>();
+            }
+            O("Icon", GameObject.Find("CombatMarker").transform);
+            O("Background", GameObject.Find("CombatMarker").transform);
+        };
+        GameObject weapon = P<Item>("type", ItemType.Weapon, "uniqueID", "axe", "maxHealth", 5, "maxDamage", 3).gameObject;
+        GameObject coat = P<Item>("type", ItemType.Body, "uniqueID", "coat", "maxHealth", 5).gameObject;
+        GameSetupManager gsm = BuildScene(Group, 2, null, 1, coat, weapon);
+        Engine.RunUntil(() => !GameManager.GameOver, 20);
+
+        // Not the last level: the exit entry puts its guard on itself.
+        Enemy guard = Assert.IsType<EnemyStatic>(FindTile(gsm, TileType.ExitEntry).Ground.Entities.Single());
+        Assert.Contains(guard, gsm.EnemyManager.Enemies);
+
+        // A spawn tile puts its building on itself; activated, the building is fought and, beaten, pays three iron.
+        Tile spawn = Place(gsm, TileType.TreeStump)[0];
+        Engine.Frame(0.1f);
+        EnemySpawn building = Assert.IsType<EnemySpawn>(spawn.Ground.Entities.Single());
+        Walk(gsm, spawn.GroundPosition);
+        Tap("Activate");
+        Assert.True(gsm.Player.InCombat);
+        while (gsm.CombatManager.GetComponent<CombatSelectionMarkerHandler>().MarkerIndex != 1)
+        {
+            Tap("Down");
+        }
+        Tap("Activate");
+        Assert.True(Engine.RunUntil(() => !gsm.Player.InCombat, 40));
+        Assert.Equal(0, building.Health);
+        Assert.Equal(3, gsm.Player.ResourceIron);
+
+        // A beaten spawn is not fought again.
+        Tap("Activate");
+        Assert.False(gsm.Player.InCombat);
+        Assert.Equal(3, gsm.Player.ResourceIron);
+    }
+}
