@@ -84,16 +84,6 @@ public class CombatTests : GameTest
 
         static T New<T>(string name, Transform parent) where T : Component { return New(name, parent, typeof(T)).GetComponent<T>(); }
 
-        /// <summary>Sets serialized fields as the inspector would, from name and value pairs.</summary>
-        static T S<T>(T target, params object[] pairs)
-        {
-            for (int i = 0; i < pairs.Length; i += 2)
-            {
-                Set(target, (string)pairs[i], pairs[i + 1]);
-            }
-            return target;
-        }
-
         public GameObject Prefab(string name, params Type[] types) { return New(name, Prefabs, types); }
 
         void MakeCanvas()

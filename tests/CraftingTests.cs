@@ -11,8 +11,8 @@ internal static class CraftingRig
     internal static GameObject Recipe<T>(string name, Cost cost, Action<T> configure = null) where T : CraftingButton
     {
         var go = LevelRig.Prefab(name, typeof(Image), typeof(T));
-        LevelRig.Set(go.GetComponent<T>(), "description", name);
-        LevelRig.Set(go.GetComponent<T>(), "cost", cost);
+        GameTest.Set(go.GetComponent<T>(), "description", name);
+        GameTest.Set(go.GetComponent<T>(), "cost", cost);
         configure?.Invoke(go.GetComponent<T>());
         return go;
     }
@@ -30,26 +30,26 @@ internal static class CraftingRig
         foreach (string n in new[] { "CraftButtons", "CraftDisplay", "CraftDisplayTrinket", "CraftMarker" }) new GameObject(n);
         foreach (string n in new[] { "ButtonsRow0", "ButtonsRow1", "ButtonsRow2", "ButtonsRow3", "ButtonsRow4", "ButtonsRow5_Trinket" }) LevelRig.Make<GridLayoutGroup>(n);
         var bar = LevelRig.Make<HealthBar>("HealthbarCraft");
-        LevelRig.Set(bar, "damageText", LevelRig.Make<TextMeshProUGUI>()); LevelRig.Set(bar, "blockText", LevelRig.Make<TextMeshProUGUI>());
-        LevelRig.Set(bar, "blockObject", new GameObject("Block"));
+        GameTest.Set(bar, "damageText", LevelRig.Make<TextMeshProUGUI>()); GameTest.Set(bar, "blockText", LevelRig.Make<TextMeshProUGUI>());
+        GameTest.Set(bar, "blockObject", new GameObject("Block"));
         var canvasCraft = new GameObject("CanvasCraft", typeof(RectTransform), typeof(CanvasGroup));
         new GameObject("Main").transform.SetParent(canvasCraft.transform);
         LevelRig.Make<RectTransform>("AnchorCraftStart"); LevelRig.Make<RectTransform>("AnchorCraftEnd");
         var canvasManagerCraft = LevelRig.Make<CanvasManagerCraft>();
-        LevelRig.Set(rig.Canvas, "canvasManagerCraft", canvasManagerCraft);
+        GameTest.Set(rig.Canvas, "canvasManagerCraft", canvasManagerCraft);
         foreach (string n in new[] { "Controls", "Craft" })
         {
             var intro = new GameObject("CanvasIntroduction" + n, typeof(CanvasGroup)).AddComponent<CanvasIntroduction>();
             intro.Setup(rig.Gsm);
-            LevelRig.Set(rig.Canvas, "canvasIntroduction" + n, intro);
+            GameTest.Set(rig.Canvas, "canvasIntroduction" + n, intro);
         }
 
         CraftingManager crafting = rig.Crafting;
         var rowObjects = new CraftingManager.CraftingButtonRow[rows.Length];
         for (int i = 0; i < rows.Length; i++) rowObjects[i] = new CraftingManager.CraftingButtonRow { CraftingButtons = rows[i] };
-        LevelRig.Set(crafting, "craftingButtonsStructuredRows", rowObjects);
-        LevelRig.Set(crafting, "prefabCraftButtonGeneric", LevelRig.Prefab("Panel", typeof(RectTransform), typeof(Image), typeof(CraftingButtonUI)));
-        LevelRig.Set(crafting, "prefabSaveStateCraft", LevelRig.Prefab("SaveState", typeof(SaveStateCraft)));
+        GameTest.Set(crafting, "craftingButtonsStructuredRows", rowObjects);
+        GameTest.Set(crafting, "prefabCraftButtonGeneric", LevelRig.Prefab("Panel", typeof(RectTransform), typeof(Image), typeof(CraftingButtonUI)));
+        GameTest.Set(crafting, "prefabSaveStateCraft", LevelRig.Prefab("SaveState", typeof(SaveStateCraft)));
         crafting.Setup(rig.Gsm);
         canvasManagerCraft.Setup(rig.Canvas);
     }
@@ -69,9 +69,9 @@ public class CraftingTests : GameTest
     {
         LevelRig rig = LevelRig.Build(new[] { "P.." });
         GameObject axe = LevelRig.ItemPrefab(ItemType.Weapon, "Axe", 12, 4);
-        GameObject sword = CraftingRig.Recipe<CraftingWeapon>("Sword", new Cost { Wood = 3 }, r => LevelRig.Set(r, "prefabItem", axe));
-        GameObject plank = CraftingRig.Recipe<CraftingResource>("Plank", new Cost { Wood = 2 }, r => { LevelRig.Set(r, "resource", Enums.Resource.Stone); LevelRig.Set(r, "amount", 1); });
-        GameObject lamp = CraftingRig.Recipe<CraftingResource>("Lamp", new Cost { Iron = 1 }, r => LevelRig.Set(r, "unlockResource", Enums.Resource.Iron));
+        GameObject sword = CraftingRig.Recipe<CraftingWeapon>("Sword", new Cost { Wood = 3 }, r => GameTest.Set(r, "prefabItem", axe));
+        GameObject plank = CraftingRig.Recipe<CraftingResource>("Plank", new Cost { Wood = 2 }, r => { GameTest.Set(r, "resource", Enums.Resource.Stone); GameTest.Set(r, "amount", 1); });
+        GameObject lamp = CraftingRig.Recipe<CraftingResource>("Lamp", new Cost { Iron = 1 }, r => GameTest.Set(r, "unlockResource", Enums.Resource.Iron));
         GameObject gem = CraftingRig.Recipe<CraftingResource>("Gem", new Cost { Wood = 9 });
         CraftingRig.Setup(rig, new[] { sword, plank, gem }, new[] { lamp });
         rig.Player.AddResourceWood(5);
@@ -116,14 +116,14 @@ public class CraftingTests : GameTest
         LevelRig rig = LevelRig.Build(new[] { "P.." }, r =>
         {
             Item body = r.ItemPrefabs[ItemType.Body].GetComponent<Item>();
-            LevelRig.Set(body, "costRepairPerDamage", new Cost { Wood = 1 });
-            LevelRig.Set(body, "costRepairPerTime", new Cost { Wood = 2 });
+            GameTest.Set(body, "costRepairPerDamage", new Cost { Wood = 1 });
+            GameTest.Set(body, "costRepairPerTime", new Cost { Wood = 2 });
         });
         GameObject lamp = CraftingRig.Recipe<CraftingResource>("Lamp", new Cost { Iron = 1 }, r =>
         {
-            LevelRig.Set(r, "unlockResource", Enums.Resource.Iron); LevelRig.Set(r, "resource", Enums.Resource.Stone); LevelRig.Set(r, "amount", 1);
+            GameTest.Set(r, "unlockResource", Enums.Resource.Iron); GameTest.Set(r, "resource", Enums.Resource.Stone); GameTest.Set(r, "amount", 1);
         });
-        GameObject mend = CraftingRig.Recipe<CraftingRepair>("Mend", new Cost(), r => LevelRig.Set(r, "itemType", ItemType.Body));
+        GameObject mend = CraftingRig.Recipe<CraftingRepair>("Mend", new Cost(), r => GameTest.Set(r, "itemType", ItemType.Body));
         GameObject save = CraftingRig.Recipe<CraftingSuppressSave>("Save", new Cost { Stone = 1 });
         CraftingRig.Setup(rig, new[] { mend, lamp, save });
         new GameObject("SaveIcon");

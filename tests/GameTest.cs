@@ -20,13 +20,23 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>Sets a serialized field as the inspector would.</summary>
-    protected static T Set<T>(T target, string field, object value)
+    internal static T Set<T>(T target, string field, object value)
     {
         Field(target.GetType(), field).SetValue(target, value);
         return target;
     }
 
-    protected static object Get(object target, string field)
+    /// <summary>Sets serialized fields as the inspector would, from name and value pairs.</summary>
+    internal static T S<T>(T target, params object[] fields)
+    {
+        for (int i = 0; i < fields.Length; i += 2)
+        {
+            Set(target, (string)fields[i], fields[i + 1]);
+        }
+        return target;
+    }
+
+    internal static object Get(object target, string field)
     {
         return Field(target.GetType(), field).GetValue(target);
     }

@@ -91,16 +91,6 @@ public class LevelRunTests : GameTest
         }
     }
 
-    /// <summary>Sets serialized fields as the inspector would, from name and value pairs.</summary>
-    internal static T S<T>(T target, params object[] fields)
-    {
-        for (int i = 0; i < fields.Length; i += 2)
-        {
-            Set(target, (string)fields[i], fields[i + 1]);
-        }
-        return target;
-    }
-
     static T C<T>(GameObject go) where T : Component { return go.GetComponent<T>(); }
 
     /// <summary>Run by the next BuildScene just before the GameSetupManager wakes, to change the scene's prefabs as a test needs.</summary>

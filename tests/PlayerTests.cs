@@ -8,6 +8,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.Tilemaps;
 using UnityEngine.UI;
 using Xunit;
+using static GameTest;
 
 /// <summary>
 /// A small level with the game's managers set up in GameSetupManager's order. Prefabs are made in
@@ -28,16 +29,6 @@ internal class LevelRig
     internal readonly Dictionary<char, GameObject> TilePrefabs = new Dictionary<char, GameObject>();
     internal readonly Dictionary<ItemType, GameObject> ItemPrefabs = new Dictionary<ItemType, GameObject>();
     static GameObject shelf;
-
-    internal static void Set(object target, string field, object value)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) { f.SetValue(target, value); return; }
-        }
-        throw new MissingFieldException(target.GetType().Name, field);
-    }
 
     /// <summary>A prefab: it sits on an inactive shelf, so it never wakes, and Instantiate clones it.</summary>
     internal static GameObject Prefab(string name, params Type[] types)

@@ -38,7 +38,7 @@ public class SlipTests : GameTest
         LevelRig rig = LevelRig.Build(new[] { "PT.T" }, r => r.Package.DifficultyPackage.ResourceEnemySpawnMultiplier = 10);
         var chopped = (TileTree)rig.GroundAt(1, 0).Tile;
         var other = (TileTree)rig.GroundAt(3, 0).Tile;
-        LevelRig.Set(other, "canContainResourceEnemy", true);
+        Set(other, "canContainResourceEnemy", true);
         Engine.Frame(0.25f);
         rig.Tap("Right");
         rig.Tap("Activate");
@@ -74,7 +74,7 @@ public class SlipTests : GameTest
     {
         LevelRig rig = LevelRig.Build(Field);
         GameObject Recipe(string name, Cost cost, Enums.Resource unlock = Enums.Resource.None) =>
-            CraftingRig.Recipe<CraftingResource>(name, cost, r => LevelRig.Set(r, "unlockResource", unlock));
+            CraftingRig.Recipe<CraftingResource>(name, cost, r => Set(r, "unlockResource", unlock));
         CraftingRig.Setup(rig, new[] { Recipe("Hut", new Cost { Wood = 4 }) },
             new[] { Recipe("Lamp", new Cost { Iron = 1 }, Enums.Resource.Iron), Recipe("Rope", new Cost { Wood = 2 }), Recipe("Wall", new Cost { Stone = 3 }) });
         Engine.Frame(0.25f);
@@ -94,7 +94,7 @@ public class SlipTests : GameTest
     {
         LevelRig rig = LevelRig.Build(Field);
         var trinket = LevelRig.Make<TrinketMeta>("Stick");
-        LevelRig.Set(trinket, "uniqueID", "stick");
+        Set(trinket, "uniqueID", "stick");
         rig.Player.TakeTrinket(trinket, rig.Gsm.GamePackage.transform);
         Assert.Same(trinket, rig.Package.TrinketPackage.ActiveTrinket);
 
