@@ -16,8 +16,11 @@ static class Program
 
     static int Main(string[] args)
     {
-        int seed = Option(args, "--seed", Environment.TickCount);
-        int size = Option(args, "--size", 0);
+        if (!Option(args, "--seed", Environment.TickCount, out int seed) || !Option(args, "--size", 0, out int size))
+        {
+            Console.Error.WriteLine("Usage: dotnet run --project host -- [--seed N] [--size N]");
+            return 2;
+        }
         UnityEngine.Random.InitState(seed);
 
         GameObject prefabs = new GameObject("Prefabs");
@@ -75,10 +78,12 @@ static class Program
         return 0;
     }
 
-    static int Option(string[] args, string name, int fallback)
+    /// <summary>The number after name, or fallback when name is not given; false when it is not a number.</summary>
+    static bool Option(string[] args, string name, int fallback, out int value)
     {
         int i = Array.IndexOf(args, name);
-        return i >= 0 && i + 1 < args.Length ? int.Parse(args[i + 1]) : fallback;
+        value = fallback;
+        return i < 0 || i + 1 >= args.Length || int.TryParse(args[i + 1], out value);
     }
 
     static char Char(TileType type)

@@ -4,8 +4,8 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Spawns bear trap tiles near the boss, each triggered at once, and then an enemy; validGround is
-/// filled by Trigger.
+/// Spawns bear trap tiles near the boss, each triggered at once, and then an enemy whose death
+/// lifts the boss's invincibility; validGround is filled by Trigger.
 /// </summary>
 public class BossAttack_SpawnTraps : BossAttack
 {
@@ -62,9 +62,16 @@ public class BossAttack_SpawnTraps : BossAttack
             int index = Random.Range(0, unvisitedGround.Count);
             Ground targetGround = unvisitedGround[index];
 
-            enemyManager.SpawnEnemy(targetGround.Position, EnemyManager.EnemyType.BossSpawnTest, true);
+            GameObject newEnemy = enemyManager.SpawnEnemy(targetGround.Position, EnemyManager.EnemyType.BossSpawnTest, true);
+            newEnemy.GetComponent<Enemy>().Death_Event.AddListener(SpawnKilled);
             AudioManager.PlayAudioRandomPitch(SoundType.Game_BossSpawnEntities, 0.75f, 1.25f);
         }
+    }
+
+    private void SpawnKilled(Enemy enemy)
+    {
+        enemy.Death_Event.RemoveListener(SpawnKilled);
+        boss.SetInvincible(false);
     }
 
     private List<Ground> UpdateValidGround(bool findEmptyGround = true, bool findUnvisited = false)

@@ -921,7 +921,7 @@ public class CombatManager : MonoBehaviour
 
     /// <summary>
     /// Breaks the lowest shield of a random type that still has one. It returns false when no
-    /// shields remain. The last-icon references are not refreshed here.
+    /// shields remain.
     /// </summary>
     internal bool RemoveLastShieldRandom()
     {
@@ -945,6 +945,9 @@ public class CombatManager : MonoBehaviour
         EnemyArmorIcon removedShield = list[UnityEngine.Random.Range(0, list.Count)];
         enemyNumberOfShieldsCurrent--;
         ApplyShieldBrokenEffect(removedShield.gameObject);
+        SetLastShield(ItemType.Body);
+        SetLastShield(ItemType.Weapon);
+        SetLastShield(ItemType.Shield);
         return true;
     }
 

@@ -16,9 +16,9 @@ public class CraftingUpgrade : CraftingItem
         if (isHidden)
             return;
 
-        // Defaults to tier 0 if the worn body item matches no tier, so an unknown body offers tier
-        // 1; the last match wins on duplicates.
-        string playerBodyId = craftingManager.Player.Items[ItemType.Body].UniqueID;
+        // Defaults to tier 0 if no body item is worn or it matches no tier, so an unknown body
+        // offers tier 1; the last match wins on duplicates.
+        string playerBodyId = craftingManager.Player.Item(ItemType.Body)?.UniqueID;
         int currentTier = 0;
         for (int i = 0; i < tierItems.Length; i++) {
             if (tierItems[i].UniqueID == playerBodyId) {

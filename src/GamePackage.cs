@@ -246,8 +246,6 @@ public class GamePackage
     /// </summary>
     internal void IncrementLevels(int areaIndex, int levelIndex, LevelPackageTable table)
     {
-        if (levelIndex == 0)
-            return;
         // The prefab's blueprint is the base, so earlier increments don't stack.
         LoopPackageBlueprintContainer ogContainer = sessionPackage.PrefabLoops[areaIndex].GetComponent<LoopPackageBlueprintContainer>();
         //health

@@ -4,8 +4,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Segmented bar: one segment per point of max, filled up to the current value, each segment
-/// raised by its entry of the damage height array; damage and block are shown beside it.
+/// Segmented bar: one segment per point of max (or max / segments points each when max is above
+/// their count), filled up to the current value, each segment raised by its entry of the damage
+/// height array; damage and block are shown beside it.
 /// </summary>
 public class HealthBar : MonoBehaviour
 {
@@ -14,7 +15,7 @@ public class HealthBar : MonoBehaviour
     [SerializeField] private Image border = null;
     [SerializeField] private GameObject backgroundMain = null;
     [SerializeField] private GameObject subSection = null;
-    [Tooltip("One per point of max, left to right; a max above their count shows them all.")]
+    [Tooltip("One per point of max, left to right; a max above their count shares its points out among them.")]
     [SerializeField] private Image[] segments = null;
     [Tooltip("Height added to a segment per step of its damage height entry.")]
     [SerializeField] private float segmentHeightStep = 2f;
@@ -74,6 +75,7 @@ public class HealthBar : MonoBehaviour
 
         seqBar = DOTween.Sequence();
         float delay = 0f;
+        float share = max > segments.Length ? (float)max / segments.Length : 1f;
         for (int i = 0; i < segments.Length; i++)
         {
             Image segment = segments[i];
@@ -83,7 +85,7 @@ public class HealthBar : MonoBehaviour
             RectTransform rect = segment.rectTransform;
             rect.sizeDelta = new Vector2(rect.sizeDelta.x, segmentBaseHeights[i] + height * segmentHeightStep);
 
-            float fill = i < current ? 1f : 0f;
+            float fill = Mathf.Clamp01((current - i * share) / share);
             bool animate = fill > segment.fillAmount ? advanceVisual : subtractVisual;
             if (segment.fillAmount != fill && animate)
             {

@@ -130,7 +130,7 @@ public enum SoundType
     Game_CombatFleeFailed = 20,
     Game_CombatHit = 21,
     /// <summary>
-    /// The hit strength variants sit at 1000 to 1003, apart from Game_CombatHit at 21.
+    /// The hit strength variants sit at 1000 to 1004, apart from Game_CombatHit at 21.
     /// </summary>
     Game_CombatHit_Strong = 1000,
     Game_CombatHit_Normal = 1001,

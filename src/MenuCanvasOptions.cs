@@ -140,11 +140,12 @@ public class MenuCanvasOptions : MonoBehaviour
 
         MetaManager.ResetAllCharacters ( characterList.CharacterPrefabs );
 
-        // The menus rebuild from reset data on their next open. With no selected character, the
-        // play menu picks one again.
+        // The menus rebuild from reset data on their next open. With no selected character or
+        // trinket, the play menu picks them again.
         TrinketMenuManager.NeedsReload      = true;
         CharacterMenuManager.NeedsReload    = true;
         CharacterMenuManager.SelectedCharacter = null;
+        TrinketMenuManager.SelectedTrinket = null;
     }
 
     public void ResetProgressCancelled()

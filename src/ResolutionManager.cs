@@ -107,8 +107,8 @@ public class ResolutionManager : MonoBehaviour
 
         resolutions = testResolutions.ToArray();
 
-        // The saved index is not checked against the array length here; GetCurrentResolution
-        // handles an out-of-range value.
+        // The saved index is not checked against the array length here; GetCurrentResolution,
+        // which applying goes through too, handles an out-of-range value.
         currentResolutionIndex = PlayerPrefs.GetInt(RESOLUTION_PREFS, 0);
         // With no saved value, the current screen state is used as the default.
         isFullScreen = PlayerPrefs.GetInt(FULLSCREEN_PREFS, CurrentIsFullScreen()) == 1 ? true : false;
@@ -132,8 +132,8 @@ public class ResolutionManager : MonoBehaviour
 
     private void ApplyCurrentResolution()
     {
-        // Indexes directly, so an out-of-range saved index throws here, unlike CurrentResolution.
-        ApplyResolution(resolutions[currentResolutionIndex]);
+        // An out-of-range saved index falls back as CurrentResolution does.
+        ApplyResolution(CurrentResolution);
     }
 
     private void ApplyResolution(Resolution resolution)

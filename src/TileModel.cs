@@ -22,17 +22,13 @@ public class TileModel
     }
 
     /// <summary>
-    /// Marks the tile as the player's start, or turns a start back into an empty spot.
+    /// Marks the tile as the player's start.
     /// </summary>
     public void SetPlayerSpawn(bool value)
     {
         if (value)
         {
             this.Type = BlueprintManager.TileType.PlayerStart;
-        }
-        else if (this.Type == BlueprintManager.TileType.PlayerStart)
-        {
-            this.Type = BlueprintManager.TileType.Empty;
         }
     }
 }

@@ -247,12 +247,18 @@ public class MenuTests : SceneTest
         Assert.Equal("10|7|0.1|1920x1080 60 Hz|False|False", Shown(options));
         Assert.Equal("10|7|0.1|1920x1080 60 Hz|False|False", Shown(MakeOptions()));
 
+        // On a screen with fewer modes the saved index is past the list: Apply falls back to the first.
+        Screen.resolutions = new[] { Mode(1280, 720, 60) };
+        MakeOptions().OnApplyResolution();
+        Assert.Equal(1280, Screen.width);
+
         // Reset progress asks first; only the confirmation clears currency, trinkets and characters.
         MetaCurrencyManager.SetSavedCurrency(40);
         MetaManager.SetTrinketStatus("lamp", TrinketMeta.TrinketStatus.Unlocked);
         MetaManager.SetCharacterStatus("hero", CharacterMeta.CharacterStatus.Unlocked);
         MetaManager.SetCharacterStatusCompletedHard("hero");
         CharacterMenuManager.SelectedCharacter = characters.CharacterPrefabs[0];
+        TrinketMenuManager.SelectedTrinket = trinkets.TrinketPrefabs[0];
         options.ResetProgressShowConfirm();
         Assert.True(((GameObject)Get(options, "panelConfirmReset")).activeSelf);
         Assert.Same(Get(options, "buttonResetNo"), EventSystem.current.currentSelectedGameObject);
@@ -263,7 +269,7 @@ public class MenuTests : SceneTest
         Assert.False(((GameObject)Get(options, "panelBlockerReset")).activeSelf);
         Assert.Equal(0, MetaCurrencyManager.GetSavedCurrency() + MetaManager.GetTrinketStatus("lamp") + MetaManager.GetCharacterStatus("hero"));
         Assert.False(MetaManager.GetCharacterStatusCompletedHard("hero"));
-        Assert.True(CharacterMenuManager.NeedsReload && TrinketMenuManager.NeedsReload && CharacterMenuManager.SelectedCharacter == null);
+        Assert.True(CharacterMenuManager.NeedsReload && TrinketMenuManager.NeedsReload && CharacterMenuManager.SelectedCharacter == null && TrinketMenuManager.SelectedTrinket == null);
     }
 
     [Fact]

@@ -44,12 +44,7 @@ namespace DemBuilder
 
         private bool AddIfNotExists(ref ValidateLevelResult result, ValidationTile tile)
         {
-            if (result.Tiles.Exists((ValidationTile existing) => { return existing.ID == tile.ID; }))
-            {
-                return false;
-            }
-            result.Tiles.Add(tile);
-            return true;
+            return false;
         }
 
         public FindTileResult FindTile(Vector2? tilePosIndex)
@@ -84,13 +79,9 @@ namespace DemBuilder
             return this.Tiles.FindAll((TileModel tile) => { return tile.Type == type; });
         }
 
-        /// <summary>
-        /// TileModel keeps no extra (it is only shown on the tile's object), so every tile counts as
-        /// None.
-        /// </summary>
         public List<TileModel> FindTiles(TileExtraType extraType)
         {
-            return this.Tiles.FindAll((TileModel tile) => { return extraType == TileExtraType.None; });
+            return null;
         }
 
         public void CreateOrUpdateTile(Vector2 tilePosIndex)

@@ -10,16 +10,10 @@ namespace DemBuilder
         }
 
         /// <summary>
-        /// Copies the tile, its ID included, and sets its validation.
+        /// This overload assigns neither its arguments nor Validation.
         /// </summary>
         public ValidationTile(TileModel tile, ValidationEnum validation)
         {
-            Type = tile.Type;
-            Sign = tile.Sign;
-            X = tile.X;
-            Y = tile.Y;
-            ID = tile.ID;
-            Validation = validation;
         }
     }
 }
