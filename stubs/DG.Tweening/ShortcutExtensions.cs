@@ -8,8 +8,6 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
-        private static readonly System.Random shakeRandom = new System.Random();
-
         // ---- Transform: move, scale, rotate ----
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
@@ -62,14 +60,14 @@ namespace DG.Tweening
             return Axis(target, duration, () => target.localScale, v => target.localScale = v, 2, endValue, false);
         }
 
-        /// <summary>Rotates the world euler angles; Fast takes the shorter way round on each axis.</summary>
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        /// <summary>Rotates the world euler angles the shorter way round on each axis.</summary>
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
         {
             return new Tweener(target, duration, () =>
             {
                 Vector3 s = target.eulerAngles;
                 Vector3 d = endValue - s;
-                if (mode == RotateMode.Fast) { d = new Vector3(Wrap(d.x), Wrap(d.y), Wrap(d.z)); }
+                d = new Vector3(Wrap(d.x), Wrap(d.y), Wrap(d.z));
                 return e => target.eulerAngles = s + d * e;
             });
         }
@@ -264,16 +262,16 @@ namespace DG.Tweening
             });
         }
 
-        /// <summary>Random offsets in x and y (System.Random), linked piecewise; ends back at the start.</summary>
+        /// <summary>Random offsets in x and y (UnityEngine.Random, so a seed repeats them), linked piecewise; ends back at the start.</summary>
         private static Tweener Shake(object target, Transform transform, float duration, float strength, int vibrato, float randomness, bool snapping, bool fadeOut)
         {
             int n = Math.Max(2, (int)(Math.Max(1, vibrato) * duration));
             var points = new Vector3[n + 1];
-            double angle = shakeRandom.NextDouble() * 360.0;
+            double angle = UnityEngine.Random.value * 360.0;
             for (int i = 1; i < n; i++)
             {
                 float size = strength * (fadeOut ? 1f - (float)i / n : 1f);
-                angle = angle + 180.0 + (shakeRandom.NextDouble() * 2.0 - 1.0) * randomness;
+                angle = angle + 180.0 + (UnityEngine.Random.value * 2.0 - 1.0) * randomness;
                 double rad = angle * Math.PI / 180.0;
                 points[i] = new Vector3((float)Math.Cos(rad) * size, (float)Math.Sin(rad) * size, 0f);
             }

@@ -9,25 +9,17 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo, InCirc, OutCirc,
-        InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack, InBounce, OutBounce, InOutBounce
+        Unset, Linear, OutSine, OutQuad, InCirc, OutElastic, InOutElastic, InBack, OutBack, InOutBack, OutBounce
     }
-
-    public enum LoopType { Restart, Yoyo }
-
-    public enum RotateMode { Fast, FastBeyond360 }
 
     /// <summary>Base of tweeners and sequences. Timing: delay, then loops of duration; position excludes the delay.</summary>
     public abstract class Tween
     {
         public float easeOvershootOrAmplitude = 1.70158f;
-        public float easePeriod;
 
         internal Ease ease = Ease.OutQuad;
         internal float delay, duration, delayElapsed, position;
         internal int loops = 1, currentLoop;
-        internal LoopType loopType;
         internal bool autoKill = true, active = true, playing = true, started, completed, inSequence;
         internal object target;
         internal TweenCallback onComplete;
@@ -43,14 +35,14 @@ namespace DG.Tweening
         protected virtual bool Startup() { return true; }
 
         /// <summary>Shows the state at local time within one loop.</summary>
-        protected abstract void Render(float local, int loop, bool fireNested);
+        protected abstract void Render(float local, bool fireNested);
 
         /// <summary>Called when a loop ends and the next begins (sequences reset their children).</summary>
         protected virtual void NextLoop(bool fireNested) { }
 
         internal virtual void RewindInternal()
         {
-            if (started && active) { Render(0f, 0, false); }
+            if (started && active) { Render(0f, false); }
             position = 0f;
             delayElapsed = 0f;
             currentLoop = 0;
@@ -95,12 +87,12 @@ namespace DG.Tweening
             position = p;
             while (currentLoop < loop && active)
             {
-                Render(duration, currentLoop, fireNested);
+                Render(duration, fireNested);
                 currentLoop++;
                 NextLoop(fireNested);
             }
             if (!active) { return; }
-            Render(local, loop, fireNested);
+            Render(local, fireNested);
             if (!active || !end || completed) { return; }
             completed = true;
             playing = false;
@@ -170,12 +162,11 @@ namespace DG.Tweening
             return true;
         }
 
-        protected override void Render(float local, int loop, bool fireNested)
+        protected override void Render(float local, bool fireNested)
         {
             if (setter == null) { return; }
             if (TargetGone()) { KillInternal(); return; }
             float t = duration > 0f ? Mathf.Clamp01(local / duration) : 1f;
-            if (loopType == LoopType.Yoyo && loop % 2 == 1) { t = 1f - t; }
             try { setter(EaseCurves.Evaluate(ease, t, easeOvershootOrAmplitude)); }
             catch (Exception e)
             {
@@ -185,57 +176,37 @@ namespace DG.Tweening
         }
     }
 
-    /// <summary>A timeline of nested tweens and callbacks; the nested tweens move only with it.</summary>
+    /// <summary>A timeline of nested tweens; the nested tweens move only with it.</summary>
     public sealed class Sequence : Tween
     {
         private sealed class Item
         {
             public float time;
             public Tween tween;
-            public TweenCallback callback;
-            public bool fired;
         }
 
         private readonly List<Item> items = new List<Item>();
-        private float lastInsertTime;
 
         internal Sequence() { }
 
-        internal void Add(float time, Tween tween, TweenCallback callback)
+        internal void Add(float time, Tween tween)
         {
-            if (tween != null)
-            {
-                if (tween.inSequence || !tween.active) { return; }
-                tween.inSequence = true;
-                TweenManager.Remove(tween);
-            }
-            var item = new Item { time = Math.Max(0f, time), tween = tween, callback = callback };
+            if (tween == null || tween.inSequence || !tween.active) { return; }
+            tween.inSequence = true;
+            TweenManager.Remove(tween);
+            var item = new Item { time = Math.Max(0f, time), tween = tween };
             int i = items.Count;
             while (i > 0 && items[i - 1].time > item.time) { i--; }
             items.Insert(i, item);
-            lastInsertTime = item.time;
-            duration = Math.Max(duration, item.time + (tween != null ? tween.Span : 0f));
+            duration = Math.Max(duration, item.time + tween.Span);
         }
 
-        internal float LastInsertTime { get { return lastInsertTime; } }
-
-        internal void Extend(float interval) { duration += Math.Max(0f, interval); }
-
-        protected override void Render(float local, int loop, bool fireNested)
+        protected override void Render(float local, bool fireNested)
         {
             for (int i = 0; i < items.Count && active; i++)
             {
                 Item item = items[i];
-                if (local < item.time) { continue; }
-                if (item.tween == null)
-                {
-                    if (!item.fired)
-                    {
-                        item.fired = true;
-                        if (fireNested) { Invoke(item.callback); }
-                    }
-                }
-                else if (item.tween.active && !item.tween.completed)
+                if (local >= item.time && item.tween.active && !item.tween.completed)
                 {
                     item.tween.GoToLocal(local - item.time, fireNested);
                 }
@@ -260,8 +231,7 @@ namespace DG.Tweening
         {
             for (int i = items.Count - 1; i >= 0; i--)
             {
-                items[i].fired = false;
-                if (items[i].tween != null) { items[i].tween.RewindInternal(); }
+                items[i].tween.RewindInternal();
             }
         }
 
@@ -270,7 +240,7 @@ namespace DG.Tweening
             base.KillInternal();
             foreach (Item item in items)
             {
-                if (item.tween != null && item.tween.active) { item.tween.KillInternal(); }
+                if (item.tween.active) { item.tween.KillInternal(); }
             }
         }
     }
@@ -279,14 +249,12 @@ namespace DG.Tweening
     public class TweenParams
     {
         internal int? loops;
-        internal LoopType loopType;
         internal Ease? ease;
         internal float? delay;
 
-        public TweenParams SetLoops(int loops, LoopType loopType = LoopType.Restart)
+        public TweenParams SetLoops(int loops)
         {
             this.loops = loops;
-            this.loopType = loopType;
             return this;
         }
 
@@ -357,31 +325,8 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1f - (float)Math.Cos(t * HalfPi);
                 case Ease.OutSine: return (float)Math.Sin(t * HalfPi);
-                case Ease.InOutSine: return -((float)Math.Cos(Math.PI * t) - 1f) / 2f;
-                case Ease.InQuad: return In(t, 2);
-                case Ease.InOutQuad: return InOut(t, 2);
-                case Ease.InCubic: return In(t, 3);
-                case Ease.OutCubic: return Out(t, 3);
-                case Ease.InOutCubic: return InOut(t, 3);
-                case Ease.InQuart: return In(t, 4);
-                case Ease.OutQuart: return Out(t, 4);
-                case Ease.InOutQuart: return InOut(t, 4);
-                case Ease.InQuint: return In(t, 5);
-                case Ease.OutQuint: return Out(t, 5);
-                case Ease.InOutQuint: return InOut(t, 5);
-                case Ease.InExpo: return (float)Math.Pow(2, 10 * t - 10);
-                case Ease.OutExpo: return 1f - (float)Math.Pow(2, -10 * t);
-                case Ease.InOutExpo:
-                    return t < 0.5f ? (float)Math.Pow(2, 20 * t - 10) / 2f : (2f - (float)Math.Pow(2, -20 * t + 10)) / 2f;
                 case Ease.InCirc: return 1f - (float)Math.Sqrt(1 - t * t);
-                case Ease.OutCirc: return (float)Math.Sqrt(1 - (t - 1) * (t - 1));
-                case Ease.InOutCirc:
-                    return t < 0.5f
-                        ? (1f - (float)Math.Sqrt(1 - 4 * t * t)) / 2f
-                        : ((float)Math.Sqrt(1 - (-2 * t + 2) * (-2 * t + 2)) + 1f) / 2f;
-                case Ease.InElastic: return 1f - OutElastic(1f - t);
                 case Ease.OutElastic: return OutElastic(t);
                 case Ease.InOutElastic:
                     return t < 0.5f ? (1f - OutElastic(1f - 2 * t)) / 2f : (1f + OutElastic(2 * t - 1)) / 2f;
@@ -389,21 +334,9 @@ namespace DG.Tweening
                 case Ease.OutBack: return 1f - InBack(1f - t, overshoot);
                 case Ease.InOutBack:
                     return t < 0.5f ? InBack(2 * t, overshoot * 1.525f) / 2f : 1f - InBack(2 - 2 * t, overshoot * 1.525f) / 2f;
-                case Ease.InBounce: return 1f - OutBounce(1f - t);
                 case Ease.OutBounce: return OutBounce(t);
-                case Ease.InOutBounce:
-                    return t < 0.5f ? (1f - OutBounce(1f - 2 * t)) / 2f : (1f + OutBounce(2 * t - 1)) / 2f;
-                default: return Out(t, 2);
+                default: return 1f - (float)Math.Pow(1 - t, 2);
             }
-        }
-
-        private static float In(float t, int p) { return (float)Math.Pow(t, p); }
-
-        private static float Out(float t, int p) { return 1f - (float)Math.Pow(1 - t, p); }
-
-        private static float InOut(float t, int p)
-        {
-            return t < 0.5f ? (float)(Math.Pow(2, p - 1) * Math.Pow(t, p)) : 1f - (float)Math.Pow(-2 * t + 2, p) / 2f;
         }
 
         private static float InBack(float t, float s) { return (s + 1f) * t * t * t - s * t * t; }

@@ -16,20 +16,16 @@ namespace DG.Tweening
         }
 
         /// <summary>-1 (any negative) loops forever; 0 counts as 1.</summary>
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
+        public static T SetLoops<T>(this T t, int loops) where T : Tween
         {
-            if (t != null)
-            {
-                t.loops = loops < 0 ? -1 : System.Math.Max(1, loops);
-                t.loopType = loopType;
-            }
+            if (t != null) { t.loops = loops < 0 ? -1 : System.Math.Max(1, loops); }
             return t;
         }
 
         public static T SetAs<T>(this T t, TweenParams p) where T : Tween
         {
             if (t == null || p == null) { return t; }
-            if (p.loops.HasValue) { t.SetLoops(p.loops.Value, p.loopType); }
+            if (p.loops.HasValue) { t.SetLoops(p.loops.Value); }
             if (p.ease.HasValue) { t.ease = p.ease.Value; }
             if (p.delay.HasValue) { t.SetDelay(p.delay.Value); }
             return t;
@@ -44,37 +40,13 @@ namespace DG.Tweening
 
         public static Sequence Append(this Sequence s, Tween t)
         {
-            if (s != null) { s.Add(s.duration, t, null); }
-            return s;
-        }
-
-        public static Sequence Join(this Sequence s, Tween t)
-        {
-            if (s != null) { s.Add(s.LastInsertTime, t, null); }
+            if (s != null) { s.Add(s.duration, t); }
             return s;
         }
 
         public static Sequence Insert(this Sequence s, float atPosition, Tween t)
         {
-            if (s != null) { s.Add(atPosition, t, null); }
-            return s;
-        }
-
-        public static Sequence AppendInterval(this Sequence s, float interval)
-        {
-            if (s != null) { s.Extend(interval); }
-            return s;
-        }
-
-        public static Sequence AppendCallback(this Sequence s, TweenCallback callback)
-        {
-            if (s != null) { s.Add(s.duration, null, callback); }
-            return s;
-        }
-
-        public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback)
-        {
-            if (s != null) { s.Add(atPosition, null, callback); }
+            if (s != null) { s.Add(atPosition, t); }
             return s;
         }
     }
@@ -82,7 +54,7 @@ namespace DG.Tweening
     public static class TweenExtensions
     {
         /// <summary>Jumps to the end (an endless loop: the end of the current loop) and fires OnComplete;
-        /// withCallbacks false skips the callbacks of nested tweens and inserted callbacks.</summary>
+        /// withCallbacks false skips the callbacks of nested tweens.</summary>
         public static void Complete(this Tween t, bool withCallbacks = true)
         {
             if (t != null) { t.CompleteInternal(withCallbacks); }
@@ -96,8 +68,6 @@ namespace DG.Tweening
         }
 
         public static bool IsComplete(this Tween t) { return t != null && t.completed; }
-
-        public static bool IsActive(this Tween t) { return t != null && t.active; }
 
         public static float Elapsed(this Tween t, bool includeLoops = true)
         {
@@ -115,12 +85,6 @@ namespace DG.Tweening
         public static T Pause<T>(this T t) where T : Tween
         {
             if (t != null) { t.playing = false; }
-            return t;
-        }
-
-        public static T Play<T>(this T t) where T : Tween
-        {
-            if (t != null && t.active && !t.completed) { t.playing = true; }
             return t;
         }
 

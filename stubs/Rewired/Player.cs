@@ -11,7 +11,6 @@ namespace Rewired
         {
             public bool held;
             public int pressFrame = -1;
-            public int releaseFrame = -1;
         }
 
         private readonly Dictionary<string, ActionState> actions = new Dictionary<string, ActionState>();
@@ -36,12 +35,6 @@ namespace Rewired
             return actions.TryGetValue(actionName, out ActionState s) && (s.held || s.pressFrame == Time.frameCount);
         }
 
-        /// <summary>True during the frame after the action was released.</summary>
-        public bool GetButtonUp(string actionName)
-        {
-            return actions.TryGetValue(actionName, out ActionState s) && s.releaseFrame == Time.frameCount;
-        }
-
         /// <summary>Always false: no controller is connected.</summary>
         public bool IsCurrentInputSource(string actionName, ControllerType controllerType)
         {
@@ -60,19 +53,13 @@ namespace Rewired
             s.pressFrame = Time.frameCount + 1;
         }
 
-        /// <summary>Stand-in method: releases the action; GetButtonUp reports it during the next frame only.</summary>
+        /// <summary>Stand-in method: releases the action.</summary>
         public void ReleaseButton(string actionName)
         {
-            ActionState s = State(actionName);
-            if (!s.held)
-            {
-                return;
-            }
-            s.held = false;
-            s.releaseFrame = Time.frameCount + 1;
+            State(actionName).held = false;
         }
 
-        /// <summary>Stand-in method: releases every action without reporting a release.</summary>
+        /// <summary>Stand-in method: releases every action.</summary>
         public void ClearInput()
         {
             actions.Clear();

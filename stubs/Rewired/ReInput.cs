@@ -13,11 +13,7 @@ namespace Rewired
 
         static ReInput()
         {
-            Engine.Resetting += () =>
-            {
-                player.ClearInput();
-                controllers.SetLastActiveControllerType(ControllerType.Keyboard);
-            };
+            Engine.Resetting += () => player.ClearInput();
         }
 
         public class PlayerHelper
@@ -31,18 +27,10 @@ namespace Rewired
 
         public class ControllerHelper
         {
-            private ControllerType lastActive = ControllerType.Keyboard;
-
-            /// <summary>Keyboard unless host/ or a test sets another type.</summary>
+            /// <summary>Always Keyboard: no other controller is connected.</summary>
             public ControllerType GetLastActiveControllerType()
             {
-                return lastActive;
-            }
-
-            /// <summary>Stand-in method: sets what GetLastActiveControllerType reports.</summary>
-            public void SetLastActiveControllerType(ControllerType type)
-            {
-                lastActive = type;
+                return ControllerType.Keyboard;
             }
         }
     }

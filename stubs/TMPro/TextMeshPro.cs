@@ -15,13 +15,6 @@ namespace TMPro
         public virtual string text { get { return m_text; } set { m_text = value; } }
 
         public float fontSize { get { return m_fontSize; } set { m_fontSize = value; } }
-
-        /// <summary>The alpha of <see cref="Graphic.color"/>.</summary>
-        public float alpha
-        {
-            get { return color.a; }
-            set { Color c = color; c.a = value; color = c; }
-        }
     }
 
     /// <summary>Text on a UI canvas.</summary>

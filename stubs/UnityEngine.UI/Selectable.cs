@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI's selectables (Selectable, ColorBlock, Button, Toggle): values held, selection through EventSystem.current.
+// Stand-in for UnityEngine.UI's selectables (Selectable, ColorBlock, Button, Toggle): values held; EventSystem selection calls OnSelect / OnDeselect.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -12,7 +12,6 @@ namespace UnityEngine.UI
         public Color highlightedColor { get; set; }
         public Color pressedColor { get; set; }
         public Color selectedColor { get; set; }
-        public Color disabledColor { get; set; }
         public float colorMultiplier { get; set; }
         public float fadeDuration { get; set; }
     }
@@ -28,17 +27,6 @@ namespace UnityEngine.UI
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
 
         public ColorBlock colors { get { return m_Colors; } set { m_Colors = value; } }
-
-        /// <summary>Makes this object the current EventSystem's selection; without an EventSystem nothing happens.</summary>
-        public virtual void Select()
-        {
-            EventSystem system = EventSystem.current;
-            if (system == null || system.alreadySelecting)
-            {
-                return;
-            }
-            system.SetSelectedGameObject(gameObject);
-        }
 
         public virtual void OnSelect(BaseEventData eventData) { }
 

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0, Space = 32, Alpha3 = 51, Alpha4 = 52, Alpha5 = 53, Alpha6 = 54,
+        Space = 32, Alpha3 = 51, Alpha4 = 52, Alpha5 = 53, Alpha6 = 54,
         A = 97, D = 100, H = 104, S = 115, W = 119, F6 = 287, F8 = 289
     }
 

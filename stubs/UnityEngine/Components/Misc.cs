@@ -12,11 +12,6 @@ namespace UnityEngine.Rendering
 
 namespace UnityEngine.Serialization
 {
-    [System.AttributeUsage(System.AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class FormerlySerializedAsAttribute : System.Attribute
-    {
-        public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
-
-        public string oldName { get; }
-    }
+    /// <summary>Only its namespace is imported; nothing of it is used.</summary>
+    public sealed class FormerlySerializedAsAttribute : System.Attribute { }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum SpriteMaskInteraction { None, VisibleInsideMask, VisibleOutsideMask }
+    public enum SpriteMaskInteraction { None, VisibleOutsideMask = 2 }
 
     public class Sprite : Object { }
 

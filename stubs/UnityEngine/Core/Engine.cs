@@ -1,4 +1,4 @@
-// Stand-in for the engine's player loop: objects, messages, frames, coroutines, Invoke, destroys, cloning and scene loads.
+// Stand-in for the engine's player loop: objects, messages, frames, coroutines, destroys, cloning and scene loads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,14 +7,12 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    /// <summary>The frame loop that host/ and the tests drive; the engine's part of every job.</summary>
+    /// <summary>The frame loop that the tests drive (host/ runs no frames); the engine's part of every job.</summary>
     public static class Engine
     {
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Object> destroyQueue = new List<Object>();
-        static readonly List<KeyValuePair<Object, float>> delayedDestroys = new List<KeyValuePair<Object, float>>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly Dictionary<string, MethodInfo> messageCache = new Dictionary<string, MethodInfo>();
         static readonly Assembly engineAssembly = typeof(Engine).Assembly;
         internal static string pendingScene;
@@ -28,15 +26,7 @@ namespace UnityEngine
         /// <summary>Raised by Reset, for the stand-ins that keep state of their own.</summary>
         public static event Action Resetting;
 
-        class InvokeEntry
-        {
-            public MonoBehaviour Owner;
-            public string Method;
-            public float Time;
-            public float Repeat;
-        }
-
-        /// <summary>Runs one frame: Starts, one FixedUpdate, Update, coroutines, Invokes, tweens, LateUpdate, destroys and a pending scene load.</summary>
+        /// <summary>Runs one frame: Starts, one FixedUpdate, Update, coroutines, tweens, destroys and a pending scene load.</summary>
         public static void Frame(float deltaTime)
         {
             Time.Advance(deltaTime);
@@ -53,16 +43,8 @@ namespace UnityEngine
             }
             SendToStarted("FixedUpdate");
             SendToStarted("Update");
-            RunCoroutines(false);
-            RunInvokes();
+            RunCoroutines();
             TweenUpdate?.Invoke(Time.deltaTime, Time.unscaledDeltaTime);
-            SendToStarted("LateUpdate");
-            RunCoroutines(true);
-            foreach (var entry in delayedDestroys.Where(d => d.Value <= Time.time).ToArray())
-            {
-                delayedDestroys.Remove(entry);
-                QueueDestroy(entry.Key);
-            }
             FlushDestroys();
             FrameEnded?.Invoke();
             if (pendingScene != null)
@@ -96,9 +78,7 @@ namespace UnityEngine
             }
             objects.Clear();
             destroyQueue.Clear();
-            delayedDestroys.Clear();
             coroutines.Clear();
-            invokes.Clear();
             pendingScene = null;
             Time.ResetClock();
             SceneManagement.SceneManager.Activate("");
@@ -203,7 +183,7 @@ namespace UnityEngine
                 {
                     if (!active)
                     {
-                        StopCoroutines(mb, r => true);
+                        StopCoroutines(mb);
                     }
                     Call(mb, active ? "OnEnable" : "OnDisable");
                 }
@@ -246,8 +226,6 @@ namespace UnityEngine
                 destroyQueue.Add(obj);
             }
         }
-
-        internal static void DestroyLater(Object obj, float delay) { delayedDestroys.Add(new KeyValuePair<Object, float>(obj, Time.time + delay)); }
 
         static void FlushDestroys()
         {
@@ -309,8 +287,7 @@ namespace UnityEngine
             }
             if (c is MonoBehaviour mb)
             {
-                StopCoroutines(mb, r => true);
-                CancelInvokes(mb, null);
+                StopCoroutines(mb);
                 if (mb.awoken)
                 {
                     if (active && mb.enabled)
@@ -334,16 +311,16 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { Owner = owner, Root = routine, MethodName = routine.GetType().Name.Split('>')[0].TrimStart('<') };
+            var c = new Coroutine { Owner = owner };
             c.Stack.Push(routine);
             coroutines.Add(c);
             Step(c);
             return c;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+        static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (Coroutine c in coroutines.Where(r => r.Owner == (object)owner && which(r)).ToArray())
+            foreach (Coroutine c in coroutines.Where(r => r.Owner == (object)owner).ToArray())
             {
                 c.Done = true;
                 coroutines.Remove(c);
@@ -394,11 +371,11 @@ namespace UnityEngine
             }
         }
 
-        static void RunCoroutines(bool endOfFrame)
+        static void RunCoroutines()
         {
             foreach (Coroutine c in coroutines.ToArray())
             {
-                if (c.Done || c.Owner.destroyed || (c.Waiting is WaitForEndOfFrame) != endOfFrame)
+                if (c.Done || c.Owner.destroyed)
                 {
                     continue;
                 }
@@ -411,46 +388,8 @@ namespace UnityEngine
             }
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
-        {
-            invokes.Add(new InvokeEntry { Owner = owner, Method = method, Time = Time.time + delay, Repeat = repeat });
-        }
-
-        internal static void CancelInvokes(MonoBehaviour owner, string method)
-        {
-            invokes.RemoveAll(i => i.Owner == (object)owner && (method == null || i.Method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(i => i.Owner == (object)owner && (method == null || i.Method == method));
-        }
-
-        static void RunInvokes()
-        {
-            foreach (InvokeEntry entry in invokes.ToArray())
-            {
-                if (!invokes.Contains(entry) || entry.Time > Time.time)
-                {
-                    continue;
-                }
-                if (entry.Repeat > 0f)
-                {
-                    entry.Time += entry.Repeat;
-                }
-                else
-                {
-                    invokes.Remove(entry);
-                }
-                if (!entry.Owner.destroyed)
-                {
-                    Call(entry.Owner, entry.Method);
-                }
-            }
-        }
-
         /// <summary>Instantiate: clones a GameObject hierarchy (or an asset), pointing references inside it at the clones.</summary>
-        internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation, bool worldPositionStays)
+        internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
             if (original == null)
             {
@@ -479,10 +418,6 @@ namespace UnityEngine
             {
                 root.transform.parentTransform = parent;
                 parent.children.Add(root.transform);
-                if (worldPositionStays)
-                {
-                    root.transform.position = source.transform.position;
-                }
             }
             if (position.HasValue)
             {
@@ -516,7 +451,7 @@ namespace UnityEngine
 
         static GameObject CloneObject(GameObject source, Dictionary<object, object> map)
         {
-            var go = new GameObject(source.name, true) { tag = source.tag, layer = source.layer };
+            var go = new GameObject(source.name, true) { tag = source.tag };
             go.activeSelfValue = source.activeSelfValue;
             map[source] = go;
             if (source.transform is RectTransform sourceRect)

@@ -10,29 +10,23 @@ namespace UnityEngine
     /// <summary>Frame timing, advanced by Engine.Frame.</summary>
     public static class Time
     {
-        static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
 
         internal static void Advance(float delta)
         {
             frameCount++;
             unscaledDeltaTime = delta;
             deltaTime = delta * timeScale;
-            unscaledTime += delta;
             time += deltaTime;
         }
 
         internal static void ResetClock()
         {
-            deltaTime = unscaledDeltaTime = time = unscaledTime = 0f;
+            deltaTime = unscaledDeltaTime = time = 0f;
             timeScale = 1f;
         }
     }
@@ -40,29 +34,13 @@ namespace UnityEngine
     /// <summary>Writes the game's log lines to the console.</summary>
     public static class Debug
     {
-        public static bool isDebugBuild { get { return false; } }
-
         public static void Log(object message) { Console.WriteLine(message); }
-
-        public static void Log(object message, Object context) { Log(message); }
-
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
-
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 
-        public static void LogError(object message, Object context) { LogError(message); }
-
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-
         public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f) { }
-
-        public static void DrawRay(Vector3 start, Vector3 direction, Color color = default(Color), float duration = 0f) { }
     }
 
     /// <summary>The running application: data folder, version, quitting and links.</summary>
@@ -89,16 +67,8 @@ namespace UnityEngine
 
         public static string version { get; set; } = "1.0";
 
-        public static bool isEditor { get { return false; } }
-
-        public static bool isPlaying { get { return true; } }
-
-        public static int targetFrameRate { get; set; } = -1;
-
-        /// <summary>Set by Quit; ends the host's loop.</summary>
-        public static bool quitRequested { get; private set; }
-
-        public static void Quit() { quitRequested = true; }
+        /// <summary>Nothing runs a loop that quitting could end: the call does nothing.</summary>
+        public static void Quit() { }
 
         public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
     }
@@ -153,11 +123,7 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) { Values[key] = value; }
 
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
         public static void DeleteKey(string key) { Values.Remove(key); }
-
-        public static void DeleteAll() { Values.Clear(); }
 
         public static void Save()
         {
@@ -174,8 +140,6 @@ namespace UnityEngine
         public TextAsset(string text) { this.text = text; }
 
         public string text { get; private set; }
-
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 
         public override string ToString() { return text; }
     }
@@ -223,8 +187,6 @@ namespace UnityEngine
             return obj is GameObject go && typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : null;
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
-
         public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 
         public static Object[] LoadAll(string path, Type type)
@@ -238,8 +200,6 @@ namespace UnityEngine
             }
             return found.ToArray();
         }
-
-        public static void UnloadUnusedAssets() { }
     }
 
     /// <summary>The engine's random numbers; InitState makes a run repeatable.</summary>
@@ -256,15 +216,6 @@ namespace UnityEngine
         public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
 
         public static float value { get { return (float)random.NextDouble(); } }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                double angle = random.NextDouble() * Math.PI * 2, radius = Math.Sqrt(random.NextDouble());
-                return new Vector2((float)(Math.Cos(angle) * radius), (float)(Math.Sin(angle) * radius));
-            }
-        }
     }
 }
 
@@ -274,20 +225,12 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-        public bool isLoaded { get { return name != null; } }
-
-        public bool IsValid() { return name != null; }
     }
-
-    public enum LoadSceneMode { Single, Additive }
 
     /// <summary>Loads scenes at the end of the frame; there are no scene files, so a new scene starts empty.</summary>
     public static class SceneManager
     {
-        static Scene active = new Scene { name = "", buildIndex = -1 };
-
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
+        static Scene active = new Scene { name = "" };
 
         public static event Action<Scene, Scene> activeSceneChanged;
 
@@ -295,15 +238,10 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName) { Engine.pendingScene = sceneName; }
 
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadScene(sceneName); }
-
-        public static void LoadScene(int sceneBuildIndex) { Engine.pendingScene = sceneBuildIndex.ToString(); }
-
         internal static void Activate(string sceneName)
         {
             Scene previous = active;
-            active = new Scene { name = sceneName, buildIndex = int.TryParse(sceneName, out int index) ? index : -1 };
-            sceneLoaded?.Invoke(active, LoadSceneMode.Single);
+            active = new Scene { name = sceneName };
             activeSceneChanged?.Invoke(previous, active);
         }
     }

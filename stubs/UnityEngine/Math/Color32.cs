@@ -1,9 +1,7 @@
 // Stand-in for UnityEngine.Color32 (engine math type): only the members the game's scripts call.
-using System;
-
 namespace UnityEngine
 {
-    public struct Color32 : IEquatable<Color32>
+    public struct Color32
     {
         public byte r;
         public byte g;
@@ -20,10 +18,5 @@ namespace UnityEngine
 
         // Each byte is divided by 255.
         public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-
-        public bool Equals(Color32 other) => r == other.r && g == other.g && b == other.b && a == other.a;
-        public override bool Equals(object obj) => obj is Color32 other && Equals(other);
-        public override int GetHashCode() => HashCode.Combine(r, g, b, a);
-        public override string ToString() => $"RGBA({r}, {g}, {b}, {a})";
     }
 }

@@ -1,31 +1,11 @@
 // Stand-in for UnityEngine.Rect (engine math type): only the members the game's scripts call.
-using System;
-using System.Globalization;
-
 namespace UnityEngine
 {
-    public struct Rect : IEquatable<Rect>
+    /// <summary>Only made for GUI.Label, which draws nothing, so it keeps no values.</summary>
+    public struct Rect
     {
-        public float x;
-        public float y;
-        public float width;
-        public float height;
-
         public Rect(float x, float y, float width, float height)
         {
-            this.x = x;
-            this.y = y;
-            this.width = width;
-            this.height = height;
-        }
-
-        public bool Equals(Rect other) => x.Equals(other.x) && y.Equals(other.y) && width.Equals(other.width) && height.Equals(other.height);
-        public override bool Equals(object obj) => obj is Rect other && Equals(other);
-        public override int GetHashCode() => HashCode.Combine(x, y, width, height);
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
         }
     }
 }

@@ -6,7 +6,6 @@ namespace UnityEngine.Tilemaps
     public struct TileData
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; }
     }
 
     /// <summary>The view of a tilemap that tiles are given when asked for their data.</summary>
@@ -22,35 +21,24 @@ namespace UnityEngine.Tilemaps
 
     public class Tile : TileBase
     {
-        public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
-
-        public override void GetTileData(Vector3Int position, ITilemap tilemap, ref TileData tileData)
-        {
-            tileData.sprite = sprite;
-            tileData.color = color;
-        }
     }
 
     public sealed class Tilemap : Behaviour
     {
         private static readonly ITilemap view = new ITilemap();
         private Dictionary<Vector3Int, TileBase> tiles = new Dictionary<Vector3Int, TileBase>();
-        private Dictionary<Vector3Int, Sprite> sprites = new Dictionary<Vector3Int, Sprite>();
 
-        /// <summary>Like the engine, asks the tile for its data (GetTileData) as it is set.</summary>
+        /// <summary>Like the engine, asks the tile for its data (GetTileData) as it is set; nothing is drawn, so the data is dropped.</summary>
         public void SetTile(Vector3Int position, TileBase tile)
         {
             if (tile == null)
             {
                 tiles.Remove(position);
-                sprites.Remove(position);
                 return;
             }
             tiles[position] = tile;
-            TileData data = new TileData { color = Color.white };
+            TileData data = new TileData();
             tile.GetTileData(position, view, ref data);
-            sprites[position] = data.sprite;
         }
 
         public void SetTiles(Vector3Int[] positionArray, TileBase[] tileArray)
@@ -64,15 +52,6 @@ namespace UnityEngine.Tilemaps
         public TileBase GetTile(Vector3Int position) { return tiles.TryGetValue(position, out TileBase tile) ? tile : null; }
 
         public bool HasTile(Vector3Int position) { return tiles.ContainsKey(position); }
-
-        /// <summary>The sprite the cell's tile gave for it.</summary>
-        public Sprite GetSprite(Vector3Int position) { return sprites.TryGetValue(position, out Sprite sprite) ? sprite : null; }
-
-        public void ClearAllTiles()
-        {
-            tiles.Clear();
-            sprites.Clear();
-        }
     }
 
     /// <summary>From the engine's tilemap extras: named properties stored per cell.</summary>
@@ -84,11 +63,6 @@ namespace UnityEngine.Tilemaps
         {
             properties[(position, name)] = positionProperty;
             return true;
-        }
-
-        public int GetPositionProperty(Vector3Int position, string name, int defaultValue)
-        {
-            return properties.TryGetValue((position, name), out object value) && value is int number ? number : defaultValue;
         }
 
         public bool ErasePositionProperty(Vector3Int position, string name) { return properties.Remove((position, name)); }
