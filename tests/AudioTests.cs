@@ -44,7 +44,8 @@ public class AudioTests : GameTest
         float Played(string clip) => sources.Where(s => s.clip != null && s.clip.name == clip).Max(s => s.time);
 
         // The first level of area 3 starts its theme after the start delay.
-        var run = new Run(area: 3);
+        BeforeAwake += gsm => Blueprint.AreaNumber = 3;
+        BuildScene(Group);
         Engine.Frame(0.1f);
         Assert.Equal(new[] { MusicType.Theme3_Loop1, MusicType.Theme3_Loop2 }, player.playlist);
         Assert.True(Engine.RunUntil(() => sources.Any(s => s.time > 0), 20));
@@ -57,7 +58,8 @@ public class AudioTests : GameTest
         // The next level of the area resumes the playlist where it is instead of restarting it.
         SceneManager.LoadScene("Scene");
         Engine.Frame(0.1f);
-        new Run(area: 3, levelIndex: 1, package: run.Package);
+        new GameObject("GameSaveManager").AddComponent<GameSaveManager>().SetDebugData(0, 1);
+        BuildScene(Group);
         Engine.RunUntil(() => AudioSettings.dspTime >= start + 7, 100);
         Assert.Equal(1, player.playlistIndex);
         Assert.InRange(sources.Single(s => s.time > 0).time, 3.85f, 4.15f);

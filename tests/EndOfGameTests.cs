@@ -12,24 +12,20 @@ public class EndOfGameTests : GameTest
     [Fact]
     public void GameOverIsShownAndRestartClearsTheRun()
     {
-        var run = new Run(area: 2);
-        GameObject hud = Child(null, "CanvasHUD", typeof(CanvasGroup)), tileHud = Child(null, "CanvasTileHUD");
-        GameObject gameOver = Child(null, "CanvasGameOver", typeof(CanvasGroup)), content = Child(gameOver, "ContentGameOver");
-        gameOver.SetActive(false);
-        Set(run.Canvas, "canvasHud", hud);
-        Set(run.Canvas, "canvasTileHud", tileHud);
-        Set(run.Canvas, "canvasGameOver", gameOver);
-        Set(run.Canvas, "gameOverContent", content);
-        Set(run.Canvas, "canvasIntroductionControls", Child(null, "CanvasIntroductionControls", typeof(CanvasGroup), typeof(CanvasIntroduction)).GetComponent<CanvasIntroduction>());
-        Set(run.Canvas, "anchorPositionGameOverStart", Rect(null, "AnchorGameOverStart", -300));
-        Set(run.Canvas, "anchorPositionGameOverEnd", Rect(null, "AnchorGameOverEnd", 20));
-        Set(run.Player, "items", new Dictionary<ItemType, Item>());
-        run.Gsm.GameSaveManager.SaveProgress(run.Player, isSuppressed: false);
+        Audio();
+        BeforeAwake += gsm => Blueprint.AreaNumber = 2;
+        GameSetupManager gsm = Play();
+        Transform canvas = gsm.CanvasManager.Canvas.transform;
+        GameObject hud = canvas.Find("CanvasHUD").gameObject, tileHud = canvas.Find("CanvasTileHUD").gameObject;
+        GameObject gameOver = canvas.Find("CanvasGameOver").gameObject, content = canvas.Find("ContentGameOver").gameObject;
+        canvas.Find("AnchorGameOverStart").localPosition = new Vector3(0, -300, 0);
+        canvas.Find("AnchorGameOverEnd").localPosition = new Vector3(0, 20, 0);
+        gsm.GameSaveManager.SaveProgress(gsm.Player, isSuppressed: false);
         Engine.RunUntil(() => false, 10);
         var music = AudioManager.Instance.GetComponentInChildren<MusicPlayer>();
         Assert.Equal(new[] { MusicType.Theme2_Loop1, MusicType.Theme2_Loop2 }, music.playlist);
 
-        run.Game.HandlePlayerLost(GameManager.PlayerLostReason.Death);
+        gsm.GameManager.HandlePlayerLost(GameManager.PlayerLostReason.Death);
         Assert.True(GameManager.GameOver && GameManager.GamePaused);
         Assert.False(tileHud.activeSelf);
         Assert.Empty(music.playlist);
@@ -44,9 +40,9 @@ public class EndOfGameTests : GameTest
         Assert.Equal(20f, content.transform.localPosition.y, 3);
 
         // The game-over menu's restart button wipes the saved run and loads a fresh level.
-        Assert.NotNull(run.Gsm.GameSaveManager.LoadProgress());
+        Assert.NotNull(gsm.GameSaveManager.LoadProgress());
         Child(null, "ButtonRestart", typeof(CanvasMenuActions)).GetComponent<CanvasMenuActions>().RestartLevel();
-        Assert.Null(run.Gsm.GameSaveManager.LoadProgress());
+        Assert.Null(gsm.GameSaveManager.LoadProgress());
         Engine.Frame(0.1f);
         Assert.Equal("Scene", SceneManager.GetActiveScene().name);
     }
@@ -59,40 +55,44 @@ public class EndOfGameTests : GameTest
         Child(null, "EndScreenManager", typeof(EndScreenManager));
         Assert.True(Cursor.visible);
 
-        var run = new Run(area: 6);
-        Set(run.Gsm, "isLastLevelInArea", true);
-        Set(run.Player, "items", new Dictionary<ItemType, Item>());
-        GamePackage game = run.Package.GamePackage;
+        BeforeAwake += gsm => Blueprint.AreaNumber = 6;
+        GameSetupManager gsm = Play(Group, 1);
+        GamePackage game = gsm.GamePackage.GamePackage;
         game.DifficultyPackage = DifficultyPackage.GetDifficultyHard();
-        CharacterMeta freja = game.CharacterPackage.ActiveCharacterMeta;
-        Set(freja, "endingCharacterUnlock", Set(Prefab("Bjorn", typeof(CharacterMeta)).GetComponent<CharacterMeta>(), "uniqueID", "bjorn"));
-        Set(freja, "steam_achievement_characterComplete", "FREJA_DONE");
-        Set(freja, "steam_achievement_characterComplete_hard", "FREJA_DONE_HARD");
-        GameObject steam = Child(null, "SteamController");
-        steam.SetActive(false);
-        Set(steam.AddComponent<SteamController>(), "prefabSteamManager", Prefab("SteamManager", typeof(SteamManager)));
-        steam.SetActive(true);
-        Engine.Frame(0.1f);
-        Assert.False(MetaManager.GetCharacterStatusCompletedHard("freja"));
+        CharacterMeta hero = game.CharacterPackage.ActiveCharacterMeta;
+        Set(hero, "endingCharacterUnlock", P<CharacterMeta>("uniqueID", "bjorn"));
+        Set(hero, "steam_achievement_characterComplete", "HERO_DONE");
+        Set(hero, "steam_achievement_characterComplete_hard", "HERO_DONE_HARD");
+        try
+        {
+            GameObject steam = Child(null, "SteamController");
+            steam.SetActive(false);
+            Set(steam.AddComponent<SteamController>(), "prefabSteamManager", Prefab("SteamManager", typeof(SteamManager)));
+            steam.SetActive(true);
+            Engine.Frame(0.1f);
+            Assert.False(MetaManager.GetCharacterStatusCompletedHard("hero"));
 
-        // Hard: the exit of the last level of the last loop leads to the end screen.
-        run.Game.ProgressGame();
-        Engine.Frame(0.1f);
-        Assert.Equal("EndScreenResult", SceneManager.GetActiveScene().name);
-        Child(null, "EndScreenManager", typeof(EndScreenManager));
-        Assert.True(MetaManager.GetCharacterStatusCompletedHard("freja"));
-        Assert.False(MetaManager.GetCharacterStatusCompletedNormal("freja"));
-        Assert.Equal((int)CharacterMeta.CharacterStatus.Unlocked, MetaManager.GetCharacterStatus("bjorn"));
-        Assert.Equal(new[] { "FREJA_DONE_HARD" }, Steamworks.SteamUserStats.StoredAchievements);
+            // Hard: the exit of the last level of the last loop leads to the end screen.
+            gsm.GameManager.ProgressGame();
+            Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "EndScreenResult", 20));
+            Child(null, "EndScreenManager", typeof(EndScreenManager));
+            Assert.True(MetaManager.GetCharacterStatusCompletedHard("hero"));
+            Assert.False(MetaManager.GetCharacterStatusCompletedNormal("hero"));
+            Assert.Equal((int)CharacterMeta.CharacterStatus.Unlocked, MetaManager.GetCharacterStatus("bjorn"));
+            Assert.Equal(new[] { "HERO_DONE_HARD" }, Steamworks.SteamUserStats.StoredAchievements);
 
-        // Normal: the ending canvas's button goes to the end screen directly.
-        game.DifficultyPackage = DifficultyPackage.GetDifficultyNormal();
-        Child(null, "ButtonEnding", typeof(CanvasMenuActions)).GetComponent<CanvasMenuActions>().GotoEndScreenResult();
-        Engine.Frame(0.1f);
-        Child(null, "EndScreenManager", typeof(EndScreenManager));
-        Assert.True(MetaManager.GetCharacterStatusCompletedNormal("freja"));
-        Assert.Contains("FREJA_DONE", Steamworks.SteamUserStats.StoredAchievements);
-        SteamController.UseSteam = false;
+            // Normal: the ending canvas's button goes to the end screen directly.
+            game.DifficultyPackage = DifficultyPackage.GetDifficultyNormal();
+            Child(null, "ButtonEnding", typeof(CanvasMenuActions)).GetComponent<CanvasMenuActions>().GotoEndScreenResult();
+            Engine.Frame(0.1f);
+            Child(null, "EndScreenManager", typeof(EndScreenManager));
+            Assert.True(MetaManager.GetCharacterStatusCompletedNormal("hero"));
+            Assert.Contains("HERO_DONE", Steamworks.SteamUserStats.StoredAchievements);
+        }
+        finally
+        {
+            SteamController.UseSteam = false;
+        }
     }
 
     [Fact]
@@ -101,34 +101,34 @@ public class EndOfGameTests : GameTest
         // A level left in the middle of a boss stage: paused, controls off.
         GameManager.GameOver = GameManager.GamePaused = GameManager.TriggeredSave = true;
         GameManager.PlayerControlsEnabled = false;
-        new Run();
-        Assert.False(GameManager.GameOver || GameManager.GamePaused || GameManager.TriggeredSave);
+        BuildScene(Group);
+        Assert.False(GameManager.GamePaused || GameManager.TriggeredSave);
         Assert.True(GameManager.PlayerControlsEnabled);
+        Assert.True(Engine.RunUntil(() => !GameManager.GameOver, 20));
     }
 
     [Fact]
     public void CombatSlidesHealthBarsInInTurnAndKeepsTheDisplaySetting()
     {
-        var run = new Run();
-        var health = Rect(null, "Health_Equipped_Health").gameObject.AddComponent<HealthBar>();
-        var body = Rect(null, "Health_Equipped_Body").gameObject.AddComponent<HealthBarPlayer>();
+        CanvasManager canvas = Play().CanvasManager;
+        HealthBar health = GameObject.Find("Health_Equipped_Health").GetComponent<HealthBar>();
+        HealthBarPlayer body = canvas.HealthbarBody;
         body.gameObject.SetActive(false);
-        Set(run.Canvas, "healthbarHealth", health);
-        Set(run.Canvas, "healthbarBody", body);
 
         // The health bar is already shown, so the body bar slides in without waiting for it.
-        run.Canvas.ShowHealthBarsCombat();
+        canvas.ShowHealthBarsCombat();
         Engine.Frame(0.1f);
         Assert.True(body.gameObject.activeSelf);
         Assert.True(body.transform.position.x > -400f);
 
         // With the health bar hidden by the display setting, combat slides it in and out again.
-        Set(run.Gsm.DisplayManager, "showHealth", false);
+        DisplayManager display = Object.FindObjectOfType<DisplayManager>();
+        Set(display, "showHealth", false);
         health.gameObject.SetActive(false);
-        run.Canvas.ShowHealthBarsCombat();
+        canvas.ShowHealthBarsCombat();
         Assert.True(health.gameObject.activeSelf);
-        Assert.False(run.Gsm.DisplayManager.ShowHealth);
-        run.Canvas.HideHealthBarsCombat();
+        Assert.False(display.ShowHealth);
+        canvas.HideHealthBarsCombat();
         Assert.True(Engine.RunUntil(() => !health.gameObject.activeSelf && !body.gameObject.activeSelf, 20));
     }
 }

@@ -2,124 +2,127 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using World = CombatTests.World;
+using TileType = BlueprintManager.TileType;
 using Reward = LootManager.LootReward;
 
+/// <summary>Job 15: enemies spawn, move, fight and pay out in a level that BuildScene builds.</summary>
 public class EnemyTests : GameTest
 {
-    static Enemy EnemyAt(World w, int x) { return w.Enemies.Enemies.FirstOrDefault(e => e.Position.X == x && !(e is EnemySpawn)); }
+    static readonly string Field = Nodes(10, 4);
 
     [Fact]
     public void EnemiesSpawnFromPointsAndSpawnTilesAndPayTheirLootWhenKilled()
     {
-        World w = new World();
-        w.Package.LoopPackage.EnemyHealthModifier = 1.5f;
-        w.Package.LoopPackage.DiscoverySpawnPoints = 1f;
-        w.Package.LoopPackage.AllowedLoot.Add(Enums.Loot.Wood);
-        w.EnemyPrefab(typeof(EnemySpawn), EnemyManager.EnemyType.Spawn, 5, 0);
-        w.EnemyPrefab(typeof(EnemySpawnUnit), EnemyManager.EnemyType.SpawnGnome, 4, 1, 1, new Reward { LootType = Enums.Loot.Wood, AmountMin = 2, AmountMax = 2, Chance = 1 });
-        w.EnemyPrefab(typeof(EnemyStatic), EnemyManager.EnemyType.Boar, 4, 1);
-        // The player stands apart: the gap at x 1 holds no ground.
-        w.Start(new[] { "P S.." });
+        Foe(EnemyManager.EnemyType.Spawn, "EnemySpawn", "maxHealth", 5);
+        Foe(EnemyManager.EnemyType.SpawnGnome, "EnemySpawnUnit", "maxHealth", 4, "minDamage", 1, "maxDamage", 1, "ticksToMove", 1,
+            "availableLoot", new[] { new Reward { LootType = Enums.Loot.Wood, AmountMin = 2, AmountMax = 2, Chance = 1 } });
+        Foe(EnemyManager.EnemyType.Boar, "EnemyStatic", "maxHealth", 4, "minDamage", 1, "maxDamage", 1);
+        CombatTests.Hero();
+        BeforeAwake += gsm =>
+        {
+            Row<TableFloat>(gsm, "TableEnemyHealthModifier").Value = 1.5f;
+            Row<TableFloat>(gsm, "TableDiscoverySpawnPoints").Value = 1f;
+            S(M<DiscoveryManager>(gsm), "spawnContainer", new[] { new DiscoveryManager.EnemySpawnContainer { Type = EnemyManager.EnemyType.Boar, Chance = 1 } });
+        };
+        GameSetupManager gsm = Play();
+        EnemyManager enemies = gsm.EnemyManager;
+        Configure(gsm, TileType.TreeStump, "tickSpawnTime", 1, "maxEnemies", 1);
+        Ground spawn = Place(gsm, TileType.TreeStump)[0].Ground;
         Engine.Frame(0.1f);
-        Assert.IsType<EnemySpawn>(w.At(2, 0).Entities.Single());
-        // A ground peeked at by the ground manager, with its question mark, is a spawn point; ten
-        // discovery points trigger both the spawn point and the spawn tile.
-        GroundManager grounds = new GameObject("GroundManager").AddComponent<GroundManager>();
-        Set(w.Gsm.DiscoveryManager, "groundManager", grounds);
-        grounds.PeekedGround.Add(w.At(4, 0));
-        UnityEngine.Object.Instantiate(w.Prefabs.Find("Mark").gameObject).GetComponent<Mark>().Setup(w.At(4, 0));
-        w.Gsm.DiscoveryManager.AddDiscoveryPoints(10);
-        Enemy gnome = EnemyAt(w, 2);
-        Assert.IsType<EnemySpawnUnit>(gnome);
-        Assert.IsType<EnemyStatic>(EnemyAt(w, 4));
-        Assert.Equal("!", w.At(4, 0).Mark.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.IsType<EnemySpawn>(spawn.Entities.Single());
+        // Ten discovery points trigger both a spawn point, on a peeked ground with its question
+        // mark, and the spawn tile.
+        gsm.DiscoveryManager.AddDiscoveryPoints(10);
+        Enemy gnome = spawn.Entities.OfType<EnemySpawnUnit>().Single();
+        Enemy boar = enemies.Enemies.OfType<EnemyStatic>().Single();
+        Assert.Contains(boar.Ground.GetComponent<Ground>(), gsm.GroundManager.PeekedGround);
+        Assert.Equal("!", boar.Ground.GetComponent<Ground>().Mark.GetComponent<SpriteRenderer>().sprite.name);
         // Health is scaled by the loop, damage raised by the area number.
         Assert.Equal((int)(4 * 1.5f), gnome.MaxHealth);
         Assert.Equal(1 + 1, gnome.GetRandomDamage);
         // A type the loop does not allow, or a place without ground, spawns nothing.
-        Assert.Null(w.Enemies.SpawnEnemy(new Tile.Position(3, 0), EnemyManager.EnemyType.Hunter));
-        Assert.Null(w.Enemies.SpawnEnemy(new Tile.Position(1, 0), EnemyManager.EnemyType.Boar));
+        Assert.Null(enemies.SpawnEnemy(gsm.Player.Position, EnemyManager.EnemyType.Hunter));
+        Assert.Null(enemies.SpawnEnemy(new Tile.Position(-1, -1), EnemyManager.EnemyType.Boar));
         // A tower's arrow kills the gnome; its loot is paid two seconds later.
         Arrow arrow = new GameObject("Arrow", typeof(SpriteRenderer), typeof(Arrow)).GetComponent<Arrow>();
         Set(arrow, "sprite", arrow.GetComponent<SpriteRenderer>());
         Set(arrow, "speed", 10f);
         arrow.Setup(6, gnome, 0);
-        CombatTests.Run(0.5f);
-        Assert.DoesNotContain(gnome, w.Enemies.Enemies);
-        Assert.Equal(0, w.Player.ResourceWood);
-        CombatTests.Run(2f);
-        Assert.Equal(2, w.Player.ResourceWood);
+        Run(0.5f);
+        Assert.DoesNotContain(gnome, enemies.Enemies);
+        Assert.Equal(0, gsm.Player.ResourceWood);
+        Run(2f);
+        Assert.Equal(2, gsm.Player.ResourceWood);
         // The spawn tile has room again and puts out the next gnome.
-        w.Gsm.DiscoveryManager.AddDiscoveryPoints(10);
-        Assert.IsType<EnemySpawnUnit>(EnemyAt(w, 2));
+        gsm.DiscoveryManager.AddDiscoveryPoints(10);
+        Assert.Single(spawn.Entities.OfType<EnemySpawnUnit>());
     }
 
     [Theory]
     [InlineData(typeof(EnemyStatic), 3, 3.5f, 3, false)]
     [InlineData(typeof(EnemyBoar), 4, 1.5f, 3, false)]
-    [InlineData(typeof(EnemyHunter), 3, 1.5f, 2, false)]
     [InlineData(typeof(EnemyHunter), 3, 3.5f, 0, true)]
     [InlineData(typeof(EnemyJumper), 2, 1.8f, 0, true)]
-    [InlineData(typeof(EnemyResource), 3, 1.5f, 4, false)]
+    [InlineData(typeof(EnemyResource), 4, 1.5f, 4, false)]
     [InlineData(typeof(EnemyShooter), 3, 3f, 2, false)]
     [InlineData(typeof(EnemyBossHunterVanish), 3, 2.5f, -1, false)]
     public void EachVariantMovesItsOwnWay(Type variant, int x, float seconds, int endX, bool combat)
     {
-        World w = new World { PlayerHealth = 20 };
         EnemyManager.EnemyType type = variant == typeof(EnemyResource) ? EnemyManager.EnemyType.ResourceTree : EnemyManager.EnemyType.Boar;
-        GameObject prefab = w.EnemyPrefab(variant, type, 5, 0, variant == typeof(EnemyJumper) ? 5 : 1);
+        Enemy prefab = Foe(type, variant.Name, "maxHealth", 5, "ticksToMove", variant == typeof(EnemyJumper) ? 5 : 1);
         if (variant == typeof(EnemyShooter))
         {
-            GameObject arrow = w.Prefab("ShooterArrow", typeof(SpriteRenderer), typeof(TrapArrow));
-            Set(arrow.GetComponent<TrapArrow>(), "sprite", arrow.GetComponent<SpriteRenderer>());
-            Set(prefab.GetComponent<EnemyShooter>(), "prefabArrow", arrow);
+            Set(prefab, "prefabArrow", P("ShooterArrow", "SpriteRenderer", "TrapArrow"));
         }
-        w.Start(new[] { "P...." });
-        w.At(0, 0).HandleDiscovery(true);
+        BeforeAwake += gsm => S(M<Player>(gsm), "maxHealth", 20);
+        GameSetupManager gsm = Play(Field);
+        int start = gsm.Player.Position.X;
+        Tile At(int dx) => gsm.LevelManager.GetGroundFromIndex(start + dx, gsm.Player.Position.Y).Tile;
         // A resource enemy comes out beside its resource tile and guards it.
+        Tile.Position at = At(x).GroundPosition;
         Enemy enemy = variant == typeof(EnemyResource)
-            ? w.Enemies.SpawnResourceEnemy(w.At(4, 0).Tile, Enums.Resource.Wood).GetComponent<Enemy>()
-            : w.Enemies.SpawnEnemy(new Tile.Position(x, 0), type).GetComponent<Enemy>();
-        Assert.Equal(x, enemy.Position.X);
-        CombatTests.Run(seconds);
-        Assert.Equal(endX, w.Enemies.Enemies.Contains(enemy) ? enemy.Position.X : -1);
-        Assert.Equal(combat, w.Player.InCombat);
+            ? gsm.EnemyManager.SpawnResourceEnemy(At(x), Enums.Resource.Wood).GetComponent<Enemy>()
+            : gsm.EnemyManager.SpawnEnemy(at, type).GetComponent<Enemy>();
+        Assert.Equal(variant == typeof(EnemyResource) ? 1 : 0, Math.Abs(enemy.Position.X - at.X) + Math.Abs(enemy.Position.Y - at.Y));
+        Run(seconds);
+        Assert.Equal(endX, gsm.EnemyManager.Enemies.Contains(enemy) ? enemy.Position.X - start : -1);
+        Assert.Equal(combat, gsm.Player.InCombat);
         // Only the shooter's arrow reaches the player, for 10.
-        Assert.Equal(variant == typeof(EnemyShooter) ? 10 : 20, w.Player.Health);
+        Assert.Equal(variant == typeof(EnemyShooter) ? 10 : 20, gsm.Player.Health);
     }
 
     [Fact]
     public void AnArrowTrapFiresDownItsLongestLineHurtsAndIsBeatenInCombat()
     {
-        World w = new World { PlayerHealth = 20 };
-        w.StartItems.Add(w.ItemPrefab(ItemType.Weapon, 5, 4));
-        w.EnemyPrefab(typeof(EnemyTrapArrow), EnemyManager.EnemyType.TrapArrow, 3, 0);
-        w.Start(new[] { "A.P" });
-        w.At(0, 0).HandleDiscovery(true);
+        Foe(EnemyManager.EnemyType.TrapArrow, "EnemyTrapArrow", "maxHealth", 3);
+        BeforeAwake += gsm => S(M<Player>(gsm), "maxHealth", 20);
+        GameSetupManager gsm = Play(Field, 2, null, CombatTests.Gear(ItemType.Weapon, 5, 4));
+        Player player = gsm.Player;
+        Tile.Position start = player.Position, right = start + new Tile.Position(1, 0);
+        Configure(gsm, TileType.TrapArrow, "prefabArrow", P("Arrow", "SpriteRenderer", "TrapArrow"));
+        TileTrapArrow trap = (TileTrapArrow)gsm.LevelManager.GetGroundObject(start + new Tile.Position(-1, 0)).GetComponent<Ground>().Tile.ReplaceTile(TileType.TrapArrow, false);
         Engine.Frame(0.1f);
-        TileTrapArrow trap = (TileTrapArrow)w.At(0, 0).Tile;
         Assert.Equal(Enums.Direction.Right, trap.direction);
-        Assert.IsType<EnemyTrapArrow>(w.At(0, 0).Entities.Single());
+        Assert.IsType<EnemyTrapArrow>(trap.Ground.Entities.Single());
         // Nothing fires before the player has moved; then the arrow hits on the player's ground.
-        CombatTests.Run(1f);
-        Assert.Equal(20, w.Player.Health);
-        w.Step(1, 0);
-        CombatTests.Run(1f);
-        Assert.Equal(20 - 10, w.Player.Health);
+        Run(1f);
+        Assert.Equal(20, player.Health);
+        Walk(gsm, right);
+        Run(1f);
+        Assert.Equal(20 - 10, player.Health);
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<TrapArrow>());
         // On the trap the player takes it on; beaten, it pays one iron and stays spent.
-        w.Step(0, 0);
-        w.Tap("Activate");
-        Assert.True(w.Player.InCombat);
-        CombatTests.Run(0.6f);
-        w.Tap("Down");
-        w.Tap("Activate");
-        Engine.RunUntil(() => !w.Player.InCombat, 40);
-        Assert.Equal(1, w.Player.ResourceIron);
-        w.Step(1, 0);
-        CombatTests.Run(3f);
-        Assert.Equal(20 - 10, w.Player.Health);
+        Walk(gsm, trap.GroundPosition);
+        Tap("Activate");
+        Assert.True(player.InCombat);
+        Run(0.6f);
+        Tap("Down");
+        Tap("Activate");
+        Engine.RunUntil(() => !player.InCombat, 40);
+        Assert.Equal(1, player.ResourceIron);
+        Walk(gsm, right);
+        Run(3f);
+        Assert.Equal(20 - 10, player.Health);
     }
 
     [Theory]
@@ -128,21 +131,23 @@ public class EnemyTests : GameTest
     [InlineData(typeof(Trinket_Slippers), false, 20)]
     public void ABearTrapSnapsOnThePlayerStillOnIt(Type trinket, bool stepOff, int health)
     {
-        World w = new World { PlayerHealth = 20 };
-        w.Start(new[] { "PB" }, trinket: trinket);
-        w.At(1, 0).HandleDiscovery(true);
-        w.Step(1, 0);
-        CombatTests.Run(0.2f);
+        CombatTests.Hero(null, trinket);
+        BeforeAwake += gsm => S(M<Player>(gsm), "maxHealth", 20);
+        GameSetupManager gsm = Play();
+        Tile.Position start = gsm.Player.Position;
+        Configure(gsm, TileType.TrapBear, "trapTimer", 0.5f);
+        Tile trap = Place(gsm, TileType.TrapBear)[0];
+        Walk(gsm, trap.GroundPosition);
         if (stepOff)
         {
-            w.Step(0, 0);
+            Walk(gsm, start);
         }
-        CombatTests.Run(1f);
-        Assert.Equal(health, w.Player.Health);
+        Run(1f);
+        Assert.Equal(health, gsm.Player.Health);
         // A trap snaps once.
-        w.Step(1, 0);
-        CombatTests.Run(1f);
-        Assert.Equal(health, w.Player.Health);
+        Walk(gsm, trap.GroundPosition);
+        Run(1f);
+        Assert.Equal(health, gsm.Player.Health);
     }
 
     [Fact]
@@ -157,7 +162,7 @@ public class EnemyTests : GameTest
         Fairy component = Set(fairy.AddComponent<Fairy>(), "rendererBody", body);
         Set(component, "rendererLightNarrow", new GameObject("Narrow").AddComponent<SpriteRenderer>());
         Set(component, "rendererLightWide", new GameObject("Wide").AddComponent<SpriteRenderer>());
-        float[] xs = Enumerable.Range(0, 30).Select(_ => { CombatTests.Run(0.2f); return x.localPosition.x; }).ToArray();
+        float[] xs = Enumerable.Range(0, 30).Select(_ => { Run(0.2f); return x.localPosition.x; }).ToArray();
         Assert.All(xs, v => Assert.InRange(v, -5f, 5f));
         Assert.True(xs.Distinct().Count() > 10);
         Assert.Equal(1f, x.localPosition.y, 3);

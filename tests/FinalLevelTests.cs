@@ -1,34 +1,20 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static LevelRunTests;
 using TileType = BlueprintManager.TileType;
 using EnemyType = EnemyManager.EnemyType;
 
 /// <summary>Job 18's final level, and job 12's spawn and exit entry tiles, in a level BuildScene builds.</summary>
 public class FinalLevelTests : GameTest
 {
-    const string Group = "0,0 1,0 2,0 3,0 4,0 0,1 1,1 2,1 3,1 4,1 0,2 1,2 2,2 3,2 4,2";
-
-    static T Prefab<T>(GameSetupManager gsm, string field) { return ((GameObject)Get(gsm, field)).GetComponent<T>(); }
-
-    /// <summary>
-    /// Before the scene wakes: the area's boss, full enemy health and the exit guard allowed, and
-    /// the enemy prefabs (guard included) known to the enemy manager, each of its own class.
-    /// </summary>
-    static void Prepare(EnemyType boss, params (EnemyType Type, string Class, int Health)[] enemies)
+    /// <summary>Before the scene wakes: the area's boss, and the enemy prefabs known to the enemy manager, the exit guard's among them.</summary>
+    static void Prepare(EnemyType boss, params (EnemyType, string, int)[] enemies)
     {
-        BeforeAwake += gsm =>
+        foreach ((EnemyType type, string variant, int health) in enemies.Append((EnemyType.StaticBoss, "EnemyStatic", 2)))
         {
-            var table = Prefab<LevelPackageTable>(gsm, "prefabLevelPackageTable");
-            ((TableBoss[])Get(table, "TableBoss"))[0].Boss = boss;
-            ((TableFloat[])Get(table, "TableEnemyHealthModifier"))[0].Value = 1;
-            ((TableEnemies[])Get(table, "TableEnemies"))[0].Types = new[] { EnemyType.StaticBoss };
-            S(Prefab<EnemyManager>(gsm, "prefabEnemyManager"), "enemyContainer", enemies.Append((Type: EnemyType.StaticBoss, Class: "EnemyStatic", Health: 2)).Select(e => new EnemyManager.EnemyContainer
-            {
-                Type = e.Type, Prefab = S(P(e.Type.ToString(), e.Class).GetComponent<Enemy>(), "maxHealth", e.Health, "enemyName", e.Type.ToString()).gameObject,
-            }).ToArray());
-        };
+            Foe(type, variant, "maxHealth", health);
+        }
+        BeforeAwake += gsm => Row<TableBoss>(gsm, "TableBoss").Boss = boss;
     }
 
     [Fact]
@@ -38,18 +24,12 @@ public class FinalLevelTests : GameTest
         BeforeAwake += gsm =>
         {
             // The rock's tile, the player's "Sprite" and the boss canvas, as the game's prefabs and scene hold them.
-            var blueprint = Prefab<BlueprintManager>(gsm, "prefabBlueprintManager");
+            var blueprint = M<BlueprintManager>(gsm);
             GameObject rock = P("NeckenRock", "TileNeckenWater");
             O("Icon", rock.transform, "SpriteRenderer");
             blueprint.NormalTiles = blueprint.NormalTiles.Append(new BlueprintManager.TilePrefabNormal { Type = TileType.NeckenRock, Prefab = rock }).ToArray();
             ((GameObject)Get(gsm, "prefabPlayer")).transform.Find("sprite").name = "Sprite";
-            Transform canvas = GameObject.Find("CanvasBoss").transform;
-            CanvasBoss cinema = canvas.gameObject.AddComponent<CanvasBoss>();
-            foreach (string f in "panelTop panelBottom anchorCinemaTopStart anchorCinemaTopEnd anchorCinemaBottomStart anchorCinemaBottomEnd panelHealth anchorHealthStart anchorHealthEnd".Split(' '))
-            {
-                Set(cinema, f, O(f, canvas).GetComponent<RectTransform>());
-            }
-            Set(cinema, "objectBorders", O("Borders", canvas));
+            BossCanvas();
             // The Necken figure with its outline and hand particles; the player's particles and floating figure.
             GameObject figure = P("Necken", "SpriteRenderer", "NeckenStatic");
             O("SpriteInvincibility", figure.transform, "SpriteRenderer");
@@ -61,14 +41,13 @@ public class FinalLevelTests : GameTest
             GameObject particles = P("PlayerParticles");
             O("ParticlesBack", particles.transform, "ParticleSystemRenderer");
             O("ParticlesFront", particles.transform, "ParticleSystemRenderer");
-            S(Prefab<NeckenLevelManager>(gsm, "prefabNeckenLevelManager"), "prefabNeckenBoss", figure, "prefabPlayerWaterMask", P("WaterMask"),
+            S(M<NeckenLevelManager>(gsm), "prefabNeckenBoss", figure, "prefabPlayerWaterMask", P("WaterMask"),
                 "prefabParticlesPlayer", particles, "prefabPlayerFloating", P("Floating", "SpriteRenderer"));
         };
 
         // The last level of the Necken's area: the river holds the rock, the exit is locked, and
         // neither a boss nor the exit's guard appears.
-        GameSetupManager gsm = BuildScene(Group, 1);
-        Engine.RunUntil(() => !GameManager.GameOver, 20);
+        GameSetupManager gsm = Play(Group, 1);
         NeckenLevelManager necken = gsm.NeckenLevelManager;
         NeckenStatic statue = (NeckenStatic)Get(necken, "neckenStatic");
         SpriteRenderer figure = statue.GetComponent<SpriteRenderer>();
@@ -114,21 +93,9 @@ public class FinalLevelTests : GameTest
     public void TheSpawnTilePutsOutItsBuildingToBeatAndTheExitEntryItsGuard()
     {
         Prepare(EnemyType.None, (EnemyType.Spawn, "EnemySpawn", 3));
-        BeforeAwake += gsm =>
-        {
-            // What a combat turn flashes and moves on the canvas.
-            foreach (HealthBar bar in GameObject.Find("Canvas").GetComponentsInChildren<HealthBar>())
-            {
-                O("BackgroundImage", bar.BackgroundMain.transform, "Image");
-                bar.SubSection.AddComponent<UnityEngine.UI.Image>();
-            }
-            O("Icon", GameObject.Find("CombatMarker").transform);
-            O("Background", GameObject.Find("CombatMarker").transform);
-        };
         GameObject weapon = P<Item>("type", ItemType.Weapon, "uniqueID", "axe", "maxHealth", 5, "maxDamage", 3).gameObject;
         GameObject coat = P<Item>("type", ItemType.Body, "uniqueID", "coat", "maxHealth", 5).gameObject;
-        GameSetupManager gsm = BuildScene(Group, 2, null, 1, coat, weapon);
-        Engine.RunUntil(() => !GameManager.GameOver, 20);
+        GameSetupManager gsm = Play(Group, 2, null, coat, weapon);
 
         // Not the last level: the exit entry puts its guard on itself.
         Enemy guard = Assert.IsType<EnemyStatic>(FindTile(gsm, TileType.ExitEntry).Ground.Entities.Single());

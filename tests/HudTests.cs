@@ -3,8 +3,8 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using World = CombatTests.World;
 
+/// <summary>Job 16: the HUD, pop-ups and texts of a level that BuildScene builds.</summary>
 public class HudTests : GameTest
 {
     static string TextOf(string name) { return GameObject.Find(name).GetComponentInChildren<TMP_Text>().text; }
@@ -19,50 +19,47 @@ public class HudTests : GameTest
     [Fact]
     public void TheHudFollowsHealthResourcesEquipmentAndPickaxe()
     {
-        World w = new World { PlayerHealth = 20 };
-        w.StartItems.Add(w.ItemPrefab(ItemType.Weapon, 4, 3, block: 1));
-        w.Start(new[] { "P." });
+        BeforeAwake += gsm => S(M<Player>(gsm), "maxHealth", 20);
+        GameSetupManager gsm = Play(Group, 2, null, CombatTests.Gear(ItemType.Weapon, 4, 3, block: 1));
+        Player player = gsm.Player;
         HealthBar health = GameObject.Find("Health_Equipped_Health").GetComponent<HealthBar>();
-        CombatTests.Run(1f);
+        Run(1f);
         Assert.Equal("20/20", TextOf("HealthValue"));
         Assert.Equal((10, 10), Segments(health));
         // 13 of 20 shows 6 of 10 segments; 1 of 20 still shows one.
-        w.Player.TakeDamageNoCombat(7);
-        CombatTests.Run(1f);
+        player.TakeDamageNoCombat(7);
+        Run(1f);
         Assert.Equal("13/20", TextOf("HealthValue"));
         Assert.Equal((6, 10), Segments(health));
-        w.Player.TakeDamageNoCombat(12);
-        CombatTests.Run(1f);
+        player.TakeDamageNoCombat(12);
+        Run(1f);
         Assert.Equal((1, 10), Segments(health));
         // A resource counter shows its amount and hides again at zero.
-        w.Player.AddResourceWood(3);
-        CombatTests.Run(0.5f);
+        player.AddResourceWood(3);
+        Run(0.5f);
         Assert.Equal("3", TextOf("ResourceWood"));
         Assert.True(GameObject.Find("ResourceWood").GetComponentInChildren<Image>().enabled);
-        w.Player.AddResourceWood(-3);
-        CombatTests.Run(0.5f);
+        player.AddResourceWood(-3);
+        Run(0.5f);
         Assert.Equal("0", TextOf("ResourceWood"));
         Assert.False(GameObject.Find("ResourceWood").GetComponentInChildren<Image>().enabled);
         // The weapon bar: one segment per point of health, its damage and block; greyed out once lost.
-        HealthBarPlayer weapon = w.Canvas.HealthbarWeapon;
+        HealthBarPlayer weapon = gsm.CanvasManager.HealthbarWeapon;
         Assert.Equal((4, 4), Segments(weapon));
         Assert.Equal(("3", "1"), (weapon.DamageText.text, weapon.BlockText.text));
-        w.Player.HealthWeapon -= 1;
-        CombatTests.Run(1f);
+        player.HealthWeapon -= 1;
+        Run(1f);
         Assert.Equal((3, 4), Segments(weapon));
-        w.Player.RemoveItem(ItemType.Weapon);
+        player.RemoveItem(ItemType.Weapon);
         Assert.Equal(Color.gray, weapon.Icon.GetComponent<Image>().color);
         Assert.True(weapon.Icon.transform.Find("Disabled").GetComponent<Image>().enabled);
         Assert.False(weapon.DamageObject.activeSelf);
         // The pickaxe group fills with the pickaxe's health.
-        Pickaxe stone = w.Prefab("Pickaxe", typeof(Pickaxe)).GetComponent<Pickaxe>();
-        Set(stone, "maxHealth", 4);
-        Set(stone, "pickaxeTier", Pickaxe.PickaxeTier.Stone);
-        Set(w.Gsm.PickaxeManager, "prefabPickaxeStone", stone.gameObject);
-        Image fill = GameObject.Find("Pickaxe Group").transform.Find("Fill").GetComponent<Image>();
+        S(gsm.PickaxeManager, "prefabPickaxeStone", P<Pickaxe>("maxHealth", 4, "pickaxeTier", Pickaxe.PickaxeTier.Stone).gameObject);
+        Image fill = (Image)Get(GameObject.Find("Pickaxe Group").GetComponent<PickaxeUI>(), "healthFill");
         Assert.False(fill.enabled);
-        w.Player.EquipPickaxe(Pickaxe.PickaxeTier.Stone);
-        w.Player.DamagePickaxe();
+        player.EquipPickaxe(Pickaxe.PickaxeTier.Stone);
+        player.DamagePickaxe();
         Assert.True(fill.enabled);
         Assert.Equal(3 / 4f, fill.fillAmount);
     }
@@ -70,19 +67,34 @@ public class HudTests : GameTest
     [Fact]
     public void AnItemChestsPopupOpensAfterAStayAndComparesWithTheEquippedItem()
     {
-        World w = new World();
-        w.StartItems.Add(w.ItemPrefab(ItemType.Shield, 4, 2, id: "old"));
-        w.Package.LoopPackage.ItemDrops.Add(new TableItem { Prefab = w.ItemPrefab(ItemType.Shield, 6, 2, block: 1, id: "new"), Chance = 1 });
-        w.Start(new[] { "P." });
-        Engine.Frame(0.1f);
+        BeforeAwake += gsm =>
+        {
+            // The weapon pop-up: a frame with its "Background" and a front with its texts and images.
+            GameObject popup = P("EquipItem", "Popup"), front = O("Front", popup.transform, "Popup_Weapon"), frame = O("Frame", popup.transform, "PopupFrame");
+            UI(front.transform, "{TextName,TextDamage,TextHealthMax,TextDamageMax,TextBlock}:TextMeshPro; {ImageIcon,ImageBlock}:SpriteRenderer; AnchorHealthBar");
+            O("Background", frame.transform, "SpriteRenderer");
+            S(popup.GetComponent<Popup>(), "front", front.GetComponent<Popup_Weapon>(), "frame", frame.GetComponent<PopupFrame>());
+            Set(M<PopupManager>(gsm), "prefabEquipItem", popup);
+            // The world-space canvas with the bar it shows beside the pop-up, at half scale.
+            GameObject world = O("CanvasWorldspace", null, "RectTransform", "CanvasWorldspace");
+            HealthBar bar = O("Group/EquipPopupBar", world.transform, "HealthBar").GetComponent<HealthBar>();
+            Set(bar, "segments", Enumerable.Range(0, 10).Select(i => O("Segment" + i, bar.transform, "Image").GetComponent<Image>()).ToArray());
+            bar.Icon.AddComponent<Image>();
+            bar.transform.parent.gameObject.AddComponent<CanvasGroup>();
+            bar.transform.localScale = new Vector3(0.5f, 0.5f, 1);
+            S(world.GetComponent<CanvasWorldspace>(), "equipPopupWorldspace", bar.gameObject);
+        };
+        GameObject[] drops = { CombatTests.Gear(ItemType.Shield, 6, 2, block: 1, id: "new") };
+        GameSetupManager gsm = Play(Group, 2, drops, CombatTests.Gear(ItemType.Shield, 4, 2, id: "old"));
+        Tile.Position start = gsm.Player.Position;
         // An opened chest turns its tile into the item tile.
-        w.At(1, 0).Tile.ReplaceTile(BlueprintManager.TileType.Item, true);
-        Popup popup = w.At(1, 0).Tile.GetComponentInChildren<Popup>(true);
+        Tile tile = Place(gsm, BlueprintManager.TileType.Item)[0];
+        Popup popup = tile.GetComponentInChildren<Popup>(true);
         Assert.False(popup.gameObject.activeSelf);
-        w.Step(1, 0);
-        CombatTests.Run(0.4f);
+        Walk(gsm, tile.GroundPosition);
+        Run(0.3f);
         Assert.False(popup.gameObject.activeSelf);
-        CombatTests.Run(0.6f);
+        Run(0.6f);
         Assert.True(popup.gameObject.activeSelf);
         Transform front = popup.Front.transform;
         Assert.Equal("Shield item", front.Find("TextName").GetComponent<TextMeshPro>().text);
@@ -94,15 +106,16 @@ public class HudTests : GameTest
         GameObject bar = GameObject.Find("EquipPopupBar");
         Assert.Equal((6, 6), Segments(bar.GetComponent<HealthBar>()));
         Assert.Equal(0.5f, bar.transform.localScale.x, 3);
-        Assert.Equal("4/4", w.Canvas.HealthbarShield.transform.Find("InfoHealth").GetComponent<TextMeshProUGUI>().text);
+        HealthBarPlayer shield = gsm.CanvasManager.HealthbarShield;
+        Assert.Equal("4/4", ((TextMeshProUGUI)Get(shield, "infoHealth")).text);
         // Taking the item swaps it with the equipped one, which the chest then offers.
-        w.Tap("Activate");
-        Assert.Equal("new", w.Player.Item(ItemType.Shield).UniqueID);
-        w.Step(0, 0);
-        CombatTests.Run(0.5f);
+        Tap("Activate");
+        Assert.Equal("new", gsm.Player.Item(ItemType.Shield).UniqueID);
+        Walk(gsm, start);
+        Run(0.5f);
         Assert.False(popup.gameObject.activeSelf);
         Assert.False(bar.activeSelf);
-        Assert.False(w.Canvas.HealthbarShield.transform.Find("InfoPanel").gameObject.activeSelf);
+        Assert.False(((GameObject)Get(shield, "infoPanel")).activeSelf);
     }
 
     [Theory]
@@ -110,17 +123,16 @@ public class HudTests : GameTest
     [InlineData(1, false)]
     public void TheIntroductionsShowOnTheFirstLevelOnlyAndSwapForCombat(int area, bool shown)
     {
-        World w = new World();
-        w.Package.LoopPackage.AreaNumber = area;
-        w.EnemyPrefab(typeof(EnemyStatic), EnemyManager.EnemyType.Static, 5, 0);
-        w.Start(new[] { "P." });
+        Foe(EnemyManager.EnemyType.Static, "EnemyStatic", "maxHealth", 5);
+        BeforeAwake += gsm => Blueprint.AreaNumber = area;
+        GameSetupManager gsm = Play();
         CanvasGroup controls = GameObject.Find("CanvasIntroductionControls").GetComponent<CanvasGroup>();
-        CanvasIntroduction combat = w.Canvas.CanvasIntroductionControls.transform.parent.Find("CanvasIntroductionCombat").GetComponent<CanvasIntroduction>();
+        CanvasIntroduction combat = controls.transform.parent.Find("CanvasIntroductionCombat").GetComponent<CanvasIntroduction>();
         Assert.Equal(shown ? 1f : 0f, controls.alpha);
         Assert.False(combat.gameObject.activeSelf);
-        w.Enemies.SpawnEnemy(new Tile.Position(0, 0), EnemyManager.EnemyType.Static);
-        Assert.True(Engine.RunUntil(() => w.Player.InCombat, 20));
-        CombatTests.Run(1f);
+        gsm.EnemyManager.SpawnEnemy(gsm.Player.Position, EnemyManager.EnemyType.Static);
+        Assert.True(Engine.RunUntil(() => gsm.Player.InCombat, 20));
+        Run(1f);
         Assert.Equal(shown, combat.gameObject.activeSelf);
         Assert.Equal(shown ? 1f : 0f, combat.GetComponent<CanvasGroup>().alpha);
         Assert.Equal(!shown, controls.gameObject.activeSelf);
@@ -129,18 +141,26 @@ public class HudTests : GameTest
     [Fact]
     public void FloatingTextsShowTheirChangeAndExpire()
     {
-        World w = new World().Start(new[] { "P." });
-        CombatTests.Run(1.1f);
-        w.Player.AddResourceStone(2);
-        w.Canvas.CreatePlayerFeedback(w.Player.gameObject, "Hello");
-        w.Canvas.CreateTrinketFeedback(w.Player.gameObject, "Glue", null);
-        string[] Texts() => w.Canvas.Canvas.GetComponentsInChildren<TMP_Text>().Where(t => t.transform.parent == w.Canvas.Canvas.transform || t.name == "Text").Select(t => t.text).ToArray();
+        BeforeAwake += gsm =>
+        {
+            GameObject Text(string name, string type) => S(P(name, "RectTransform", "TextMeshProUGUI", type).GetComponents<MonoBehaviour>().Last(), "lifetime", 1f).gameObject;
+            GameObject trinket = Text("Trinket", "TextPlayerTrinket");
+            UI(trinket.transform, "Text:TextMeshProUGUI; Image:Image");
+            S(M<CanvasManager>(gsm), "prefabTextPlayerGather", Text("Gather", "TextPlayerGather"), "prefabTextPlayerFeedback", Text("Feedback", "TextPlayerFeedback"), "prefabTextPlayerTrinket", trinket);
+        };
+        GameSetupManager gsm = Play();
+        CanvasManager canvas = gsm.CanvasManager;
+        Run(1.1f);
+        gsm.Player.AddResourceStone(2);
+        canvas.CreatePlayerFeedback(gsm.Player.gameObject, "Hello");
+        canvas.CreateTrinketFeedback(gsm.Player.gameObject, "Glue", null);
+        string[] Texts() => canvas.Canvas.GetComponentsInChildren<TMP_Text>().Where(t => t.transform.parent == canvas.Canvas.transform || t.name == "Text").Select(t => t.text).ToArray();
         Assert.Contains("+2", Texts());
         Assert.Contains("Hello", Texts());
         Assert.Contains("Glue", Texts());
-        CombatTests.Run(0.6f);
+        Run(0.6f);
         Assert.Contains("Hello", Texts());
-        CombatTests.Run(0.6f);
+        Run(0.6f);
         Assert.DoesNotContain("+2", Texts());
         Assert.DoesNotContain("Hello", Texts());
         Assert.DoesNotContain("Glue", Texts());
@@ -149,9 +169,9 @@ public class HudTests : GameTest
         CanvasHideAfterSeconds hide = new GameObject("Hide").AddComponent<CanvasHideAfterSeconds>();
         Set(hide, "time", 0.5f);
         Set(hide, "objectToDisable", hint);
-        CombatTests.Run(0.3f);
+        Run(0.3f);
         Assert.True(hint.activeSelf);
-        CombatTests.Run(0.3f);
+        Run(0.3f);
         Assert.False(hint.activeSelf);
         Assert.False(hide.enabled);
     }

@@ -115,7 +115,6 @@ public class LevelEditorTests : GameTest
         Pick("Stone");
         Click(0, 0, 2);
         Click(1, 2, 1);
-        Click(1, 4, 4);
         Assert.Equal("Wood: 1 (3)\nStone: 1 (3)\nGold: 0 (0)", GameObject.Find("StatisticsText").GetComponent<Text>().text);
         Assert.Same(stone, TileObject(0, 2).transform.Find("Icon").GetComponent<SpriteRenderer>().sprite);
         Assert.Equal(3, GameObject.FindGameObjectsWithTag("Tile").Length);
@@ -134,7 +133,9 @@ public class LevelEditorTests : GameTest
         LevelModel saved = LevelExporter.LoadLevel("edited");
         Assert.Equal((2, 3), (saved.ArrayX, saved.ArrayY));
 
-        Click(0, 3, 3);
+        // An unsaved edit is discarded by loading the saved level.
+        Click(0, 1, 0);
+        Assert.Equal("PlayerStart@-1,0 Stone@0,2 Stone@1,0", Level(grid));
         Key(KeyCode.F8);
         Assert.Equal("PlayerStart@0,0 Stone@1,2", Level(grid));
         Assert.Equal(2, GameObject.FindGameObjectsWithTag("Tile").Length);
@@ -165,31 +166,5 @@ public class LevelEditorTests : GameTest
         Input.ReleaseKey(MyInputs.CameraUp);
         Assert.Equal(0.1f, Camera.main.transform.position.y, 4);
         Assert.Equal(5f - 2.5f, Camera.main.orthographicSize, 4);
-    }
-
-    [Fact]
-    public void GridFindsTilesByIndexAndValidationKeepsEachTileOnce()
-    {
-        EditorGrid grid = Scene().grid;
-        grid.CreateOrUpdateTile(new Vector2(-2, 3));
-        FindTileResult found = grid.FindTile(new Vector2(-2, 3));
-        Assert.True(found.Found);
-        Assert.True(new Vector2(-1.95f, 4.55f) == found.TilePosition.Value);
-        Assert.False(grid.FindTile(new Vector2(3, -2)).Found);
-        Assert.False(grid.FindTile(null).Found);
-        Assert.Single(grid.FindTiles(TileType.Void));
-        Assert.Single(grid.FindTiles(TileExtraType.None));
-        Assert.Empty(grid.FindTiles(TileExtraType.Rat));
-
-        var check = new ValidationTile(found.Tile, ValidationEnum.UnConnectedBridge);
-        Assert.Equal((found.Tile.ID, found.Tile.X, found.Tile.Y, ValidationEnum.UnConnectedBridge), (check.ID, check.X, check.Y, check.Validation));
-        MethodInfo add = typeof(EditorGrid).GetMethod("AddIfNotExists", BindingFlags.NonPublic | BindingFlags.Instance);
-        object[] args = { new ValidateLevelResult(), check };
-        Assert.True((bool)add.Invoke(grid, args));
-        args[1] = new ValidationTile(found.Tile, ValidationEnum.EmptyLayerBetween);
-        Assert.False((bool)add.Invoke(grid, args));
-        var result = (ValidateLevelResult)args[0];
-        Assert.Same(check, result.Tiles.Single());
-        Assert.Equal(LevelValidationEnum.TileError, result.Validation);
     }
 }

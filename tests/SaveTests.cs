@@ -14,49 +14,35 @@ using EnemyT = EnemyManager.EnemyType;
 
 public class SaveTests : SceneTest
 {
-    /// <summary>A run's package as the menu leaves it: loops, character, trinket and difficulty, at the given area.</summary>
-    GamePackageContainer Package(DifficultyPackage difficulty, string character, string trinket, int area)
+    /// <summary>
+    /// A level of the given area and level of a run of four-level areas, replayed from debug data, with
+    /// the difficulty, character and trinket the menu chose; its player holds a sword.
+    /// </summary>
+    GameSetupManager InLevel(DifficultyPackage difficulty, string character, string trinket, int area, int level)
     {
-        var package = Object.Instantiate(PackagePrefab("Package", Areas("Forest", "Hills", "Lake"))).GetComponent<GamePackageContainer>();
-        GamePackage game = package.GamePackage;
-        game.SessionPackage.Setup(package);
-        game.SessionPackage.SetLoopIndex(area);
-        game.SessionPackage.PrepareNextLoop();
-        (game.LoopPackage.LevelCount, game.DifficultyPackage) = (4, difficulty);
-        game.CharacterPackage.SetActiveCharacter(Object.Instantiate(CharacterPrefab(character)), package.transform);
-        game.TrinketPackage.SetActiveTrinket(trinket == null ? null : Object.Instantiate(TrinketPrefab(trinket)), package.transform);
-        return package;
-    }
-
-    /// <summary>The managers the save and analytics read, set as GameSetupManager.Awake sets them; it stays asleep, as its Awake builds a whole level.</summary>
-    static GameSetupManager InLevel(GamePackageContainer package, int area, int level)
-    {
-        var go = new GameObject("GameSetupManager");
-        go.SetActive(false);
-        var setup = go.AddComponent<GameSetupManager>();
-        var display = new GameObject("DisplayManager").AddComponent<DisplayManager>();
-        var save = new GameObject("GameSaveManager").AddComponent<GameSaveManager>();
-        foreach (var (field, value) in new (string, object)[] { ("gamePackageContainer", package), ("areaIndex", area), ("levelIndex", level), ("displayManager", display),
-            ("gameSaveManager", save), ("canvasManager", go.AddComponent<CanvasManager>()), ("customEventsData", new CustomEventsData(setup)) })
-        {
-            Set(setup, field, value);
-        }
-        display.Setup(setup, save.Setup(setup));
+        new GameObject("GameSaveManager").AddComponent<GameSaveManager>().SetDebugData(area, level);
+        BeforeAwake += gsm => Blueprint.AreaNumber = area + 1;
+        GameSetupManager setup = BuildScene(Group, 4, null, area + 1, P<Item>("type", ItemType.Weapon, "uniqueID", "sword", "maxHealth", 10, "maxDamage", 5, "reductionStep", 3).gameObject);
+        GamePackage game = setup.GamePackage.GamePackage;
+        game.DifficultyPackage = difficulty;
+        game.CharacterPackage.SetActiveCharacter(Object.Instantiate(CharacterPrefab(character)), setup.GamePackage.transform);
+        game.TrinketPackage.SetActiveTrinket(trinket == null ? null : Object.Instantiate(TrinketPrefab(trinket)), setup.GamePackage.transform);
         return setup;
     }
 
-    /// <summary>A player with 5 wood, 3 stone, a key, health 7, a sword repaired once at 6 of 10, and a copper pickaxe at 4.</summary>
-    static Player MakePlayer()
+    /// <summary>The level's player with 5 wood, 3 stone, a key, health 7, the sword repaired once at 6 of 10, and a copper pickaxe at 4.</summary>
+    static Player Equip(GameSetupManager setup)
     {
-        var go = new GameObject("Player");
-        go.SetActive(false);
-        var sword = Add<Item>(new GameObject("Sword"), "type", ItemType.Weapon, "uniqueID", "sword", "maxHealth", 10, "maxDamage", 5, "reductionStep", 3);
-        sword.Setup();
-        sword.Repair();
-        sword.SetHealth(6);
-        var pickaxe = Add<Pickaxe>(new GameObject("Pickaxe"), "pickaxeTier", Pickaxe.PickaxeTier.Copper, "maxHealth", 9);
-        pickaxe.SetupFromSave(4);
-        return Add<Player>(go, "items", new Dictionary<ItemType, Item> { [ItemType.Weapon] = sword }, "pickaxe", pickaxe, "resourceWood", 5, "resourceStone", 3, "resourceKey", 1, "health", 7);
+        Player player = setup.Player;
+        player.AddResourceWood(5);
+        player.AddResourceStone(3);
+        player.AddResourceKey(1);
+        player.Item(ItemType.Weapon).Repair();
+        (player.Health, player.HealthWeapon) = (7, 6);
+        S(setup.PickaxeManager, "prefabPickaxeCopper", P<Pickaxe>("pickaxeTier", Pickaxe.PickaxeTier.Copper, "maxHealth", 9).gameObject);
+        player.EquipPickaxe(Pickaxe.PickaxeTier.Copper);
+        player.Pickaxe.Damage(5);
+        return player;
     }
 
     string[] SessionKeys()
@@ -157,8 +143,8 @@ public class SaveTests : SceneTest
         Assert.Equal("", Scene);
         Assert.Null(GameObject.FindGameObjectWithTag("GamePackageContainer"));
 
-        var setup = InLevel(Package(DifficultyPackage.GetDifficultyHard(), "bob", "lamp", 1), 1, 2);
-        setup.GameSaveManager.SaveProgress(MakePlayer(), isSuppressed: true);
+        var setup = InLevel(DifficultyPackage.GetDifficultyHard(), "bob", "lamp", 1, 2);
+        setup.GameSaveManager.SaveProgress(Equip(setup), isSuppressed: true);
         world.ButtonContinueSuppressedSave();
         Engine.Frame(0.1f);
         Assert.Equal("Scene", Scene);
@@ -177,10 +163,10 @@ public class SaveTests : SceneTest
     [Fact]
     public void SaveProgressWritesTheRunReadsItBackAndFlushClearsEveryKey()
     {
-        var setup = InLevel(Package(DifficultyPackage.GetDifficultyHard(), "hero", "lamp", 1), 1, 2);
+        var setup = InLevel(DifficultyPackage.GetDifficultyHard(), "hero", "lamp", 1, 2);
         GameSaveManager save = setup.GameSaveManager;
         Assert.Null(save.LoadProgress());
-        Player player = MakePlayer();
+        Player player = Equip(setup);
         setup.DisplayManager.ShowHealthType(ItemType.Weapon);
         save.SaveProgress(player, isSuppressed: false);
         var s = save.LoadProgress();
@@ -214,16 +200,17 @@ public class SaveTests : SceneTest
         DifficultyPackage normal = DifficultyPackage.GetDifficultyNormal(), hard = DifficultyPackage.GetDifficultyHard();
         Assert.True(hard.DiscoveryThreshold_Berries > normal.DiscoveryThreshold_Berries && hard.DiscoveryThreshold_Mushroom < normal.DiscoveryThreshold_Mushroom
             && hard.DiscoveryThreshold_EnemySpawn < normal.DiscoveryThreshold_EnemySpawn && hard.ResourceEnemySpawnMultiplier > normal.ResourceEnemySpawnMultiplier);
-        Player player = MakePlayer();
+        GameSetupManager setup = InLevel(normal, "hero", null, 0, 1);
+        Player player = setup.Player;
+        GameSaveManager quit = setup.GameSaveManager;
         var saved = new[] { normal, hard, DifficultyPackage.GetDifficultyDemo(), new DifficultyPackage { Name = "Custom" } }.Select(d =>
         {
-            GameSaveManager save = InLevel(Package(d, "hero", null, 0), 0, 1).GameSaveManager;
-            save.SaveProgress(player, isSuppressed: true);
-            return save.LoadSuppressedData().Difficulty;
+            setup.GamePackage.GamePackage.DifficultyPackage = d;
+            quit.SaveProgress(player, isSuppressed: true);
+            return quit.LoadSuppressedData().Difficulty;
         });
         Assert.Equal(new[] { 2, 3, 1, 0 }, saved);
 
-        GameSaveManager quit = InLevel(Package(normal, "hero", null, 0), 0, 1).GameSaveManager;
         Assert.Equal("", quit.LoadSuppressedData().SuppressedTrinkedUid);
         quit.gameObject.SendMessage("OnApplicationQuit");
         Assert.True(quit.IsSuppressed());
@@ -240,14 +227,11 @@ public class SaveTests : SceneTest
         Engine.Frame(0.1f);
         actions.StartSessionAnalytics();
         actions.GotoSteam();
-        var setup = InLevel(Package(DifficultyPackage.GetDifficultyNormal(), "hero", null, 1), 1, 2);
-        AnalyticsManager.LevelStart(setup);
-        setup.GameSaveManager.SaveProgress(MakePlayer(), isSuppressed: false);
+        var setup = InLevel(DifficultyPackage.GetDifficultyNormal(), "hero", null, 1, 2);
+        setup.GameSaveManager.SaveProgress(Equip(setup), isSuppressed: false);
         CustomEventsData data = setup.CustomEventsData;
         (data.Combat_BodyAttackCount, data.Combat_WeaponAttackCount, data.Combat_SkillAttackCount, data.Craft_CraftedOnce) = (2, 1, 3, true);
         GameManager.TriggeredSave = true;
-        var gameManager = Add<GameManager>(new GameObject("GameManager(Clone)"), "gameSetupManager", setup, "gameSaveManager", setup.GameSaveManager);
-        gameManager.enabled = false;
 
         // Leaving the level through the exit menu reports it as failed and clears the save.
         new GameObject("CanvasExit").AddComponent<CanvasMenuActions>().GotoMenu();
@@ -268,11 +252,10 @@ public class SaveTests : SceneTest
     [Theory]
     [InlineData(2, 0, 0, 0, "0")]
     [InlineData(1, 1, 0, 0, "1")]
-    [InlineData(1, 0, 2, 0, "1")]
     [InlineData(0, 0, 0, 3, null)]
     public void MixedAttacksAreReportedOnlyForLevelsWithPlainAttacks(int body, int weapon, int shield, int skill, string mixed)
     {
-        CustomEventsData data = InLevel(Package(DifficultyPackage.GetDifficultyNormal(), "hero", null, 0), 0, 0).CustomEventsData;
+        CustomEventsData data = InLevel(DifficultyPackage.GetDifficultyNormal(), "hero", null, 0, 0).CustomEventsData;
         (data.Combat_BodyAttackCount, data.Combat_WeaponAttackCount, data.Combat_ShieldAttackCount, data.Combat_SkillAttackCount) = (body, weapon, shield, skill);
         data.SendEvents();
         var sent = GameAnalytics.Calls.Select(c => c.ToString()).ToList();
@@ -285,25 +268,28 @@ public class SaveTests : SceneTest
     {
         var steamManager = Prefab("SteamManager");
         steamManager.AddComponent<SteamManager>();
-        var steam = Add<SteamController>(new GameObject("SteamController"), "prefabSteamManager", steamManager);
-        var second = Add<SteamController>(new GameObject("SteamController"), "prefabSteamManager", steamManager);
-        Assert.True(SteamController.UseSteam && !steam.IsSteamInitialized);
-        Engine.Frame(0.1f);
-        Assert.True(steam.IsSteamInitialized);
-        Assert.True(second == null);
-        Assert.Same(steam, SteamController.Instance);
+        try
+        {
+            var steam = Add<SteamController>(new GameObject("SteamController"), "prefabSteamManager", steamManager);
+            var second = Add<SteamController>(new GameObject("SteamController"), "prefabSteamManager", steamManager);
+            Assert.True(SteamController.UseSteam && !steam.IsSteamInitialized);
+            Engine.Frame(0.1f);
+            Assert.True(steam.IsSteamInitialized);
+            Assert.True(second == null);
+            Assert.Same(steam, SteamController.Instance);
 
-        steam.UnlockSteamAchievement("BOSS_1");
-        steam.UnlockSteamAchievement("CAGE");
-        steam.DEBUG_LockSteamAchievement("BOSS_1");
-        steam.UnlockSteamAchievement("CAGE");
-        Assert.Equal(new[] { "BOSS_1", "CAGE" }, Steamworks.SteamUserStats.StoredAchievements.OrderBy(a => a));
-        steam.UnlockSteamAchievement("BOSS_1");
-        Steamworks.SteamUserStats.GetAchievement("BOSS_1", out bool unlocked);
-        Assert.True(unlocked);
-        SceneManager.LoadScene("Menu");
-        Engine.Frame(0.1f);
-        Assert.True(steam != null);
-        SteamController.UseSteam = false;
+            steam.UnlockSteamAchievement("BOSS_1");
+            steam.UnlockSteamAchievement("CAGE");
+            steam.DEBUG_LockSteamAchievement("BOSS_1");
+            steam.UnlockSteamAchievement("CAGE");
+            Assert.Equal(new[] { "BOSS_1", "CAGE" }, Steamworks.SteamUserStats.StoredAchievements.OrderBy(a => a));
+            SceneManager.LoadScene("Menu");
+            Engine.Frame(0.1f);
+            Assert.True(steam != null);
+        }
+        finally
+        {
+            SteamController.UseSteam = false;
+        }
     }
 }

@@ -2,14 +2,11 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Tilemaps;
 using Xunit;
-using static LevelRunTests;
 using TileType = BlueprintManager.TileType;
 
 /// <summary>Job 23: the level's background, decorations, lights and camera, and the menus' moving backgrounds.</summary>
 public class SurroundingsTests : GameTest
 {
-    const string Group = "0,0 1,0 2,0 3,0 4,0 0,1 1,1 2,1 3,1 4,1 0,2 1,2 2,2 3,2 4,2";
-
     [Fact]
     public void BackgroundDecorationsLightsAndCameraFollowTheLevel()
     {
@@ -30,7 +27,7 @@ public class SurroundingsTests : GameTest
             t => t is UnityEngine.Tilemaps.Tile);
 
         // Decorations fill the level's bounds plus 10 by 8 units, drawn lower in front, darker the closer they are.
-        BackgroundIcon[] icons = GameObject.Find("Background").GetComponentsInChildren<BackgroundIcon>();
+        BackgroundIcon[] icons = Object.FindObjectsOfType<BackgroundIcon>();
         Vector3[] ground = gsm.LevelFactory.LevelGround.Select(g => g.transform.position).ToArray();
         Assert.True(icons.Length > 100);
         Assert.All(icons, i => Assert.InRange(i.transform.position.x, ground.Min(g => g.x) - 10.5f, ground.Max(g => g.x) + 10.5f));

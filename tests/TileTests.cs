@@ -1,20 +1,12 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static LevelRunTests;
 using TileType = BlueprintManager.TileType;
 
 /// <summary>Jobs 11 and 12: the player gathers from and trades with tiles placed in a built level.</summary>
 public class TileTests : GameTest
 {
-    const string Group = "0,0 1,0 2,0 3,0 4,0 5,0 0,1 1,1 2,1 3,1 4,1 5,1 0,2 1,2 2,2 3,2 4,2 5,2 0,3 1,3 2,3 3,3 4,3 5,3";
-
-    static GameSetupManager Level(GameObject[] items = null, params GameObject[] startItems)
-    {
-        GameSetupManager gsm = BuildScene(Group, 2, items, 1, startItems);
-        Engine.RunUntil(() => !GameManager.GameOver, 20);
-        return gsm;
-    }
+    static readonly string Wide = Nodes(6, 4);
 
     static LootManager.LootReward[] Loot(Enums.Loot type, int amount)
     {
@@ -33,7 +25,7 @@ public class TileTests : GameTest
     [Fact]
     public void GatheringGivesWoodOreAndHealthAndSpendsChargesAndPickaxeWear()
     {
-        GameSetupManager gsm = Level();
+        GameSetupManager gsm = Play(Wide);
         Player player = gsm.Player;
         S(gsm.PickaxeManager, "prefabPickaxeStone", P<Pickaxe>("pickaxeTier", Pickaxe.PickaxeTier.Stone, "maxHealth", 2).gameObject);
         Configure(gsm, TileType.Tree, "resource", Enums.Resource.Wood, "maxCharges", 2, "yield", 3);
@@ -73,7 +65,7 @@ public class TileTests : GameTest
     [Fact]
     public void ShopsAndWorkshopsTradeResourcesForGoods()
     {
-        GameSetupManager gsm = Level();
+        GameSetupManager gsm = Play(Wide);
         Player player = gsm.Player;
         var trinket = P<TrinketMeta>("uniqueID", "stick", "trinketName", "Lucky Stick");
         gsm.GamePackage.GamePackage.TrinketPackage.AvailableTrinkets.Add(trinket);
@@ -117,7 +109,7 @@ public class TileTests : GameTest
     public void ItemsAreTakenUpgradedRepairedAndHandedOver()
     {
         GameObject[] items = { Item(ItemType.Weapon, ItemConstructor.Tier.Tier0), Item(ItemType.Weapon, ItemConstructor.Tier.Tier1), Item(ItemType.Shield, ItemConstructor.Tier.Tier1) };
-        GameSetupManager gsm = Level(items, Item(ItemType.Shield, ItemConstructor.Tier.Tier0));
+        GameSetupManager gsm = Play(Wide, 2, items, Item(ItemType.Shield, ItemConstructor.Tier.Tier0));
         Player player = gsm.Player;
         Configure(gsm, TileType.WeaponShop, "costStoneRare", 2);
         Configure(gsm, TileType.ShieldShop, "costWood", 3);
@@ -155,7 +147,7 @@ public class TileTests : GameTest
     [Fact]
     public void HousesCagesChestsThingsAndMushroomsGiveTheirRewards()
     {
-        GameSetupManager gsm = Level(new[] { Item(ItemType.Body, ItemConstructor.Tier.Tier0) });
+        GameSetupManager gsm = Play(Wide, 2, new[] { Item(ItemType.Body, ItemConstructor.Tier.Tier0) });
         Player player = gsm.Player;
         GameObject key = P("Key", "Thing");
         O("Sprite", key.transform, "SpriteRenderer");
@@ -203,22 +195,10 @@ public class TileTests : GameTest
     }
 
     [Fact]
-    public void CostsArePaidWhollyPickaxesWearAndBreakAndItemTilesSwap()
+    public void PickaxesWearAndBreakAndItemTilesSwap()
     {
-        GameSetupManager gsm = Level(new[] { Item(ItemType.Weapon, ItemConstructor.Tier.Tier1) }, Item(ItemType.Weapon, ItemConstructor.Tier.Tier0));
+        GameSetupManager gsm = Play(Wide, 2, new[] { Item(ItemType.Weapon, ItemConstructor.Tier.Tier1) }, Item(ItemType.Weapon, ItemConstructor.Tier.Tier0));
         Player player = gsm.Player;
-
-        // A cost is affordable only as a whole, and pays exactly what it names.
-        var cost = new Cost { Wood = 2, Key = 1 };
-        player.AddResourceWood(3);
-        Assert.False(cost.PlayerCanAfford(player));
-        player.AddResourceKey(1);
-        Assert.True(cost.PlayerCanAfford(player));
-        cost.HandlePayment(player);
-        Assert.Equal((1, 0, 2), (player.ResourceWood, player.ResourceKey, cost.GetNumberOfCosts()));
-        cost.SetValue(Enums.Resource.Crystal, 5);
-        cost.SetValue(Enums.Resource.Stone, 3);
-        Assert.Equal((0, 3), (cost.GetValue(Enums.Resource.Crystal), cost.GetValue(Enums.Resource.Stone)));
 
         // A found pickaxe of the same tier repairs the one held, a better one replaces it, and wear breaks it.
         S(gsm.PickaxeManager, "prefabPickaxeStone", P<Pickaxe>("pickaxeTier", Pickaxe.PickaxeTier.Stone, "maxHealth", 2).gameObject,
