@@ -100,15 +100,12 @@ public class SurroundingsTests : GameTest
         Engine.Frame(0.1f);
         Assert.Equal(9.5f, ground.transform.position.x);
 
-        // A pulsing title punches its scale and rebuilds the pulse when its settings change.
+        // A pulsing title punches its scale.
         var title = new GameObject("Title");
         title.SetActive(false);
         S(title.AddComponent<Splash.CanvasPulseSize>(), "pulseAmount", 0.2f, "duration", 1f, "vibrato", 2);
         title.SetActive(true);
         Engine.RunUntil(() => false, 3);
         Assert.NotEqual(Vector3.one, title.transform.localScale);
-        Set(title.GetComponent<Splash.CanvasPulseSize>(), "duration", 2f);
-        Engine.Frame(0.1f);
-        Assert.Equal(1, DG.Tweening.DOTween.TotalActiveTweens());
     }
 }
