@@ -71,7 +71,8 @@ public class BossTests : GameTest
         {
             Row<TableBoss>(gsm, "TableBoss").Boss = boss;
             Transform canvas = BossCanvas().transform.parent;
-            S(O("HealthbarBoss", canvas, "HealthBarBoss").GetComponent<HealthBarBoss>(), "segments", new UnityEngine.UI.Image[0]);
+            Transform bar = O("HealthbarBoss", canvas, "HealthBarBoss").transform;
+            Set(bar.GetComponent<HealthBarBoss>(), "segments", Enumerable.Range(0, 10).Select(i => O("Segment" + i, bar, "Image").GetComponent<UnityEngine.UI.Image>()).ToArray());
             UI(canvas, "{BossHealthValue,BossName}:TextMeshProUGUI");
         };
     }
@@ -79,6 +80,21 @@ public class BossTests : GameTest
     static string Text(string name)
     {
         return GameObject.Find(name).GetComponent<TextMeshProUGUI>().text;
+    }
+
+    /// <summary>How many of the boss bar's ten segments are filled, parts of one counted as parts.</summary>
+    static float BossBarFill()
+    {
+        return ((UnityEngine.UI.Image[])Get(GameObject.Find("HealthbarBoss").GetComponent<HealthBarBoss>(), "segments")).Sum(s => s.fillAmount);
+    }
+
+    /// <summary>Beats every enemy but the boss, as the player's hits would.</summary>
+    static void BeatSpawns(GameSetupManager gsm, Boss boss)
+    {
+        foreach (Enemy spawn in gsm.EnemyManager.Enemies.Where(e => e != boss).ToArray())
+        {
+            spawn.TakeDamage(spawn.Health);
+        }
     }
 
     [Fact]
@@ -113,20 +129,28 @@ public class BossTests : GameTest
         Assert.Equal(2, gsm.EnemyManager.Enemies.Count);
         Engine.RunUntil(() => false, 10);
         Assert.True(((RectTransform)Get(canvasBoss.GetComponent<CanvasBoss>(), "panelHealth")).gameObject.activeSelf);
+        Assert.Equal(10f, BossBarFill());
 
-        // A hit past half health stops at half: the boss turns invincible, freezes the player and
-        // after two seconds teleports and spawns its second wave; controls return when it is done.
+        // Beating the spawned enemy lifts the invincibility. A hit past half health stops at half
+        // (five of ten segments): the boss turns invincible again, freezes the player and after
+        // two seconds teleports and spawns its second wave; controls return when it is done.
+        Assert.True(troll.IsInvincible);
+        BeatSpawns(gsm, troll);
+        Assert.False(troll.IsInvincible);
         troll.TakeDamage(15);
         Assert.Equal(10, troll.Health);
         Assert.Equal("10", Text("BossHealthValue"));
+        Assert.Equal(5f, BossBarFill());
         Assert.True(troll.IsInvincible);
         Assert.False(GameManager.PlayerControlsEnabled);
         Assert.True(Engine.RunUntil(() => GameManager.PlayerControlsEnabled, 200));
         Assert.NotEqual(lair, troll.Position);
-        Assert.Equal(2 + 4, gsm.EnemyManager.Enemies.Count);
+        Assert.Equal(1 + 4, gsm.EnemyManager.Enemies.Count);
 
-        // Its death unlocks the exit and fades the boss canvas away.
+        // Once the wave is beaten, its death unlocks the exit and fades the boss canvas away.
         Engine.RunUntil(() => !GameManager.GamePaused, 100);
+        BeatSpawns(gsm, troll);
+        Assert.False(troll.IsInvincible);
         troll.TakeDamage(10);
         Assert.False(gsm.BossManager.BossIsAlive);
         Assert.False((bool)Get(exit, "isLocked"));

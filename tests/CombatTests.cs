@@ -121,6 +121,28 @@ public class CombatTests : GameTest
     }
 
     [Theory]
+    [InlineData(1)]
+    [InlineData(3)]
+    public void FeintBreaksOnlyShownShieldsAndTheFightGoesOn(int shields)
+    {
+        (GameSetupManager gsm, Enemy enemy) = Fight(30, 0, typeof(Skill_ResistanceA), shields: shields, items: (ItemType.Weapon, 9, 5, 0));
+        int Count() => (int)Get(gsm.CombatManager, "enemyNumberOfShieldsCurrent");
+        while (gsm.CombatManager.GetComponent<CombatSelectionMarkerHandler>().MarkerIndex != 3)
+        {
+            Tap("Down");
+        }
+        Tap("Activate");
+        Assert.True(Engine.RunUntil(() => Count() != shields, 20));
+        // Two breaks: from one shield the second finds none left.
+        Assert.Equal(Math.Max(shields - 2, 0), Count());
+        Assert.Equal(Count(), UnityEngine.Object.FindObjectsOfType<EnemyArmorIcon>().Count(i => i.Visible));
+        Assert.True(Engine.RunUntil(() => !(bool)Get(gsm.CombatManager, "playingCombatTurn"), 40));
+        Turn(gsm, 1);
+        Assert.True(enemy.Health < 30);
+        Assert.True(gsm.Player.InCombat);
+    }
+
+    [Theory]
     [InlineData(typeof(Skill_BowA), null, 3, 2, 10 - 3, 10, true, true)]
     [InlineData(typeof(Skill_BowA), null, 3, 0, 10, 10 - 4, true, true)]
     [InlineData(typeof(Skill_EscapeB), null, 3, 0, 10, 10, false, false)]

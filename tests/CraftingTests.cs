@@ -36,7 +36,9 @@ public class CraftingTests : GameTest
         GameObject plank = Recipe<CraftingResource>("Plank", new Cost { Wood = 2 }, "resource", Enums.Resource.Stone, "amount", 1);
         GameObject lamp = Recipe<CraftingResource>("Lamp", new Cost { Iron = 1 }, "unlockResource", Enums.Resource.Iron);
         GameObject gem = Recipe<CraftingResource>("Gem", new Cost { Wood = 9 });
-        Crafts(new[] { sword, plank, gem }, new[] { lamp });
+        Item[] tiers = new[] { "Tunic", "Mail" }.Select(n => P<Item>("type", ItemType.Body, "uniqueID", n, "itemName", n)).ToArray();
+        GameObject upgrade = Recipe<CraftingUpgrade>("Upgrade", new Cost(), "tierCosts", new[] { new Cost(), new Cost { Wood = 1 } }, "tierItems", tiers);
+        Crafts(new[] { sword, plank, gem }, new[] { lamp }, new[] { upgrade });
         GameSetupManager gsm = Play();
         Player player = gsm.Player;
         CanvasManagerCraft screen = gsm.CanvasManager.CanvasManagerCraft;
@@ -50,6 +52,9 @@ public class CraftingTests : GameTest
         Assert.Null(Panel("Lamp"));
         Assert.Equal(Color.white, Panel("Plank").GetComponentInChildren<CraftingResource>().GetComponent<Image>().color);
         Assert.NotEqual(Color.white, Panel("Gem").GetComponentInChildren<CraftingResource>().GetComponent<Image>().color);
+        // With no body item worn, the upgrade offers the first tier above the base.
+        EventSystem.current.SetSelectedGameObject(Panel("Upgrade"));
+        Assert.Equal("Mail", Description());
 
         // Too dear: pressing it does nothing and the screen stays open.
         EventSystem.current.SetSelectedGameObject(Panel("Gem"));

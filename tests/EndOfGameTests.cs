@@ -9,6 +9,16 @@ using static BossTests;
 /// <summary>Job 19 (game over and the end of the game), and the level's start and HUD rules it rests on.</summary>
 public class EndOfGameTests : GameTest
 {
+    /// <summary>Before the next scene wakes: enemy health raised one table level a level, to 2 at level 1.</summary>
+    static void RaiseEnemyHealth()
+    {
+        BeforeAwake += gsm =>
+        {
+            Blueprint.IncreaseEnemyHealthModifier = Level.Level1;
+            Set(M<LevelPackageTable>(gsm), "TableEnemyHealthModifier", new[] { Row<TableFloat>(gsm, "TableEnemyHealthModifier"), new TableFloat { Level = Level.Level0, Value = 2 } });
+        };
+    }
+
     [Fact]
     public void GameOverIsShownAndRestartClearsTheRun()
     {
@@ -45,6 +55,21 @@ public class EndOfGameTests : GameTest
         Assert.Null(gsm.GameSaveManager.LoadProgress());
         Engine.Frame(0.1f);
         Assert.Equal("Scene", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void RestartAfterGameOverStartsLevelZeroWithItsBaseValues()
+    {
+        RaiseEnemyHealth();
+        new GameObject("GameSaveManager").AddComponent<GameSaveManager>().SetDebugData(0, 1);
+        GameSetupManager gsm = Play(Group, 3);
+        Assert.Equal((1, 2f), (gsm.LevelIndex, gsm.GamePackage.GamePackage.LoopPackage.EnemyHealthModifier));
+        gsm.GameManager.HandlePlayerLost(GameManager.PlayerLostReason.Death);
+        new GameObject("ButtonRestart").AddComponent<CanvasMenuActions>().RestartLevel();
+        Engine.Frame(0.1f);
+        RaiseEnemyHealth();
+        gsm = BuildScene(Group, 3);
+        Assert.Equal((0, 1f), (gsm.LevelIndex, gsm.GamePackage.GamePackage.LoopPackage.EnemyHealthModifier));
     }
 
     [Fact]
