@@ -94,8 +94,7 @@ namespace DemBuilder
         {
             var findTileResult = this.FindTile(tilePosIndex);
             var tile = findTileResult.Tile;
-            // The tile's object is the one tagged Tile that stands at the tile's centre.
-            var tileObject = Array.Find(GameObject.FindGameObjectsWithTag("Tile"), (obj) => { return (Vector2)obj.transform.position == findTileResult.TilePosition.Value; });
+            var tileObject = FindTileObject(findTileResult.TilePosition.Value);
             if (!findTileResult.Found)
             {
                 tile = new TileModel() { X = findTileResult.TilePosition.Value.x, Y = findTileResult.TilePosition.Value.y };
@@ -125,8 +124,16 @@ namespace DemBuilder
             if (tile.Found)
             {
                 this.Tiles.Remove(tile.Tile);
-                MonoBehaviour.Destroy(Array.Find(GameObject.FindGameObjectsWithTag("Tile"), (obj) => { return (Vector2)obj.transform.position == tile.TilePosition.Value; }));
+                MonoBehaviour.Destroy(FindTileObject(tile.TilePosition.Value));
             }
+        }
+
+        /// <summary>
+        /// The tile's object is the one tagged Tile that stands at the tile's centre.
+        /// </summary>
+        private GameObject FindTileObject(Vector2 tilePosition)
+        {
+            return Array.Find(GameObject.FindGameObjectsWithTag("Tile"), (obj) => { return (Vector2)obj.transform.position == tilePosition; });
         }
 
         /// <summary>
