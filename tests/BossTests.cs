@@ -7,56 +7,14 @@ using Xunit;
 using TileType = BlueprintManager.TileType;
 using EnemyType = EnemyManager.EnemyType;
 
-/// <summary>Job 18 (bosses), and the scene stand-ins the tests of jobs 18, 19 and 21 share.</summary>
+/// <summary>Job 18 (bosses), and the played-sound reader the tests of jobs 19 and 21 share.</summary>
 public class BossTests : GameTest
 {
-    static GameObject holder;
-
-    /// <summary>A prefab: an object under an inactive holder, so that only its clones wake and run.</summary>
-    internal static GameObject Prefab(string name, params Type[] types)
-    {
-        if (holder == null)
-        {
-            holder = new GameObject("Prefabs");
-            holder.SetActive(false);
-            UnityEngine.Object.DontDestroyOnLoad(holder);
-        }
-        return Child(holder, name, types);
-    }
-
-    internal static GameObject Child(GameObject parent, string name, params Type[] types)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent?.transform);
-        foreach (Type t in types)
-        {
-            go.AddComponent(t);
-        }
-        return go;
-    }
-
     internal static RectTransform Rect(GameObject parent, string name, float y = 0)
     {
         var rect = Child(parent, name, typeof(RectTransform)).GetComponent<RectTransform>();
         rect.localPosition = new Vector3(0, y, 0);
         return rect;
-    }
-
-    /// <summary>The AudioManager prefab: a sound player and a two-source music player with a clip for every type.</summary>
-    internal static AudioManager Audio()
-    {
-        GameObject root = Child(null, "AudioManager");
-        root.SetActive(false);
-        var container = root.AddComponent<AudioContainer>();
-        container.SoundEffects = Enum.GetValues<SoundType>().Distinct().Select(t => new AudioContainer.SoundEffect { SoundType = t, Audio = new AudioClip { name = t.ToString() } }).ToArray();
-        container.MusicTracks = Enum.GetValues<MusicType>().Distinct().Select(t => new AudioContainer.MusicTrack { MusicType = t, Audio = new AudioClip { name = t.ToString(), length = 10 } }).ToArray();
-        var sounds = Child(root, "AudioPlayer", typeof(AudioSource), typeof(AudioPlayer)).GetComponent<AudioPlayer>();
-        var music = Child(root, "MusicPlayer", typeof(AudioSource), typeof(AudioSource), typeof(MusicPlayer)).GetComponent<MusicPlayer>();
-        sounds.audioContainer = music.audioContainer = container;
-        AudioManager manager = Set(root.AddComponent<AudioManager>(), "AudioPlayer", sounds);
-        Set(manager, "MusicPlayer", music);
-        root.SetActive(true);
-        return manager;
     }
 
     internal static IEnumerable<string> PlayedSounds()
@@ -100,7 +58,6 @@ public class BossTests : GameTest
     [Fact]
     public void BossStagesRunFromSightingToDeath()
     {
-        Audio();
         Enemy boss = Foe(EnemyType.Boss_1, "BossAttack_SpawnTraps,BossAttack_SpawnEnemies,Boss", "maxHealth", 20, "enemyName", "Troll", "appearSoundType", SoundType.Game_BossAppear1);
         Set(boss, "attackFirst", boss.GetComponent<BossAttack_SpawnTraps>());
         Set(boss, "attackSecond", Set(boss.GetComponent<BossAttack_SpawnEnemies>(), "enemyType", EnemyType.BossSpawnBoar));

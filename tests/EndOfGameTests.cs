@@ -22,7 +22,6 @@ public class EndOfGameTests : GameTest
     [Fact]
     public void GameOverIsShownAndRestartClearsTheRun()
     {
-        Audio();
         BeforeAwake += gsm => Blueprint.AreaNumber = 2;
         GameSetupManager gsm = Play();
         Transform canvas = gsm.CanvasManager.Canvas.transform;

@@ -21,16 +21,59 @@ public abstract partial class GameTest
         return types.FirstOrDefault(t => t.FullName == name) ?? types.FirstOrDefault(t => t.Name == name);
     }
 
-    /// <summary>A prefab: kept under an inactive holder (as an asset), so it never wakes or updates.</summary>
+    /// <summary>The holder of prefabs: inactive (as an asset), so what it holds never wakes or updates; its clones do.</summary>
+    static GameObject Prefabs
+    {
+        get
+        {
+            if (prefabs == null)
+            {
+                prefabs = new GameObject("Prefabs").transform;
+                prefabs.gameObject.SetActive(false);
+                UnityEngine.Object.DontDestroyOnLoad(prefabs.gameObject);
+            }
+            return prefabs.gameObject;
+        }
+    }
+
+    /// <summary>A prefab, with components whose empty serialized references get their own part (as O).</summary>
     internal static GameObject P(string name, params string[] components)
     {
-        if (prefabs == null)
+        return O(name, Prefabs.transform, components);
+    }
+
+    /// <summary>A plain prefab holding the given components.</summary>
+    internal static GameObject Prefab(string name, params Type[] types)
+    {
+        return Child(Prefabs, name, types);
+    }
+
+    /// <summary>The AudioManager prefab: a sound player and a two-source music player with a clip for every type.</summary>
+    internal static AudioManager Audio()
+    {
+        GameObject root = Child(null, "AudioManager");
+        root.SetActive(false);
+        var container = root.AddComponent<AudioContainer>();
+        container.SoundEffects = Enum.GetValues<SoundType>().Distinct().Select(t => new AudioContainer.SoundEffect { SoundType = t, Audio = new AudioClip { name = t.ToString() } }).ToArray();
+        container.MusicTracks = Enum.GetValues<MusicType>().Distinct().Select(t => new AudioContainer.MusicTrack { MusicType = t, Audio = new AudioClip { name = t.ToString(), length = 10 } }).ToArray();
+        var sounds = Child(root, "AudioPlayer", typeof(AudioSource), typeof(AudioPlayer)).GetComponent<AudioPlayer>();
+        var music = Child(root, "MusicPlayer", typeof(AudioSource), typeof(AudioSource), typeof(MusicPlayer)).GetComponent<MusicPlayer>();
+        sounds.audioContainer = music.audioContainer = container;
+        AudioManager manager = Set(root.AddComponent<AudioManager>(), "AudioPlayer", sounds);
+        Set(manager, "MusicPlayer", music);
+        root.SetActive(true);
+        return manager;
+    }
+
+    internal static GameObject Child(GameObject parent, string name, params Type[] types)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent?.transform);
+        foreach (Type t in types)
         {
-            prefabs = new GameObject("Prefabs").transform;
-            prefabs.gameObject.SetActive(false);
-            UnityEngine.Object.DontDestroyOnLoad(prefabs.gameObject);
+            go.AddComponent(t);
         }
-        return O(name, prefabs, components);
+        return go;
     }
 
     /// <summary>A prefab holding component C, its fields set from name and value pairs.</summary>
@@ -114,15 +157,7 @@ public abstract partial class GameTest
         O("SpriteLightCamera", camera.transform, "Camera", "Prime31.SpriteLightKit");
         UI(null, "EventSystem:UnityEngine.EventSystems.EventSystem; Grid:UnityEngine.Grid,GridInformation; Tilemap {Ground,Details}:Tilemap");
 
-        GameObject audio = new GameObject("AudioManager");
-        audio.SetActive(false);
-        var sounds = audio.AddComponent<AudioContainer>();
-        sounds.SoundEffects = Enum.GetValues(typeof(SoundType)).Cast<SoundType>().Select(s => new AudioContainer.SoundEffect { SoundType = s }).ToArray();
-        sounds.MusicTracks = Enum.GetValues(typeof(MusicType)).Cast<MusicType>().Select(m => new AudioContainer.MusicTrack { MusicType = m, Audio = new AudioClip { length = 60f } }).ToArray();
-        audio.AddComponent<AudioSource>();
-        audio.AddComponent<AudioSource>();
-        S(audio.AddComponent<AudioManager>(), "AudioPlayer", S(audio.AddComponent<AudioPlayer>(), "audioContainer", sounds), "MusicPlayer", S(audio.AddComponent<MusicPlayer>(), "audioContainer", sounds));
-        audio.SetActive(true);
+        Audio();
 
         var canvas = O("Canvas", null, "RectTransform", "Canvas", "CanvasScaler").transform;
         canvas.gameObject.tag = "MainCanvas";

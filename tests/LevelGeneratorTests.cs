@@ -11,22 +11,6 @@ using TileType = BlueprintManager.TileType;
 
 public class LevelGeneratorTests : GameTest
 {
-    /// <summary>Prefabs sit under an inactive object, as assets: never awoken or started, their clones are.</summary>
-    readonly Transform prefabs;
-
-    public LevelGeneratorTests()
-    {
-        prefabs = new GameObject("Prefabs").transform;
-        prefabs.gameObject.SetActive(false);
-    }
-
-    GameObject Prefab(string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(prefabs);
-        return go;
-    }
-
     /// <summary>The level generator prefab: its components referencing each other, one place, one resource state of three tiles.</summary>
     GameObject GeneratorPrefab()
     {

@@ -15,27 +15,14 @@ using Xunit;
 /// </summary>
 public abstract class SceneTest : GameTest
 {
-    readonly Transform assets;
-
     protected SceneTest()
     {
-        var root = new GameObject("Assets");
-        root.SetActive(false);
-        Object.DontDestroyOnLoad(root);
-        assets = root.transform;
         CharacterMenuManager.SelectedCharacter = null;
         TrinketMenuManager.SelectedTrinket = null;
         CharacterMenuManager.NeedsReload = TrinketMenuManager.NeedsReload = GameManager.TriggeredSave = false;
     }
 
     protected static string Scene => SceneManager.GetActiveScene().name;
-
-    protected GameObject Prefab(string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(assets);
-        return go;
-    }
 
     /// <summary>Adds a component whose serialized fields are set before it wakes, as a loaded scene or prefab has them.</summary>
     protected static T Add<T>(GameObject go, params object[] fields) where T : Component
