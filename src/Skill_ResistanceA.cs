@@ -33,10 +33,6 @@ public class Skill_ResistanceA : Skill_Base
         }
         else
         {
-            // Called once before the checked call, so one activation can attempt two removals;
-            // only the second result picks the text.
-            combatManager.RemoveLastShieldRandom();
-
             string feedback;
             if (combatManager.RemoveLastShieldRandom())
             {

@@ -133,8 +133,8 @@ public class CombatTests : GameTest
         }
         Tap("Activate");
         Assert.True(Engine.RunUntil(() => Count() != shields, 20));
-        // Two breaks: from one shield the second finds none left.
-        Assert.Equal(Math.Max(shields - 2, 0), Count());
+        Assert.Equal(shields - 1, Count());
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<TextPlayerFeedback>(), t => t.GetComponent<TMPro.TextMeshProUGUI>().text == "Feinted enemy!");
         Assert.Equal(Count(), UnityEngine.Object.FindObjectsOfType<EnemyArmorIcon>().Count(i => i.Visible));
         Assert.True(Engine.RunUntil(() => !(bool)Get(gsm.CombatManager, "playingCombatTurn"), 40));
         Turn(gsm, 1);
