@@ -134,7 +134,7 @@ public class CombatTests : GameTest
         Tap("Activate");
         Assert.True(Engine.RunUntil(() => Count() != shields, 20));
         Assert.Equal(shields - 1, Count());
-        Assert.Contains(UnityEngine.Object.FindObjectsOfType<TextPlayerFeedback>(), t => t.GetComponent<TMPro.TextMeshProUGUI>().text == "Feinted enemy!");
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<TextPlayerFeedback>(), t => t.GetComponent<TextMeshProUGUI>().text == "Feinted enemy!");
         Assert.Equal(Count(), UnityEngine.Object.FindObjectsOfType<EnemyArmorIcon>().Count(i => i.Visible));
         Assert.True(Engine.RunUntil(() => !(bool)Get(gsm.CombatManager, "playingCombatTurn"), 40));
         Turn(gsm, 1);
