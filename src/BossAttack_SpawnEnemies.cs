@@ -15,9 +15,11 @@ public class BossAttack_SpawnEnemies : BossAttack
     [SerializeField]
     private EnemyManager.EnemyType enemyType;
     private List<Enemy> enemyList = new List<Enemy>();
+    private int remainingToSpawn;
     
     internal override void Trigger()
     {
+        remainingToSpawn = enemiesToSpawn;
         StartCoroutine(CoTrigger());
     }
 
@@ -29,18 +31,18 @@ public class BossAttack_SpawnEnemies : BossAttack
 
         // One enemy at most per pass; a pass that fails still uses one from the count.
         int spawnCount = SpawnEnemyNearSelf(range, 1);
-        enemiesToSpawn -= spawnCount;
+        remainingToSpawn -= spawnCount;
         if(spawnCount == 0)
         {
-            enemiesToSpawn--;
+            remainingToSpawn--;
         }
 
-		if(enemiesToSpawn > 0)
+		if(remainingToSpawn > 0)
         {
             StartCoroutine(CoTrigger());
         }
 
-        if(enemiesToSpawn <= 0)
+        if(remainingToSpawn <= 0)
         {
             OnComplete.Invoke();
         }
