@@ -33,6 +33,7 @@ public class BossAttack_SpawnTrees : BossAttack
         // Tiles that have entities on them still count as valid here, because findUnvisited is
         // false.
         validGround = UpdateValidGround(true, false);
+        tilesToSpawn = 4;
         StartCoroutine(CoTrigger());
     }
 
