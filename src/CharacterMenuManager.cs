@@ -181,8 +181,9 @@ public class CharacterMenuManager : MonoBehaviour
     }
 
     // Every icon is deselected first so only one shows the marker; selectedID is -1 until a click,
-    // which would throw here.
-    container.CurrentCharacterIcons[selectedID].GetComponent<CharacterIconClick>().Selected();
+    // so no marker is shown then.
+    if (selectedID >= 0)
+      container.CurrentCharacterIcons[selectedID].GetComponent<CharacterIconClick>().Selected();
   }
 
   public void ButtonUnlock()
