@@ -148,7 +148,8 @@ public class CraftingButton : MonoBehaviour
   {
     isHidden = true;
 
-    // Hide only blackens the image; isEnabled is left unchanged.
+    // Hide blackens the image and also clears isEnabled.
+    isEnabled = false;
     GetComponent<Image>().color = Color.black;
   }
 
