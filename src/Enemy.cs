@@ -296,6 +296,7 @@ public class Enemy : Entity
             }
 
             buff.SetActive(isVisible);
+            isVisibleBuff = isVisible;
 
             UpdateSpriteSortingOrder();
         }
