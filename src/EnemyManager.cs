@@ -165,7 +165,7 @@ public class EnemyManager : MonoBehaviour
             enemyType = EnemyType.ResourceStone;
         }
         var instance = SpawnEnemy(position, enemyType);
-        if (instance.GetComponent<Enemy>() is EnemyResource)
+        if (instance != null && instance.GetComponent<Enemy>() is EnemyResource)
         {
             instance.GetComponent<EnemyResource>().SetupGroundToDefend(tile.Ground);
         }
