@@ -99,8 +99,8 @@ public class GameManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Sets GameOver and GamePaused together, so the Cancel toggle below can later clear GamePaused
-	/// while GameOver stays true.
+	/// Sets GameOver and GamePaused together; the Cancel toggle below leaves the pause on while
+	/// GameOver is true.
 	/// </summary>
 	internal void HandlePlayerLost(PlayerLostReason reason) {
 		GamePaused = true;
@@ -135,7 +135,7 @@ public class GameManager : MonoBehaviour
 					AudioManager.PlayAudio(SoundType.Game_MenuExitOpen);
 					gameSetupManager.CanvasManager.ShowExit(show: true, selectFirst: isController);
 					Cursor.visible = true;
-				} else {
+				} else if (!GameOver) {
 					ResumeGame();
 					gameSetupManager.CanvasManager.ShowExit(show: false, selectFirst: false);
 				}

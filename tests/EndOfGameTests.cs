@@ -48,6 +48,12 @@ public class EndOfGameTests : GameTest
         Assert.Equal(1f, gameOver.GetComponent<CanvasGroup>().alpha);
         Assert.Equal(20f, content.transform.localPosition.y, 3);
 
+        // Cancel on the game-over screen neither resumes the game nor opens the exit menu over it.
+        Tap("Cancel");
+        Tap("Cancel");
+        Assert.True(GameManager.GamePaused && Cursor.visible);
+        Assert.False(canvas.Find("CanvasExit").gameObject.activeSelf);
+
         // The game-over menu's restart button wipes the saved run and loads a fresh level.
         Assert.NotNull(gsm.GameSaveManager.LoadProgress());
         Child(null, "ButtonRestart", typeof(CanvasMenuActions)).GetComponent<CanvasMenuActions>().RestartLevel();
