@@ -144,6 +144,7 @@ public class GamePackage
         }
         else
         {
+            loopPackage.AllowAllTiles = false;
             // The fixed tiles are always added so each level can have an entry, an exit and a
             // start.
             loopPackage.AllowedTiles = new List<BlueprintManager.TileType>();
@@ -171,6 +172,7 @@ public class GamePackage
         }
         else
         {
+            loopPackage.AllowAllThings = false;
             loopPackage.AllowedThings = new List<Thing.ThingType>();
             Thing.ThingType[] loopThings = table.DictionaryThings[blueprint.LoopThings].Things;
             loopPackage.AllowedThings.AddRange(loopThings);
@@ -181,6 +183,7 @@ public class GamePackage
         }
         else
         {
+            loopPackage.AllowAllPlaces = false;
             loopPackage.AllowedPlaces = new List<LevelGenerator.NamePlace>();
             LevelGenerator.NamePlace[] places = table.DictionaryPlaces[blueprint.Places].Places;
             loopPackage.AllowedPlaces.AddRange(places);

@@ -122,9 +122,12 @@ public class SaveTests : SceneTest
         Assert.Equal("Scene", Scene);
         Assert.True(package != null && game.CharacterPackage.ActiveCharacterMeta != null && game.UniqueTileRules != null);
 
-        // The game scene loads level 2 of the first area from the tables.
+        // The game scene loads level 2 of the first area from the tables, into the loop package an
+        // earlier loop allowing every tile, thing and place has left.
+        game.LoopPackage.AllowAllTiles = game.LoopPackage.AllowAllThings = game.LoopPackage.AllowAllPlaces = true;
         game.LoadPackage(0, 2, Table());
         LoopPackage loop = game.LoopPackage;
+        Assert.False(loop.AllowAllTiles || loop.AllowAllThings || loop.AllowAllPlaces);
         Assert.Equal((1, 5, 12, 2.5f, 0.3f, EnemyT.Boss_1), (loop.AreaNumber, loop.LevelCount, loop.LevelSize.Min, loop.EnemyHealthModifier, loop.DiscoverySpawnPoints, loop.Boss));
         Assert.Equal(new[] { TileT.Tree, TileT.Chest, TileT.Empty, TileT.Exit, TileT.ExitEntry, TileT.PlayerStart, TileT.CharacterCage, TileT.Character_Bjorn }, loop.AllowedTiles);
         Assert.Equal(new[] { TileT.CharacterCage, TileT.Empty }, loop.UniqueTiles);
