@@ -171,6 +171,11 @@ namespace GroupGenerator
                 chance -= dropChance;
                 loopCount--;
 
+                if (loopCount <= 0)
+                {
+                    break;
+                }
+
                 // When the queue runs dry below the minimum size, the generator restarts with a
                 // higher chance. Setting i to 0 also resets the step cap.
                 if (nodesToProcess.Count == 0 && nodeCount < minimumNodeCount)
