@@ -138,6 +138,10 @@ namespace LevelGenerator
             if (!isSetup)
             {
                 InitialSetup();
+                if (!isSetup)
+                {
+                    return;
+                }
             }
 
             Clean();
@@ -237,7 +241,7 @@ namespace LevelGenerator
 
                 // In slow mode the next group is only started after this one has settled, which
                 // makes the chain of placements.
-                if (collisionBefore && gameObjects.Count < groupsToSpawn)
+                if (collisionBefore && groups.Count < groupsToSpawn)
                 {
                     if (showSlowly)
                     {
@@ -246,7 +250,7 @@ namespace LevelGenerator
                     return;
                 }
 
-                if(showSlowly && gameObjects.Count >= groupsToSpawn)
+                if(showSlowly && collisionBefore && groups.Count >= groupsToSpawn)
                 {
                     LevelGenerationCompleted();
                 }
