@@ -167,6 +167,21 @@ public class LevelGeneratorTests : GameTest
         Assert.Equal(new HashSet<float> { 0, 1, 2 }, starts);
     }
 
+    [Fact]
+    public void InTheNeckensLevelTheStartTakesTheGroupNodeFarthestFromTheRock()
+    {
+        // The group sits at (10, 0) and the rock at (12, 0): node (5, 0) lies 3 from it, node (0, 0) only 2.
+        var tileManager = new GameObject("TileManager").AddComponent<TileManager>();
+        tileManager.Tiles.Add(new NodeTile { Position = new Vector2(12, 0), Type = TileType.NeckenRock });
+        Set(tileManager, "currentScenarioGroup", new GroupBlueprint { Position = new Vector2(10, 0) });
+        Set(tileManager, "currentAvailableList", new List<Vector2> { new Vector2(0, 0), new Vector2(5, 0) });
+        var placed = new List<NodeTile>();
+        Set(tileManager, "currentGroupTiles", placed);
+        typeof(TileManager).GetMethod("HandleStart", BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(tileManager, new object[] { new ScenarioPlan { Boss = EnemyManager.EnemyType.Boss_Necken } });
+        Assert.Equal(new Vector2(5, 0), placed.Single(t => t.Type == TileType.PlayerStart).Position);
+    }
+
     [Serializable]
     class ForeignTile : TileModel
     {

@@ -375,10 +375,12 @@ namespace LevelGenerator
 
                 for (int i = 0; i < currentAvailableList.Count; i++)
                 {
-                    int xOffset = Mathf.Abs((int)currentAvailableList[i].x - rockPositionInt.x);
-                    int yOffset = Mathf.Abs((int)currentAvailableList[i].y - rockPositionInt.y);
+                    int xOffset = (int)currentAvailableList[i].x - rockPositionInt.x;
+                    int yOffset = (int)currentAvailableList[i].y - rockPositionInt.y;
                     xOffset += (int)currentScenarioGroup.Position.x;
                     yOffset += (int)currentScenarioGroup.Position.y;
+                    xOffset = Mathf.Abs(xOffset);
+                    yOffset = Mathf.Abs(yOffset);
 
                     // Strict greater-than keeps the first node on a tie. Index stays at -1 only
                     // when the available list is empty.
@@ -421,22 +423,24 @@ namespace LevelGenerator
 
                 for (int j = 0; j < currentAvailableList.Count; j++)
                 {
-                    if (availableCopy[i] + new Vector2(1f, 0f) == currentAvailableList[j])
+                    Vector2 neighbour = currentAvailableList[j] + currentScenarioGroup.Position;
+
+                    if (availableCopy[i] + new Vector2(1f, 0f) == neighbour)
                     {
                         numOfNeightbours++;
                         continue;
                     }
-                    if (availableCopy[i] + new Vector2(-1f, 0f) == currentAvailableList[j])
+                    if (availableCopy[i] + new Vector2(-1f, 0f) == neighbour)
                     {
                         numOfNeightbours++;
                         continue;
                     }
-                    if (availableCopy[i] + new Vector2(0f, 1f) == currentAvailableList[j])
+                    if (availableCopy[i] + new Vector2(0f, 1f) == neighbour)
                     {
                         numOfNeightbours++;
                         continue;
                     }
-                    if (availableCopy[i] + new Vector2(0f, -1f) == currentAvailableList[j])
+                    if (availableCopy[i] + new Vector2(0f, -1f) == neighbour)
                     {
                         numOfNeightbours++;
                         continue;
