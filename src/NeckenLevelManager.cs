@@ -153,6 +153,7 @@ public class NeckenLevelManager : MonoBehaviour
                         neckenBossTemp.Setup(gameManager.GameSetupManager, groundRock.gameObject);
                         bossManager.SetBoss(neckenBossTemp);
                     }
+                    break;
                 }
             }
         }
