@@ -106,6 +106,7 @@ public class Popup : MonoBehaviour
         this.gameObject.transform.localScale = Vector3.zero;
         this.tweener = this.gameObject.transform.DOScale( 1, 0.25f).SetEase( Ease.OutBack);
       }
+      else { this.gameObject.transform.localScale = Vector3.one; }
     }
     else {
       this.front.OnHide();
