@@ -75,8 +75,8 @@ public class PopupFront : MonoBehaviour
   internal virtual void SetRotation( PopupContentType type, float rotation)
   {
     if (this.images.ContainsKey( type)) { 
-      // This builds the quaternion from raw components, not an angle in degrees.
-      this.images[type].transform.localRotation = new Quaternion( 0, 0, rotation, 0);
+      // This rotates about z by the given angle in degrees.
+      this.images[type].transform.localRotation = Quaternion.Euler( 0, 0, rotation);
     }
   }
   ////////////
