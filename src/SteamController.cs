@@ -60,7 +60,9 @@ public class SteamController : MonoBehaviour
 
         if (UseSteam)
         {
-            steamManager = Instantiate(prefabSteamManager).GetComponent<SteamManager>();
+            steamManager = prefabSteamManager != null
+                ? Instantiate(prefabSteamManager).GetComponent<SteamManager>()
+                : new GameObject("SteamManager").AddComponent<SteamManager>();
         }
     }
 
