@@ -38,8 +38,14 @@ public class TileBerries : TileResource
 	        popupNormal.Front.SetContent(PopupFront.PopupContentType.Text1, "EAT");
         }
 
-        // Subscribes to a static event; the handler is never removed here.
+        // Subscribes to a static event; the handler is removed in OnDestroy.
         DiscoveryManager.DiscoveryEvent_Berries += DiscoveryEvent;
+    }
+
+
+    private void OnDestroy()
+    {
+        DiscoveryManager.DiscoveryEvent_Berries -= DiscoveryEvent;
     }
 
 
