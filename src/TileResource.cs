@@ -179,6 +179,7 @@ public class TileResource : Tile
     protected virtual void Activate()
     {
         isActive = true;
+        depleted = false;
         iconSprite.sprite = normalSprite;
 
         if(containsResourceEnemy && !hasSetupResourceEnemy)
