@@ -11,9 +11,11 @@ public class BossAttack_Necken_SpawnEnemies : BossAttack
     [SerializeField]
     private EnemyManager.EnemyType enemyType;
     private List<Enemy> enemyList = new List<Enemy>();
+    private int remainingToSpawn;
 
     internal override void Trigger()
     {
+        remainingToSpawn = enemiesToSpawn;
         StartCoroutine(CoTrigger());
     }
 
@@ -30,18 +32,18 @@ public class BossAttack_Necken_SpawnEnemies : BossAttack
         int spawnCount = SpawnEnemyNearSelf(range, 1);
         // With the default of 4 and no free tiles, OnComplete fires after 4 failed passes without
         // any enemy having spawned.
-        enemiesToSpawn -= spawnCount;
+        remainingToSpawn -= spawnCount;
         if(spawnCount == 0)
         {
-            enemiesToSpawn--;
+            remainingToSpawn--;
         }
 
-		if(enemiesToSpawn > 0)
+		if(remainingToSpawn > 0)
         {
             StartCoroutine(CoTrigger());
         }
 
-        if(enemiesToSpawn <= 0)
+        if(remainingToSpawn <= 0)
         {
             OnComplete.Invoke();
         }

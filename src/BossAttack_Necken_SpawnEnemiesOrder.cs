@@ -14,10 +14,13 @@ public class BossAttack_Necken_SpawnEnemiesOrder : BossAttack
     [SerializeField]
     private List<EnemyManager.EnemyType> enemyTypes;
     private List<Enemy> enemyList = new List<Enemy>();
+    private int remainingToSpawn;
     private int spawnIndex;
 
     internal override void Trigger()
     {
+        remainingToSpawn = enemiesToSpawn;
+        spawnIndex = 0;
         StartCoroutine(CoTrigger());
     }
 
@@ -30,18 +33,18 @@ public class BossAttack_Necken_SpawnEnemiesOrder : BossAttack
         // A pass with no free tile still costs one from the count but does not move the type index
         // on.
         int spawnCount = SpawnEnemyNearSelf(range, 1);
-        enemiesToSpawn -= spawnCount;
+        remainingToSpawn -= spawnCount;
         if(spawnCount == 0)
         {
-            enemiesToSpawn--;
+            remainingToSpawn--;
         }
 
-		if(enemiesToSpawn > 0)
+		if(remainingToSpawn > 0)
         {
             StartCoroutine(CoTrigger());
         }
 
-        if(enemiesToSpawn <= 0)
+        if(remainingToSpawn <= 0)
         {
             OnComplete.Invoke();
         }
@@ -73,8 +76,8 @@ public class BossAttack_Necken_SpawnEnemiesOrder : BossAttack
 				continue;
 			}
 
-            // spawnIndex is never reset or wrapped, so enemyTypes needs at least as many entries
-            // as the enemies that will spawn, or this throws.
+            // spawnIndex starts at zero on each trigger and never wraps, so enemyTypes needs at
+            // least as many entries as the enemies that will spawn, or this throws.
             EnemyManager.EnemyType spawnType = enemyTypes[spawnIndex];
             spawnIndex++;
 

@@ -30,6 +30,7 @@ public class BossAttack_SpawnCrystals : BossAttack
     {
         // The candidate list is built once at trigger time and shrinks as crystals take tiles.
         validGround = UpdateValidGround(true, true);
+        crystalsToSpawn = 4;
         StartCoroutine(CoTrigger());
     }
 

@@ -29,6 +29,7 @@ public class BossAttack_SpawnTraps : BossAttack
     internal override void Trigger()
     {
         validGround = UpdateValidGround(true, true);
+        trapsToSpawn = 6;
         StartCoroutine(CoTrigger());
     }
 
