@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static BossTests;
 
-/// <summary>Job 21: sounds by type, volume, themes as gapless playlists that go on from level to level.</summary>
+/// <summary>Sounds by type, volume, themes as gapless playlists that go on from level to level.</summary>
 public class AudioTests : GameTest
 {
     [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 using TileType = BlueprintManager.TileType;
 using EnemyType = EnemyManager.EnemyType;
 
-/// <summary>Job 18 (bosses), and the played-sound reader the tests of jobs 19 and 21 share.</summary>
+/// <summary>Bosses, and the played-sound reader the end-of-game and audio tests share.</summary>
 public class BossTests : GameTest
 {
     internal static RectTransform Rect(GameObject parent, string name, float y = 0)

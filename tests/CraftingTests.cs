@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 13: the crafting screen in a level that BuildScene builds.</summary>
+/// <summary>The crafting screen in a level that BuildScene builds.</summary>
 public class CraftingTests : GameTest
 {
     /// <summary>A recipe prefab of class R, named after its description, with more fields from name and value pairs.</summary>

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static BossTests;
 
-/// <summary>Job 19 (game over and the end of the game), and the level's start and HUD rules it rests on.</summary>
+/// <summary>Game over and the end of the game, and the level's start and HUD rules they rest on.</summary>
 public class EndOfGameTests : GameTest
 {
     /// <summary>Before the next scene wakes: enemy health raised one table level a level, to 2 at level 1.</summary>

@@ -5,7 +5,7 @@ using Xunit;
 using TileType = BlueprintManager.TileType;
 using Reward = LootManager.LootReward;
 
-/// <summary>Job 15: enemies spawn, move, fight and pay out in a level that BuildScene builds.</summary>
+/// <summary>Enemies spawn, move, fight and pay out in a level that BuildScene builds.</summary>
 public class EnemyTests : GameTest
 {
     static readonly string Field = Nodes(10, 4);

@@ -4,7 +4,7 @@ using Xunit;
 using TileType = BlueprintManager.TileType;
 using EnemyType = EnemyManager.EnemyType;
 
-/// <summary>Job 18's final level, and job 12's spawn and exit entry tiles, in a level BuildScene builds.</summary>
+/// <summary>The final level, and the spawn and exit entry tiles, in a level BuildScene builds.</summary>
 public class FinalLevelTests : GameTest
 {
     /// <summary>Before the scene wakes: the area's boss, and the enemy prefabs known to the enemy manager, the exit guard's among them.</summary>

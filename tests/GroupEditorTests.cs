@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using Xunit;
 using static BossTests;
 
-/// <summary>Job 26: the group editor writes the very file the game's group loader reads.</summary>
+/// <summary>The group editor writes the very file the game's group loader reads.</summary>
 public class GroupEditorTests : GameTest
 {
     static readonly string GroupFile = Path.Combine(Application.dataPath, "Resources", "Levels", "groupSets.xml");

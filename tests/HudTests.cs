@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 16: the HUD, pop-ups and texts of a level that BuildScene builds.</summary>
+/// <summary>The HUD, pop-ups and texts of a level that BuildScene builds.</summary>
 public class HudTests : GameTest
 {
     static string TextOf(string name) { return GameObject.Find(name).GetComponentInChildren<TMP_Text>().text; }

@@ -11,7 +11,7 @@ using EditorGrid = DemBuilder.Grid;
 using EditorManager = DemBuilder.GameManager;
 using TileType = BlueprintManager.TileType;
 
-/// <summary>Job 28: the level editor scene (DemBuilder).</summary>
+/// <summary>The level editor scene (DemBuilder).</summary>
 public class LevelEditorTests : GameTest
 {
     readonly Sprite tree = new Sprite(), stone = new Sprite(), rat = new Sprite();

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using TileType = BlueprintManager.TileType;
 
-/// <summary>Job 9: a level built by GameSetupManager.Awake is played, paused and left.</summary>
+/// <summary>A level built by GameSetupManager.Awake is played, paused and left.</summary>
 public class LevelRunTests : GameTest
 {
     [Fact]

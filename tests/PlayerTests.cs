@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 10: the player walks the level, revealing its ground.</summary>
+/// <summary>The player walks the level, revealing its ground.</summary>
 public class PlayerTests : GameTest
 {
     static readonly string Field = Nodes(10, 4);

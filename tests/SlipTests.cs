@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 using Xunit;
 using static CraftingTests;
 
-/// <summary>Issue 7: plain slips that gave a wrong result on ordinary input.</summary>
+/// <summary>Plain slips that gave a wrong result on ordinary input.</summary>
 public class SlipTests : GameTest
 {
     [Theory]

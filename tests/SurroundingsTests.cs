@@ -4,7 +4,7 @@ using UnityEngine.Tilemaps;
 using Xunit;
 using TileType = BlueprintManager.TileType;
 
-/// <summary>Job 23: the level's background, decorations, lights and camera, and the menus' moving backgrounds.</summary>
+/// <summary>The level's background, decorations, lights and camera, and the menus' moving backgrounds.</summary>
 public class SurroundingsTests : GameTest
 {
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using TileType = BlueprintManager.TileType;
 
-/// <summary>Jobs 11 and 12: the player gathers from and trades with tiles placed in a built level.</summary>
+/// <summary>The player gathers from and trades with tiles placed in a built level.</summary>
 public class TileTests : GameTest
 {
     static readonly string Wide = Nodes(6, 4);
