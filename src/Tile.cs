@@ -43,7 +43,7 @@ public class Tile : MonoBehaviour
 
   public Ground Ground => this.ground;
 
-  public bool VisitedByPlayer => !((UnityEngine.Object) this.ground == (UnityEngine.Object) null) && this.ground.VisitedByPlayer;
+  public bool VisitedByPlayer => this.ground != null && this.ground.VisitedByPlayer;
 
   public bool VisitedByEnemy => this.ground.VisitedByEnemy;
 
@@ -56,24 +56,24 @@ public class Tile : MonoBehaviour
   {
     // Unsubscribed in OnDestroy; without that the static tick event would keep a reference to this
     // destroyed tile.
-    TickManager.Tick += new System.Action(this.Tick);
+    TickManager.Tick += this.Tick;
     this.tileType = tileType;
     this.gameSetupManager = gameSetupManager;
     this.trinketManager = gameSetupManager.TrinketManager;
     // The icon child is optional; subclasses that need it look it up themselves.
     Transform transform = this.transform.Find("Icon");
-    if ((UnityEngine.Object) transform != (UnityEngine.Object) null)
+    if (transform != null)
       this.iconSprite = transform.GetComponent<SpriteRenderer>();
-    if ((UnityEngine.Object) this.iconSprite != (UnityEngine.Object) null)
+    if (this.iconSprite != null)
       this.iconSprite.gameObject.SetActive(true);
-    if (!((UnityEngine.Object) this.light != (UnityEngine.Object) null))
+    if (this.light == null)
       return;
     this.light.enabled = false;
   }
 
   protected void SetSpriteEnabled(bool enabled)
   {
-    if ((UnityEngine.Object) this.iconSprite != (UnityEngine.Object) null)
+    if (this.iconSprite != null)
       this.iconSprite.enabled = enabled;
     for (int index = 0; index < this.additionalSprites.Count; ++index)
       this.additionalSprites[index].enabled = enabled;
@@ -91,7 +91,7 @@ public class Tile : MonoBehaviour
   {
     // Icon is one above the ground and extra sprites two above, so they draw over both.
     this.iconSortingOrder = groundSortingOrder + 1;
-    if ((UnityEngine.Object) this.iconSprite != (UnityEngine.Object) null)
+    if (this.iconSprite != null)
       this.iconSprite.sortingOrder = this.iconSortingOrder;
     for (int index = 0; index < this.additionalSprites.Count; ++index)
       this.additionalSprites[index].sortingOrder = this.iconSortingOrder + 1;
@@ -103,10 +103,10 @@ public class Tile : MonoBehaviour
   /// </summary>
   internal virtual Tile ReplaceTile(BlueprintManager.TileType type, bool appearEffect)
   {
-    Tile component = this.gameSetupManager.LevelFactory.CreateTile(this.GroundPosition, type).GetComponent<Tile>();
-    this.ground.SetupTile(component, appearEffect);
-    UnityEngine.Object.Destroy((UnityEngine.Object) this.gameObject);
-    return component;
+    Tile newTile = this.gameSetupManager.LevelFactory.CreateTile(this.GroundPosition, type).GetComponent<Tile>();
+    this.ground.SetupTile(newTile, appearEffect);
+    UnityEngine.Object.Destroy(this.gameObject);
+    return newTile;
   }
 
   internal void PlayerActivateBase(Player player)
@@ -122,7 +122,7 @@ public class Tile : MonoBehaviour
 
   internal virtual void PlayerActivate(Player player)
   {
-    if (!this.depleted || !((UnityEngine.Object) this.spriteUsed != (UnityEngine.Object) null))
+    if (!this.depleted || this.spriteUsed == null)
       return;
     this.SetSpriteUsed();
   }
@@ -145,7 +145,7 @@ public class Tile : MonoBehaviour
 
   internal virtual void EntityEnter(Entity entity)
   {
-    if ((UnityEngine.Object) this.popup != (UnityEngine.Object) null && entity is Player && this.CanActivatePopup(entity as Player))
+    if (this.popup != null && entity is Player && this.CanActivatePopup(entity as Player))
     {
       this.playerVisitTime = 0.0f;
       this.canShowPopup = true;
@@ -163,7 +163,7 @@ public class Tile : MonoBehaviour
       this.playerVisitTime += Time.deltaTime;
       // The popup opens once the player has stayed for about 0.65 s without a pause, combat or
       // disabled popup.
-      if ((double) this.playerVisitTime >= 0.649999976158142 && this.CanActivatePopup(this.gameSetupManager.Player))
+      if (this.playerVisitTime >= 0.65f && this.CanActivatePopup(this.gameSetupManager.Player))
         this.SetPopupActive(true);
     }
     this.UpdateTile();
@@ -177,7 +177,7 @@ public class Tile : MonoBehaviour
 
   internal virtual void EntityLeave(Entity entity)
   {
-    if (!((UnityEngine.Object) this.popup != (UnityEngine.Object) null) || !(entity is Player))
+    if (this.popup == null || !(entity is Player))
       return;
     this.SetPopupActive(false);
   }
@@ -186,11 +186,11 @@ public class Tile : MonoBehaviour
   {
   }
 
-  private void OnDestroy() => TickManager.Tick -= new System.Action(this.Tick);
+  private void OnDestroy() => TickManager.Tick -= this.Tick;
 
   internal virtual void SetPopupActive(bool active)
   {
-    if ((UnityEngine.Object) this.popup != (UnityEngine.Object) null)
+    if (this.popup != null)
       this.popup.SetActive(active, false);
     this.showingPopup = active;
   }
@@ -218,9 +218,9 @@ public class Tile : MonoBehaviour
   {
     this.iconSprite.transform.localScale = Vector3.zero;
     // Overshoot of 1.5 gives the icon a bounce as it grows from zero.
-    this.iconSprite.transform.DOScale(Vector3.one, 0.5f).SetEase<Tweener>(Ease.OutElastic).easeOvershootOrAmplitude = 1.5f;
+    this.iconSprite.transform.DOScale(Vector3.one, 0.5f).SetEase(Ease.OutElastic).easeOvershootOrAmplitude = 1.5f;
     // The light only comes on for a discovered ground.
-    if (!((UnityEngine.Object) this.ground != (UnityEngine.Object) null) || !this.ground.Discovered || !((UnityEngine.Object) this.light != (UnityEngine.Object) null))
+    if (this.ground == null || !this.ground.Discovered || this.light == null)
       return;
     this.light.enabled = true;
   }
@@ -229,7 +229,7 @@ public class Tile : MonoBehaviour
   {
     this.SetSpriteEnabled(false);
     this.isVisible = false;
-    if (!((UnityEngine.Object) this.light != (UnityEngine.Object) null))
+    if (this.light == null)
       return;
     this.light.enabled = false;
   }
@@ -240,8 +240,8 @@ public class Tile : MonoBehaviour
     this.iconSprite.color = Color.white;
     this.SetSpriteEnabled(true);
     this.iconSprite.transform.localScale = Vector3.zero;
-    this.iconSprite.transform.DOScale(new Vector3(1f, 1f, 1f), 0.75f).SetEase<Tweener>(Ease.InOutElastic);
-    if (!((UnityEngine.Object) this.light != (UnityEngine.Object) null))
+    this.iconSprite.transform.DOScale(new Vector3(1f, 1f, 1f), 0.75f).SetEase(Ease.InOutElastic);
+    if (this.light == null)
       return;
     this.light.enabled = true;
   }
@@ -255,7 +255,7 @@ public class Tile : MonoBehaviour
 
   private IEnumerator CoCreateFeedback(string message, float delay, Enums.Resource icon)
   {
-    yield return (object) new WaitForSeconds(delay);
+    yield return new WaitForSeconds(delay);
     // The icon argument is not passed on; the feedback always uses Resource.None.
     this.gameSetupManager.CanvasManager.CreateCollectFeedback(this.gameObject, message, Enums.Resource.None);
   }
@@ -284,6 +284,6 @@ public class Tile : MonoBehaviour
 
     public static bool operator !=(Tile.Position p1, Tile.Position p2) => p1.X != p2.X || p1.Y != p2.Y;
 
-    public override string ToString() => string.Format("[{0},{1}]", (object) this.X, (object) this.Y);
+    public override string ToString() => string.Format("[{0},{1}]", this.X, this.Y);
   }
 }
