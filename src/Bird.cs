@@ -41,10 +41,10 @@ public class Bird : MonoBehaviour
   private void Update()
   {
     this.blinkTimer -= Time.deltaTime;
-    if ((double) this.blinkTimer > 0.0)
+    if (this.blinkTimer > 0.0)
       return;
     // A blink lasts at most half a second, then the bird stays open-eyed for 1 to 4 seconds.
-    if ((Object) this.sprite.sprite == (Object) this.spriteIdle)
+    if (this.sprite.sprite == this.spriteIdle)
     {
       this.sprite.sprite = this.spriteIdleBlink;
       this.blinkTimer = Random.Range(0.0f, this.blinkMax);
@@ -60,6 +60,6 @@ public class Bird : MonoBehaviour
   {
     this.sprite.material.color = Color.white;
     this.transform.localScale = Vector3.zero;
-    this.transform.DOScale(new Vector3(1f, 1f, 1f), 0.75f).SetEase<Tweener>(Ease.InOutElastic);
+    this.transform.DOScale(new Vector3(1f, 1f, 1f), 0.75f).SetEase(Ease.InOutElastic);
   }
 }

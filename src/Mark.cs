@@ -32,19 +32,19 @@ public class Mark : MonoBehaviour
     this.transform.localPosition = Vector3.zero;
     // Duration varies by up to 0.1 s either side of 0.75 s, so several marks placed together do
     // not pop in step.
-    float num = 0.75f + Random.Range(-0.1f, 0.1f);
+    float duration = 0.75f + Random.Range(-0.1f, 0.1f);
     this.transform.localScale = Vector3.zero;
-    this.tweenSetup = this.transform.DOScale(this.standardScale, num).SetEase<Tweener>(Ease.InOutElastic).OnComplete<Tweener>(new TweenCallback(this.CompletedVisible));
+    this.tweenSetup = this.transform.DOScale(this.standardScale, duration).SetEase(Ease.InOutElastic).OnComplete(this.CompletedVisible);
   }
 
   private void CompletedVisible() => this.visible = true;
 
   internal void StartFadeOut()
   {
-    this.transform.DOScale(Vector3.zero, 0.25f).SetEase<Tweener>(Ease.InCirc).OnComplete<Tweener>(new TweenCallback(this.CompletedFadeOut));
+    this.transform.DOScale(Vector3.zero, 0.25f).SetEase(Ease.InCirc).OnComplete(this.CompletedFadeOut);
   }
 
-  private void CompletedFadeOut() => Object.Destroy((Object) this.gameObject);
+  private void CompletedFadeOut() => Object.Destroy(this.gameObject);
 
   internal void Exclamation()
   {
@@ -57,7 +57,7 @@ public class Mark : MonoBehaviour
     }
     float duration = 0.5f + Random.Range(-0.2f, 0.2f);
     // The jump lands at its start position, so the mark only hops in place.
-    this.transform.DOJump(this.transform.position, 0.5f, 1, duration).OnComplete<Sequence>(new TweenCallback(this.CompletedExclamation));
+    this.transform.DOJump(this.transform.position, 0.5f, 1, duration).OnComplete(this.CompletedExclamation);
     this.spriteRenderer.material.DOColor(Color.red, 0.25f);
   }
 

@@ -24,7 +24,7 @@ public class Mushroom : MonoBehaviour
     // Counter starts at the configured tick count; each tick lowers it, and at zero or below it is
     // full.
     this.tickCounter = this.ticksUntilFull;
-    TickManager.Tick += new System.Action(this.Tick);
+    TickManager.Tick += this.Tick;
   }
 
   internal void Setup(bool isVisible, int sortingOrder, Transform parent)
@@ -57,7 +57,7 @@ public class Mushroom : MonoBehaviour
   /// <summary>
   /// Unsubscribing is needed so the static tick event does not keep calling a destroyed mushroom.
   /// </summary>
-  private void OnDestroy() => TickManager.Tick -= new System.Action(this.Tick);
+  private void OnDestroy() => TickManager.Tick -= this.Tick;
 
   internal void Show() => this.spriteRenderer.material.DOFade(1f, 0.25f);
 }

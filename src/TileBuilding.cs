@@ -30,7 +30,7 @@ public class TileBuilding : Tile
     this.iconSprite = this.transform.Find("Icon").GetComponent<SpriteRenderer>();
     this.health = this.maxHealth;
     this.normalSprite = this.iconSprite.sprite;
-    Debug.Log((object) "Popup for broken building");
+    Debug.Log("Popup for broken building");
   }
 
   internal override void EntityEnter(Entity entity)
