@@ -35,7 +35,7 @@ public class TrapArrow : Entity
     // standing there.
     this.thisGround.EntityLeave(this, true);
     GameObject groundObject = gameSetupManager.LevelManager.GetGroundObject(this.thisGround.Position + this.directionPosition);
-    if ((Object) groundObject != (Object) null)
+    if (groundObject != null)
       this.groundTarget = groundObject.GetComponent<Ground>();
     this.UpdateSpriteSortingOrder();
   }
@@ -45,32 +45,31 @@ public class TrapArrow : Entity
     this.direction = direction;
     int x = 0;
     int y = 0;
-    float num = 0.0f;
+    float angle = 0.0f;
     // Rotation angles assume the sprite points left at 0 degrees.
     if (direction == Enums.Direction.Right)
     {
       x = 1;
-      num = 180f;
+      angle = 180f;
     }
     else if (direction == Enums.Direction.Left)
     {
       x = -1;
-      num = 0.0f;
+      angle = 0.0f;
     }
     else if (direction == Enums.Direction.Up)
     {
       y = 1;
-      num = 270f;
+      angle = 270f;
     }
     else if (direction == Enums.Direction.Down)
     {
       y = -1;
-      num = 90f;
+      angle = 90f;
     }
-    this.directionVector = new Vector3((float) x, (float) y, 0.0f);
+    this.directionVector = new Vector3(x, y, 0.0f);
     this.directionPosition = new Tile.Position(x, y);
-    Quaternion quaternion = Quaternion.AngleAxis(num, Vector3.forward);
-    this.transform.rotation = quaternion;
+    this.transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
   }
 
   private void Update()
@@ -79,19 +78,19 @@ public class TrapArrow : Entity
     if (this.HasReachedGroundTarget())
     {
       // No ground lies further ahead, so the arrow leaves the map and is removed.
-      if ((Object) this.groundTarget == (Object) null)
+      if (this.groundTarget == null)
       {
         this.DestroyThis();
         return;
       }
       this.thisGround = this.groundTarget;
       this.ground = this.thisGround.gameObject;
-      this.groundTarget = (Ground) null;
+      this.groundTarget = null;
       this.position += this.directionPosition;
       // Looks one step past the new ground; a missing ground leaves the target null, so the arrow
       // is removed at the next crossing.
       GameObject groundObject = this.gameSetupManager.LevelManager.GetGroundObject(this.position + this.directionPosition);
-      if ((Object) groundObject != (Object) null)
+      if (groundObject != null)
       {
         this.groundTarget = groundObject.GetComponent<Ground>();
         this.UpdateSpriteSortingOrder();
@@ -112,13 +111,13 @@ public class TrapArrow : Entity
   private bool HasReachedGroundTarget()
   {
     if (this.direction == Enums.Direction.Right)
-      return (double) this.transform.position.x > (double) this.ground.transform.position.x + (double) this.tileDistance.x / 2.0;
+      return this.transform.position.x > this.ground.transform.position.x + this.tileDistance.x / 2.0;
     if (this.direction == Enums.Direction.Left)
-      return (double) this.transform.position.x < (double) this.ground.transform.position.x - (double) this.tileDistance.x / 2.0;
+      return this.transform.position.x < this.ground.transform.position.x - this.tileDistance.x / 2.0;
     if (this.direction == Enums.Direction.Up)
-      return (double) this.transform.position.y > (double) this.ground.transform.position.y + (double) this.tileDistance.y / 2.0;
-    return this.direction == Enums.Direction.Down && (double) this.transform.position.y < (double) this.ground.transform.position.y - (double) this.tileDistance.y / 2.0;
+      return this.transform.position.y > this.ground.transform.position.y + this.tileDistance.y / 2.0;
+    return this.direction == Enums.Direction.Down && this.transform.position.y < this.ground.transform.position.y - this.tileDistance.y / 2.0;
   }
 
-  private void DestroyThis() => Object.Destroy((Object) this.gameObject);
+  private void DestroyThis() => Object.Destroy(this.gameObject);
 }
