@@ -48,31 +48,29 @@ public class ResourceDistributionTestManager : MonoBehaviour
 
   private void Start()
   {
-    GamePackageContainer component = GameObject.FindGameObjectWithTag(nameof (GamePackageContainer)).GetComponent<GamePackageContainer>();
-    LevelPackageTable component1 = Object.Instantiate<GameObject>(this.prefabLevelPackageTable).GetComponent<LevelPackageTable>();
+    GamePackageContainer packageContainer = GameObject.FindGameObjectWithTag(nameof (GamePackageContainer)).GetComponent<GamePackageContainer>();
+    LevelPackageTable levelPackageTable = Object.Instantiate(this.prefabLevelPackageTable).GetComponent<LevelPackageTable>();
     // Allowing every tile type before setup lets the generated level include all resource kinds
     // being tallied.
-    component.GamePackage.LoopPackage.AllowAllTiles = true;
-    component.GamePackage.SessionPackage.Setup(component);
-    int currentLoopIndex = component.GamePackage.SessionPackage.CurrentLoopIndex;
+    packageContainer.GamePackage.LoopPackage.AllowAllTiles = true;
+    packageContainer.GamePackage.SessionPackage.Setup(packageContainer);
+    int currentLoopIndex = packageContainer.GamePackage.SessionPackage.CurrentLoopIndex;
     // The blueprint must be taken from the current loop before levels are incremented and set up
     // from it.
-    component.GamePackage.Blueprint = component.GamePackage.SessionPackage.Loops[currentLoopIndex].Blueprint;
-    component.GamePackage.IncrementLevels(0, 0, component1);
-    component.GamePackage.SetupFromBlueprint(component1);
-    Generator component2 = Object.Instantiate<GameObject>(this.prefabLevelGenerator).GetComponent<Generator>();
+    packageContainer.GamePackage.Blueprint = packageContainer.GamePackage.SessionPackage.Loops[currentLoopIndex].Blueprint;
+    packageContainer.GamePackage.IncrementLevels(0, 0, levelPackageTable);
+    packageContainer.GamePackage.SetupFromBlueprint(levelPackageTable);
+    Generator generator = Object.Instantiate(this.prefabLevelGenerator).GetComponent<Generator>();
     // The generator writes the level under this name, and the blueprint manager reads it back
     // under the same name just below.
-    component2.SetupLevel(0, "level.dat", component.GamePackage.LoopPackage);
-    BlueprintManager component3 = Object.Instantiate<GameObject>(this.prefabBlueprintManager).GetComponent<BlueprintManager>();
-    LevelModel levelModel = component3.GetLevelModel("level.dat");
-    this.CountTiles(levelModel);
-    int levelGroupCount = component2.LevelGroupCount;
-    this.textCountGroups.text = levelGroupCount.ToString();
+    generator.SetupLevel(0, "level.dat", packageContainer.GamePackage.LoopPackage);
+    BlueprintManager blueprintManager = Object.Instantiate(this.prefabBlueprintManager).GetComponent<BlueprintManager>();
+    this.CountTiles(blueprintManager.GetLevelModel("level.dat"));
+    this.textCountGroups.text = generator.LevelGroupCount.ToString();
     // Only the package table and generator are destroyed; the blueprint manager instance stays in
     // the scene.
-    Object.Destroy((Object) component1.gameObject);
-    Object.Destroy((Object) component2.gameObject);
+    Object.Destroy(levelPackageTable.gameObject);
+    Object.Destroy(generator.gameObject);
   }
 
   /// <summary>
@@ -81,50 +79,50 @@ public class ResourceDistributionTestManager : MonoBehaviour
   /// </summary>
   private void CountTiles(LevelModel level)
   {
-    int num1 = 0;
-    int num2 = 0;
-    int num3 = 0;
-    int num4 = 0;
-    int num5 = 0;
-    int num6 = 0;
-    int num7 = 0;
-    int num8 = 0;
+    int countBerries = 0;
+    int countTree = 0;
+    int countTreeBig = 0;
+    int countStone = 0;
+    int countStoneBig = 0;
+    int countCopper = 0;
+    int countTin = 0;
+    int countIron = 0;
     for (int index = 0; index < level.Tiles.Count; ++index)
     {
       if (level.Tiles[index].Type == BlueprintManager.TileType.Berries)
-        ++num1;
+        ++countBerries;
       if (level.Tiles[index].Type == BlueprintManager.TileType.Tree)
-        ++num2;
+        ++countTree;
       if (level.Tiles[index].Type == BlueprintManager.TileType.TreeBig)
-        ++num3;
+        ++countTreeBig;
       if (level.Tiles[index].Type == BlueprintManager.TileType.Stone)
-        ++num4;
+        ++countStone;
       if (level.Tiles[index].Type == BlueprintManager.TileType.StoneBig)
-        ++num5;
+        ++countStoneBig;
       if (level.Tiles[index].Type == BlueprintManager.TileType.Copper)
-        ++num6;
+        ++countCopper;
       if (level.Tiles[index].Type == BlueprintManager.TileType.Tin)
-        ++num7;
+        ++countTin;
       if (level.Tiles[index].Type == BlueprintManager.TileType.Iron)
-        ++num8;
+        ++countIron;
     }
-    this.textCountBerries.text = num1.ToString();
-    this.textCountTree.text = num2.ToString();
-    this.textCountTreeBig.text = num3.ToString();
-    this.textCountStone.text = num4.ToString();
-    this.textCountStoneBig.text = num5.ToString();
-    this.textCountCopper.text = num6.ToString();
-    this.textCountTin.text = num7.ToString();
-    this.textCountIron.text = num8.ToString();
+    this.textCountBerries.text = countBerries.ToString();
+    this.textCountTree.text = countTree.ToString();
+    this.textCountTreeBig.text = countTreeBig.ToString();
+    this.textCountStone.text = countStone.ToString();
+    this.textCountStoneBig.text = countStoneBig.ToString();
+    this.textCountCopper.text = countCopper.ToString();
+    this.textCountTin.text = countTin.ToString();
+    this.textCountIron.text = countIron.ToString();
     // Each berry tile counts as 3 health, e.g. 4 berry tiles show "12*".
-    this.textCountResourceHealth.text = (num1 * 3).ToString() + "*";
+    this.textCountResourceHealth.text = (countBerries * 3).ToString() + "*";
     // Small trees yield 3 wood and big trees 9, e.g. 2 trees and 1 big tree give 15.
-    this.textCountResourceWood.text = (num2 * 3 + num3 * 9).ToString();
+    this.textCountResourceWood.text = (countTree * 3 + countTreeBig * 9).ToString();
     // Small stones yield 3 stone and big stones 6.
-    this.textCountResourceStone.text = (num4 * 3 + num5 * 6).ToString();
-    this.textCountResourceCopper.text = (num6 * 3).ToString();
-    this.textCountResourceTin.text = (num7 * 3).ToString();
-    this.textCountResourceIron.text = (num8 * 3).ToString();
+    this.textCountResourceStone.text = (countStone * 3 + countStoneBig * 6).ToString();
+    this.textCountResourceCopper.text = (countCopper * 3).ToString();
+    this.textCountResourceTin.text = (countTin * 3).ToString();
+    this.textCountResourceIron.text = (countIron * 3).ToString();
   }
 
   private void Update()
