@@ -150,7 +150,7 @@ public class PopupManager : MonoBehaviour
         }
         else if (preset == PopupPreset.Resource)
         {
-            PopupFront text1 = CreatePopup(PopupType.Image1, popup);
+            CreatePopup(PopupType.Image1, popup);
             popup.SetFrameWidth(1f);
             popup.SetFrameHeight(0.82f);
             popup.SetTitle("GATHER");
