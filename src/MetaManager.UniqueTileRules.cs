@@ -30,12 +30,11 @@ public class UniqueTileRules : MonoBehaviour
     /// </summary>
     internal bool IsAllowed_CharacterBjorn()
     {
-        // Despite its name, this value is true when Bjorn is still Locked.
-        var alreadyUnlocked = (MetaManager.GetCharacterStatus(characterUnlocked_CharacterBjorn.UniqueID) == MetaManager.LockState.Locked);
+        var bjornLocked = (MetaManager.GetCharacterStatus(characterUnlocked_CharacterBjorn.UniqueID) == MetaManager.LockState.Locked);
 
         var cageUnlocked = (MetaManager.GetCharacterStatus(characterUnlocked_CharacterCage.UniqueID) == MetaManager.LockState.Unlocked);
 
-        return alreadyUnlocked && cageUnlocked;
+        return bjornLocked && cageUnlocked;
     }
 
     #endregion

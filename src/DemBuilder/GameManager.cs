@@ -80,8 +80,8 @@ namespace DemBuilder
 
         void Update()
         {
-            // The value is in world units, despite the name. The Grid converts it to a tile index.
-            var mouseTilePosIndex = (Vector2)Camera.main.ScreenToWorldPoint( Input.mousePosition);
+            // The Grid converts this world position to a tile index.
+            var mouseWorldPosition = (Vector2)Camera.main.ScreenToWorldPoint( Input.mousePosition);
 
             // Use mouse buttons to create/remove tiles
             if (Input.mousePosition.x < Screen.width * 0.75f) // Only allow working in world with mouse when the mouse is left of the menu
@@ -89,11 +89,11 @@ namespace DemBuilder
                 // Left takes priority, so holding both buttons places and never removes.
                 if (Input.GetMouseButton((int)MouseButton.Left))
                 {
-                    grid.HandleLMBInput(mouseTilePosIndex);
+                    grid.HandleLMBInput(mouseWorldPosition);
                 }
                 else if (Input.GetMouseButton((int)MouseButton.Right))
                 {
-                    grid.HandleRMBInput(mouseTilePosIndex);
+                    grid.HandleRMBInput(mouseWorldPosition);
                 }
             }
 
@@ -101,7 +101,7 @@ namespace DemBuilder
             {
                 // H marks the tile under the cursor as the player spawn. It does nothing when no
                 // tile is found there.
-                var findTileResult = grid.FindTile(grid.WorldToTilePosIndex(mouseTilePosIndex));
+                var findTileResult = grid.FindTile(grid.WorldToTilePosIndex(mouseWorldPosition));
                 if (findTileResult.Found)
                 {
                     findTileResult.Tile.SetPlayerSpawn(true);
@@ -119,7 +119,7 @@ namespace DemBuilder
                 LoadLevel();
             }
 
-            prevMousePos = mouseTilePosIndex;
+            prevMousePos = mouseWorldPosition;
         }
 
         /// <summary>

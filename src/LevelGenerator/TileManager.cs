@@ -859,7 +859,7 @@ namespace LevelGenerator
         /// </summary>
         void DistributeWater(ScenarioPlan plan, ref bool success)
         {
-            bool waterWasMoved = false;
+            bool waterClearOfPlaces = false;
 
             SetWaterStartPositions();
 
@@ -870,10 +870,10 @@ namespace LevelGenerator
            		CreateRiverFromStartPosition();
 
                 bool bridgesLegit = AddBridgesInLevel();
-                // The name aside, this flag is true when no water lies on a locked place position.
-                waterWasMoved = CheckWaterPlaceCollision();
+                // True when no water lies on a locked place position.
+                waterClearOfPlaces = CheckWaterPlaceCollision();
 
-                if (bridgesLegit && waterWasMoved)
+                if (bridgesLegit && waterClearOfPlaces)
                 {
                     successfulWater = true;
                 }
