@@ -12,9 +12,17 @@ public class TickIcon : MonoBehaviour
     [SerializeField] private int framesVisible = 2;
     int timer;
 
+    /// <summary>
+    /// An icon that is not enabled removes itself; an enabled one listens for ticks.
+    /// </summary>
     void Start()
     {
-        Destroy(this.gameObject);
+        if (!enable)
+        {
+            Destroy(this.gameObject);
+            return;
+        }
+        TickManager.Tick += Tick;
     }
 
     void Tick()
