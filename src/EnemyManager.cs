@@ -242,9 +242,9 @@ public class EnemyManager : MonoBehaviour
                     if (tile is TileResource)
                     {
                         TileResource tileResource = tile as TileResource;
-                        // The tile under the player never takes the token, whatever the tile can
-                        // or does hold.
-                        if (((!tileResource.CanContainResourceEnemy || !tileResource.ContainsResourceEnemy) && tileResource.GroundPosition != player.Position) &&
+                        // Only a tile that can hold a token and holds none takes it, and never the
+                        // tile under the player.
+                        if ((tileResource.CanContainResourceEnemy && !tileResource.ContainsResourceEnemy && tileResource.GroundPosition != player.Position) &&
                             ((tileResource is TileTree && resource == Enums.Resource.Wood && tileResource.IsActive) ||
                             (tileResource is TileStone && resource == Enums.Resource.Stone && tileResource.IsActive)))
                         {

@@ -31,9 +31,11 @@ public class SlipTests : GameTest
     {
         GameSetupManager gsm = Play();
         Configure(gsm, BlueprintManager.TileType.Tree, "resource", Enums.Resource.Wood, "maxCharges", 3, "yield", 1);
-        Tile[] trees = Place(gsm, BlueprintManager.TileType.Tree, BlueprintManager.TileType.Tree);
+        Tile[] trees = Place(gsm, BlueprintManager.TileType.Tree, BlueprintManager.TileType.Tree, BlueprintManager.TileType.Tree);
         var chopped = (TileTree)trees[0];
         var other = (TileTree)trees[1];
+        var plain = (TileTree)trees[2];
+        Set(chopped, "canContainResourceEnemy", true);
         Set(other, "canContainResourceEnemy", true);
         Walk(gsm, chopped.GroundPosition);
         Tap("Activate");
@@ -42,6 +44,8 @@ public class SlipTests : GameTest
         Assert.Equal(2, gsm.Player.ResourceWood);
         Assert.False(chopped.ContainsResourceEnemy);
         Assert.True(other.ContainsResourceEnemy);
+        gsm.EnemyManager.CreateResourceEnemyTokenOnTile(Enums.Resource.Wood, gsm.Player);
+        Assert.False(plain.ContainsResourceEnemy);
     }
 
     [Fact]

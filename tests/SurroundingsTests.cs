@@ -48,7 +48,7 @@ public class SurroundingsTests : GameTest
         // A bird settles on a tree that hides a resource enemy, and blinks.
         GameObject bird = P("Bird", "SpriteRenderer", "Bird");
         S(bird.GetComponent<Bird>(), "sprite", bird.GetComponent<SpriteRenderer>(), "displaceTree", new Vector2(0.25f, 0.5f), "spriteIdle", new Sprite(), "spriteIdleBlink", new Sprite());
-        Configure(gsm, TileType.Tree, "prefabBird", bird);
+        Configure(gsm, TileType.Tree, "prefabBird", bird, "canContainResourceEnemy", true);
         Tile tree = Place(gsm, TileType.Tree)[0];
         gsm.EnemyManager.CreateResourceEnemyTokenOnTile(Enums.Resource.Wood, player);
         Bird perched = tree.GetComponentInChildren<Bird>();
