@@ -46,7 +46,10 @@ public class MusicPlayer : MonoBehaviour
     public void Disable()
     {
         enabled = false;
-        audioSource.Stop();
+        for (int i = 0; i < audioSources.Length; i++)
+        {
+            audioSources[i].Stop();
+        }
     }
 
     public void PlayMusic(MusicType musicType, bool loop = true)

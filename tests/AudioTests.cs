@@ -64,5 +64,11 @@ public class AudioTests : GameTest
         Assert.Equal(1, player.playlistIndex);
         Assert.InRange(sources.Single(s => s.time > 0).time, 3.85f, 4.15f);
         Assert.Equal("Theme3_Loop2", sources.Single(s => s.time > 0).clip.name);
+
+        // Tearing the audio down stops the playing track and the one scheduled after it.
+        Assert.All(sources, s => Assert.True(s.isPlaying));
+        Object.Destroy(AudioManager.Instance.gameObject);
+        Engine.Frame(0.1f);
+        Assert.All(sources, s => Assert.False(s.isPlaying));
     }
 }
