@@ -971,10 +971,14 @@ public class CanvasManager : MonoBehaviour
             }
         }
 
-        // Boss fights get no enemy info panel.
+        // Boss fights get no enemy info panel, so ending one hides the combat canvas at once.
         if (enemy is Boss)
         {
             enemyInfo.SetActive(false);
+            if (!active)
+            {
+                canvasCombat.SetActive(false);
+            }
         }
         else
         {
@@ -1190,9 +1194,12 @@ public class CanvasManager : MonoBehaviour
     internal void ShowExit(bool show, bool selectFirst = false)
     {
         canvasExit.SetActive(show);
-        // The 0.1s tween on scale z works as a short delay so the selection below happens after
-        // the canvas is active.
-        canvasExit.transform.DOScaleZ(1, 0.1f).OnComplete(OnCanvasExitVisible);
+        // Only a shown menu asked to select its first button takes the focus. The 0.1s tween on
+        // scale z works as a short delay so the selection below happens after the canvas is active.
+        if (show && selectFirst)
+        {
+            canvasExit.transform.DOScaleZ(1, 0.1f).OnComplete(OnCanvasExitVisible);
+        }
     }
 
     private void OnCanvasExitVisible()

@@ -2,6 +2,7 @@ using System.Linq;
 using GameAnalyticsSDK;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 using TileType = BlueprintManager.TileType;
 
@@ -12,6 +13,8 @@ public class LevelRunTests : GameTest
     public void LevelFadesInPausesAndExitsToTheNextLevelThenTheEnd()
     {
         // No save: the first level of the first area, its managers set up and the player on the start tile.
+        Image tickImage = O("TickIcon", null, "Image").GetComponent<Image>();
+        S(tickImage.gameObject.AddComponent<TickIcon>(), "image", tickImage, "enable", true);
         GameSetupManager gsm = BuildScene(Group);
         Assert.Equal((0, 0, false), (gsm.AreaIndex, gsm.LevelIndex, gsm.IsLastLevelInArea));
         Assert.Equal(TileType.PlayerStart, gsm.Player.Ground.GetComponent<Ground>().Tile.TileType);
@@ -21,16 +24,23 @@ public class LevelRunTests : GameTest
         Assert.True(GameManager.GameOver);
         Assert.True(Engine.RunUntil(() => !GameManager.GameOver, 20));
 
-        // Cancel pauses and shows the exit menu with "No" selected; Cancel again resumes.
+        // An enabled tick icon shows for two frames on each tick.
+        Assert.True(Engine.RunUntil(() => tickImage.enabled, 20));
+        Engine.Frame(0.1f);
+        Engine.Frame(0.1f);
+        Assert.False(tickImage.enabled);
+
+        // Cancel pauses and shows the exit menu, with "No" selected for a controller only; Cancel again resumes.
         GameObject exitMenu = GameObject.Find("Canvas").transform.Find("CanvasExit").gameObject;
         Assert.False(exitMenu.activeSelf);
         Tap("Cancel");
         Assert.True(GameManager.GamePaused);
         Assert.True(exitMenu.activeSelf);
-        Assert.Equal("ButtonNo", UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name);
+        Assert.Null(UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject);
         Tap("Cancel");
         Assert.False(GameManager.GamePaused);
         Assert.False(exitMenu.activeSelf);
+        Assert.Null(UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject);
 
         // The exit fades out, saves the run and loads the next level's scene.
         gsm.Player.AddResourceWood(3);
